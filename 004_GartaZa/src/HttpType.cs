@@ -1,0 +1,10 @@
+namespace GartaZa
+{
+    public enum HttpType
+    {
+        None,
+        GET,
+        POST,
+        PUT
+    }
+}

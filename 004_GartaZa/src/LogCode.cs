@@ -1,0 +1,7 @@
+namespace GartaZa
+{
+    public static class LogCode
+    {
+        public const string LF = "\n";
+    }
+}

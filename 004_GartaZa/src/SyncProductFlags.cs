@@ -1,0 +1,11 @@
+namespace GartaZa
+{
+    /// <summary>
+    /// All syncs every product; CheckDate uses a date check.
+    /// </summary>
+    public enum SyncProductFlags
+    {
+        All,
+        CheckDate
+    }
+}

@@ -1,0 +1,9 @@
+namespace GartaZa.data.model.Asp
+{
+    /// <summary>
+    /// Has no fields; only the response type is needed.
+    /// </summary>
+    public class SetSideSelectClass_Res
+    {
+    }
+}

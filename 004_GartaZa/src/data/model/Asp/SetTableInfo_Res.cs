@@ -1,0 +1,10 @@
+namespace GartaZa.data.model.Asp
+{
+    /// <summary>
+    /// Has no fields; only the response type is needed.
+    /// </summary>
+    public class SetTableInfo_Res
+    {
+
+    }
+}

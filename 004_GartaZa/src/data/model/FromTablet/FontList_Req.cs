@@ -1,0 +1,10 @@
+namespace GartaZa.data.model.FromTablet
+{
+    /// <summary>
+    /// Only WORK_CD is carried.
+    /// </summary>
+    public class FontList_Req
+    {
+        public string WORK_CD { get; set; } = "";
+    }
+}
