@@ -119,10 +119,4 @@ namespace Nice.Com
             }
         }
     }
-
-    public enum AsyncRunOption {
-        None,
-        Stop,       // push run. (prev run thread is stop)
-        Escape,     // cancel run. (when busy)
-    }
 }

@@ -7,7 +7,7 @@ using System.Security.Cryptography;
 using ICSharpCode.SharpZipLib.GZip;
 using System.IO.Compression;
 
-namespace AutoUpdate
+namespace Nice.Com
 {
     public static class Util
     {
@@ -61,7 +61,7 @@ namespace AutoUpdate
             return true;
         }
 
-        public static string[] Split(string target, string sep)
+        public static string[] Split(this string target, string sep)
         {
             if (String.IsNullOrEmpty(target)) return new string[] { "" };
             if (String.IsNullOrEmpty(sep)) return new string[] { target };
@@ -119,7 +119,6 @@ namespace AutoUpdate
             {
                 if (_eucKr == null)
                 {
-                    Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
 
                     _eucKr = Encoding.GetEncoding(51949);
                 }
