@@ -7,8 +7,17 @@ dotnet build PlusOrder.sln -c Release -nologo -v q
 RUNNER="$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe"
 export MONO_IOMAP=all
 DLLS=()
-for p in tests/*/*.csproj; do
+for p in $(dotnet sln PlusOrder.sln list | grep -E '^tests/.*\.csproj$'); do
   n="$(basename "$p" .csproj)"
   DLLS+=("$(dirname "$p")/bin/Release/$n.dll")
 done
-xvfb-run -a mono "$RUNNER" "${DLLS[@]}" -noshadow
+XML="$(mktemp)"
+rc=0
+xvfb-run -a mono "$RUNNER" "${DLLS[@]}" -noshadow -xml "$XML" || rc=$?
+python3 - "$XML" <<'PY'
+import sys, xml.etree.ElementTree as ET
+a = ET.parse(sys.argv[1]).getroot().findall("assembly")
+n = lambda k: sum(int(x.get(k, 0)) for x in a)
+print(f"Tests: {n('passed')} passed, {n('failed') + n('errors')} failed, {n('skipped')} skipped")
+PY
+exit $rc
