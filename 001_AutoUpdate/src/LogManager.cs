@@ -3,6 +3,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
+using Nice.Com;
 
 namespace AutoUpdate
 {

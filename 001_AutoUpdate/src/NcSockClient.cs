@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Linq;
+using Nice.Com;
 
 namespace AutoUpdate
 {

@@ -28,15 +28,6 @@ namespace AutoUpdate
     #endregion
     
     #region 이벤트 유형
-    public enum NcSockEventType
-    {
-        None = 0,
-        Connect,
-        Close, 
-        Data,
-        Error,
-    }
-
     public class NcSockEventArgs : EventArgs
     {
         #region Field
@@ -120,50 +111,6 @@ namespace AutoUpdate
     #endregion
 
     #region 에러 구조체
-    public enum NcSockErrorType
-    {
-        None = 0,
-
-        // 사용자가 함수 호출시 (SOCKET_ERROR 이외의 오류가 발생할 경우)
-        /* 
-             서버 : Listen 또는 Send 
-             클라 : Send
-         */
-        InvokeException,
-
-        // 비동기 이벤트 수신 후 예외가 발생했을 경우 (주로 PacketParsingException)
-        /* 
-             서버 : OnAccept 
-             클라 : OnConnect 
-         */
-        AsyncEventException,
-
-        // 소켓을 통해 SOCKET_ERROR가 난 경우 (에러 코드를 그대로 담아서 내보냄)
-        /* 
-             서버 : Listen 또는 Send 
-             클라 : OnConnect 또는 Send 
-         */
-        SocketError,
-
-        // BeginXXX 및 EndXXX 에서 SocketException가 발생한 경우
-        /*
-             클라 : BeginConnect 및 EndConnect
-         */
-        AsyncSocketError,
-
-        // 사용자가 원하는 시간 내에 해당 작업을 마치지 못한 경우
-        /* 
-             클라 : OnConnect
-         */
-        Timeover,
-
-        // 파일 접근 또는 네트워크 I/O 중에 오류가 난 경우
-        /* 
-             서버 : Listen
-         */
-        IOException,
-    }
-
     public class NcSockError
     {
         #region Field

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using System.Threading;
+using Nice.Com;
 
 namespace AutoUpdate
 {
@@ -36,8 +37,8 @@ namespace AutoUpdate
             else
                 uArgs.ReqVersion = args[7];
                         
-            // Url 뒤에 \ 붙이지 말 것.
-            const string url = @"https://www.sample-order.example/update/updatecheck.json";
+            // Url 뒤에 \ 붙이지 말 것. (환경 변수 AUTOUPDATE_URL 이 있으면 그 주소를 사용)
+            string url = Environment.GetEnvironmentVariable("AUTOUPDATE_URL") ?? @"https://www.sample-order.example/update/updatecheck.json";
 
             if (uArgs.MainPath.Length > 0)
             {
@@ -67,7 +68,6 @@ namespace AutoUpdate
             LogManager.Instance.Write($"UpdateArgs CurrVersion : {uArgs.CurrVersion}", "Main");
             LogManager.Instance.Write($"UpdateArgs ReqVersion : {uArgs.ReqVersion}", "Main");
 
-            Application.SetHighDpiMode(HighDpiMode.SystemAware);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
@@ -96,6 +96,7 @@ namespace AutoUpdate
                     // 오류 발생
                     if(result < 0)
                     {
+                        LogManager.Instance.Write(msg, "Main");
                         frmUpdate.SetLabel(msg);
                         Application.DoEvents();
                         Thread.Sleep(1000);
@@ -196,7 +197,10 @@ namespace AutoUpdate
                 // 업데이트 성공 여부에 상관 없이 메인 프로그램 실행
                 using ( System.Diagnostics.Process process = new System.Diagnostics.Process() )
                 {
-                    process.StartInfo.FileName = uArgs.MainPath + "\\" + uArgs.ProcessName + ".exe";
+                    // 프로세스명은 대문자로 전달될 수 있으므로 대소문자 구분 없이 찾음. (Linux)
+                    process.StartInfo.FileName = Array.Find(Directory.GetFiles(uArgs.MainPath, "*.exe"),
+                        f => string.Equals(Path.GetFileNameWithoutExtension(f), uArgs.ProcessName, StringComparison.OrdinalIgnoreCase))
+                        ?? Path.Combine(uArgs.MainPath, uArgs.ProcessName + ".exe");
                     process.StartInfo.UseShellExecute = false;
                     process.StartInfo.Arguments = "2";                    
                     process.Start();
