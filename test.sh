@@ -2,21 +2,20 @@
 # 전체 빌드 + 전체 테스트 (README의 한 줄 명령). Mono, xvfb-run 필요 (.ci/run 참고).
 set -euo pipefail
 cd "$(dirname "$0")"
+make -s -C stubs/okdc
 dotnet build PlusOrder.sln -c Release -nologo -v q
-[ -f stubs/okdc/Makefile ] && make -s -C stubs/okdc
 RUNNER="$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe"
 export MONO_IOMAP=all
-DLLS=()
+# 테스트 어셈블리마다 따로 실행한다 (한 프로세스에 e_sqlite3가 두 경로에서 로드되면 Mono가 죽는다)
+OUT="$(mktemp -d)"
+rc=0
 for p in $(dotnet sln PlusOrder.sln list | grep -E '^tests/.*\.csproj$'); do
   n="$(basename "$p" .csproj)"
-  DLLS+=("$(dirname "$p")/bin/Release/$n.dll")
+  xvfb-run -a mono "$RUNNER" "$(dirname "$p")/bin/Release/$n.dll" -noshadow -xml "$OUT/$n.xml" || rc=1
 done
-XML="$(mktemp)"
-rc=0
-xvfb-run -a mono "$RUNNER" "${DLLS[@]}" -noshadow -xml "$XML" || rc=$?
-python3 - "$XML" <<'PY'
-import sys, xml.etree.ElementTree as ET
-a = ET.parse(sys.argv[1]).getroot().findall("assembly")
+python3 - "$OUT" <<'PY'
+import sys, os, xml.etree.ElementTree as ET
+a = [x for f in sorted(os.listdir(sys.argv[1])) for x in ET.parse(os.path.join(sys.argv[1], f)).getroot().findall("assembly")]
 n = lambda k: sum(int(x.get(k, 0)) for x in a)
 print(f"Tests: {n('passed')} passed, {n('failed') + n('errors')} failed, {n('skipped')} skipped")
 PY

@@ -1,8 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Text;
 using System.Net;
 using System.Security.Cryptography;
+using System.Threading;
+using System.Xml;
+using Newtonsoft.Json.Linq;
 
 using ICSharpCode.SharpZipLib.GZip;
 using System.IO.Compression;
@@ -18,14 +23,14 @@ namespace Nice.Com
             catch { return 0; }
         }
 
-        public static long ToInt64(object value)
+        public static long ToInt64(this object value)
         {
             if (value == null || value == DBNull.Value) return 0;
             try { return Convert.ToInt64(value); }
             catch { return 0; }
         }
 
-        public static int ToInt(object value)
+        public static int ToInt(this object value)
         {
             if (value == null || value == DBNull.Value) return 0;
             try { return Convert.ToInt32(value); }
@@ -106,7 +111,7 @@ namespace Nice.Com
             return str.Substring(0, Length);
         }
 
-        public static string Right(string str, int Length)
+        public static string SubStrRight(this string str, int Length)
         {
             if (str.Length < Length) Length = str.Length;
             return str.Substring(str.Length - Length, Length);
@@ -506,7 +511,7 @@ namespace Nice.Com
             return DateTime.Now.ToString("yyyyMMddHHmmss");
         }
 
-        public static string GetDateTime(object obj)
+        public static string GetDateTime(this object obj)
         {
             try
             {
@@ -615,8 +620,19 @@ namespace Nice.Com
             return true;
         }
 
+        /// <summary>
+        /// 값이 있으면 GetLocalIPAddress()가 이 주소를 돌려준다 (설정의 Network.LocalIp).
+        /// </summary>
+        public static string LocalIPAddress { get; set; } = "";
+
+        /// <summary>
+        /// DriveCreateAppFolder가 쓰는 드라이브 서버 주소 (설정의 Network.DriveServUrl).
+        /// </summary>
+        public static string DriveServUrl { get; set; } = "";
+
         public static string GetLocalIPAddress()
         {
+            if (!String.IsNullOrEmpty(LocalIPAddress)) return LocalIPAddress;
             try
             {
                 IPAddress[] ips = Dns.GetHostEntry(Dns.GetHostName()).AddressList;
@@ -628,6 +644,243 @@ namespace Nice.Com
             }
             catch { }
             return "";
+        }
+    
+        public enum EncodingType
+        {
+            UTF8,
+            Unicode
+        }
+
+        public static string GetDateNow()
+        {
+            return DateTime.Now.ToString("yyyyMMdd");
+        }
+
+        public static string GetTimeNow()
+        {
+            return DateTime.Now.ToString("HHmmss");
+        }
+
+        /// <summary>
+        /// 바이트 단위로 자른 문자열. 글자 중간에서는 자르지 않는다.
+        /// </summary>
+        public static string ByteSubstring(string str, int startByte, int byteCount, EncodingType encType)
+        {
+            if (String.IsNullOrEmpty(str)) return "";
+            Encoding enc = (encType == EncodingType.UTF8) ? Encoding.UTF8 : Encoding.Unicode;
+
+            StringBuilder sb = new StringBuilder();
+            int pos = 0;
+            for (int i = 0; i < str.Length; i++)
+            {
+                int len = (Char.IsHighSurrogate(str[i]) && i + 1 < str.Length) ? 2 : 1;
+                int cnt = enc.GetByteCount(str.ToCharArray(i, len));
+                if (pos >= startByte)
+                {
+                    if (pos + cnt > startByte + byteCount) break;
+                    sb.Append(str, i, len);
+                }
+                pos += cnt;
+                i += len - 1;
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// src의 앞 length 바이트.
+        /// </summary>
+        public static byte[] ResizeBytes(int length, byte[] src)
+        {
+            byte[] rtn = new byte[length];
+            Buffer.BlockCopy(src, 0, rtn, 0, Math.Min(length, src.Length));
+            return rtn;
+        }
+
+        /// <summary>
+        /// 오늘 timeOfDay 시각에 한 번 action 실행 (TimeSpan(1,0,0,0) = 다음 자정). 이미 지난 시각이면 만들지 않는다.
+        /// </summary>
+        public static void SetupTimer(ref Timer timer, TimeSpan timeOfDay, Action action)
+        {
+            TimeSpan timeToGo = timeOfDay - DateTime.Now.TimeOfDay;
+            if (timeToGo < TimeSpan.Zero) return;
+
+            timer = new Timer(x => action(), null, timeToGo, Timeout.InfiniteTimeSpan);
+        }
+
+        #region 금액 계산
+
+        /// <summary>
+        /// 부가세 포함 금액의 부가세 (10%): 소수점 이하 버린 금액 * 10 / 110, 반올림. 11000 -> 1000.
+        /// </summary>
+        public static double GetVatAmt(double amt)
+        {
+            int prodAmt = (int)amt;
+            return Math.Round((prodAmt * 10.0) / 110.0, MidpointRounding.AwayFromZero);
+        }
+
+        /// <summary>
+        /// 부가세를 뺀 금액.
+        /// </summary>
+        public static int GetNoTaxAmt(double amt, double vat)
+        {
+            return (int)Math.Round(amt - vat, MidpointRounding.AwayFromZero);
+        }
+
+        /// <summary>
+        /// 합계 금액을 수량으로 나눈 판매 단가.
+        /// </summary>
+        public static int GetProdAmt(double amt, int qty)
+        {
+            if (qty == 0) return (int)amt;
+            return (int)Math.Round(amt / qty, MidpointRounding.AwayFromZero);
+        }
+
+        #endregion
+
+        #region JSON / DataTable / XML
+
+        /// <summary>
+        /// JSON 객체. 잘못된 JSON이면 null.
+        /// </summary>
+        public static JObject JsonParse(this string json)
+        {
+            try { return JObject.Parse(json); }
+            catch { return null; }
+        }
+
+        /// <summary>
+        /// JSON 배열. 빈 값이나 잘못된 JSON이면 빈 배열.
+        /// </summary>
+        public static JArray JsonParseArray(string json)
+        {
+            try { return JArray.Parse(json); }
+            catch { return new JArray(); }
+        }
+
+        public static int JsonParseInt(string value)
+        {
+            return ToInt(value);
+        }
+
+        public static bool JsonContainsKey(JObject obj, string key)
+        {
+            return obj != null && obj.ContainsKey(key);
+        }
+
+        /// <summary>
+        /// JSON 배열은 한 항목당 한 행, JSON 객체는 한 행.
+        /// </summary>
+        public static DataTable JsonToDataTable(string json)
+        {
+            JToken token = JToken.Parse(json);
+            if (token is JObject) return JobjectToDataTable((JObject)token, "");
+            return JarrayToDataTable(token as JArray);
+        }
+
+        /// <summary>
+        /// key가 ""이면 obj 자신의 속성으로 한 행, 아니면 obj[key] 배열의 항목마다 한 행. null을 돌려주지 않는다.
+        /// </summary>
+        public static DataTable JobjectToDataTable(JObject obj, string key)
+        {
+            DataTable dt = new DataTable();
+            if (obj == null) return dt;
+            if (String.IsNullOrEmpty(key)) AddJobjectRow(dt, obj);
+            else if (obj[key] is JArray) return JarrayToDataTable((JArray)obj[key]);
+            return dt;
+        }
+
+        /// <summary>
+        /// 항목(객체)마다 한 행. 열의 형식은 처음 나온 값의 형식 (null이면 문자열), 객체/배열 값은 JSON 문자열.
+        /// </summary>
+        public static DataTable JarrayToDataTable(JArray arr)
+        {
+            DataTable dt = new DataTable();
+            if (arr == null) return dt;
+            foreach (JToken item in arr)
+            {
+                if (item is JObject) AddJobjectRow(dt, (JObject)item);
+            }
+            return dt;
+        }
+
+        private static void AddJobjectRow(DataTable dt, JObject obj)
+        {
+            foreach (JProperty p in obj.Properties())
+            {
+                if (dt.Columns.Contains(p.Name)) continue;
+                JValue v = p.Value as JValue;
+                dt.Columns.Add(p.Name, (v != null && v.Value != null) ? v.Value.GetType() : typeof(string));
+            }
+
+            DataRow row = dt.NewRow();
+            foreach (JProperty p in obj.Properties())
+            {
+                JValue v = p.Value as JValue;
+                row[p.Name] = (v != null) ? (v.Value ?? DBNull.Value) : p.Value.ToString(Newtonsoft.Json.Formatting.None);
+            }
+            dt.Rows.Add(row);
+        }
+
+        public static JArray DataTableToJarray(this DataTable dt)
+        {
+            if (dt == null) return new JArray();
+            return JArray.FromObject(dt);
+        }
+
+        /// <summary>
+        /// 행마다 elementName 요소 하나, 열은 속성.
+        /// </summary>
+        public static IEnumerable<XmlNode> DataTableToXmlNodes(XmlDocument doc, DataTable dt, string elementName)
+        {
+            List<XmlNode> nodes = new List<XmlNode>();
+            foreach (DataRow row in dt.Rows)
+            {
+                XmlElement node = doc.CreateElement(elementName);
+                foreach (DataColumn col in dt.Columns)
+                    node.SetAttribute(col.ColumnName, ToString(row[col]));
+                nodes.Add(node);
+            }
+            return nodes;
+        }
+
+        /// <summary>
+        /// 문서 안의 elementName 요소마다 한 행, 속성은 문자열 열.
+        /// </summary>
+        public static DataTable XmlNodesToDataTable(XmlDocument doc, string elementName)
+        {
+            DataTable dt = new DataTable();
+            if (doc == null) return dt;
+            foreach (XmlNode node in doc.GetElementsByTagName(elementName))
+            {
+                foreach (XmlAttribute att in node.Attributes)
+                    if (!dt.Columns.Contains(att.Name)) dt.Columns.Add(att.Name, typeof(string));
+
+                DataRow row = dt.NewRow();
+                foreach (XmlAttribute att in node.Attributes) row[att.Name] = att.Value;
+                dt.Rows.Add(row);
+            }
+            return dt;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// 드라이브 서버(DriveServUrl)에 매장/날짜 폴더를 만들고 폴더 ID를 돌려준다. 실패하면 예외.
+        /// </summary>
+        public static string DriveCreateAppFolder(string shopCode, string yyyyMMdd)
+        {
+            JObject req = new JObject();
+            req["SHOP_CD"] = shopCode;
+            req["FOLDER_NM"] = yyyyMMdd;
+
+            string errMsg;
+            string rsp = HttpClient.PostRequest(DriveServUrl.TrimEnd('/') + "/drive/folders", req.ToString(Newtonsoft.Json.Formatting.None), Encoding.UTF8, 15000, out errMsg);
+            if (errMsg != "") throw new Exception(errMsg);
+
+            string folderId = ToString(JsonParse(rsp)?["FOLDER_ID"]);
+            if (folderId == "") throw new Exception("폴더 ID 없음: " + rsp);
+            return folderId;
         }
     }
 }

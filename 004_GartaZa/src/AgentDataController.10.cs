@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Nice.Com;
 using Nice.Com.http;
-using GartaZa.data.model;
 using GartaZa.data.model.DataTable;
 using GartaZa.data.model.FromTablet;
 using GartaZa.data.model.Robot;
@@ -215,7 +214,7 @@ namespace GartaZa
                                 // message has been handed to the tablet. A save failure is
                                 // reported as EN201 while the tablet has already been told. The
                                 // POS alarm runs only when the save succeeds.
-                                if (!SavePayByCashData(data, DModeYn: true))
+                                if (!SavePayByCashData(data, isUpdatePayStatus: true))
                                     {
                                         retObj["ERROR_CD"] = "EN201";
                                         retObj["ERROR_MSG"] = "현금결제 이력 DB 저장 실패";
@@ -727,6 +726,43 @@ namespace GartaZa
             {
                 LogManager.Instance.Write("포스 콜백 데이터 전달 실패. " + ex.Message, LogOption.Default, LogLevel.Error);
             }
+        }
+
+        /// <summary>
+        /// 단말기 환경정보 조회 (N000 → N001): 매장/포스/에이전트 버전과 매장 환경설정(SCD_ENVPS_T) 목록
+        /// </summary>
+        private JObject GetEnvironment()
+        {
+            JObject res = new JObject
+            {
+                { "VERSION", "0010" }, { "WORK_CD", "N001" }, { "ERROR_CD", "E0000" }, { "ERROR_MSG", "" },
+                { "SHOP_CD", AppConfig.Shop.Code }, { "SHOP_NM", AppConfig.Shop.Name }, { "POS_NO", AppConfig.Shop.PosNo },
+                { "POS_TYPE", AppConfig.ShopEnv.PosType }, { "SALE_DATE", AppConfig.Shop.SaleDate }, { "AGENT_VER", SetAgentCurrentVersion() },
+                { "ENV_CNT", 0 }, { "ENV_LIST", new JArray() }
+            };
+
+            try
+            {
+                string query = "SELECT ENV_SET_CD, ENV_SET_VAL FROM SCD_ENVPS_T WHERE SHOP_CD = @SHOP_CD ORDER BY ENV_SET_CD";
+                if (!DbManager.Instance.GetParamDataTable(query, out DataTable dt, out string errMsg, new[] { "SHOP_CD" }, AppConfig.Shop.Code))
+                {
+                    res["ERROR_CD"] = "EN101";
+                    res["ERROR_MSG"] = errMsg;
+                    return res;
+                }
+
+                JArray envList = Util.DataTableToJarray(dt);
+                res["ENV_CNT"] = envList.Count;
+                res["ENV_LIST"] = envList;
+            }
+            catch (Exception ex)
+            {
+                LogManager.Instance.Write(ex.Message, LogOption.File, LogLevel.Error, Tag);
+                res["ERROR_CD"] = "EN999";
+                res["ERROR_MSG"] = ex.Message;
+            }
+
+            return res;
         }
 
         private static string SetAgentCurrentVersion()

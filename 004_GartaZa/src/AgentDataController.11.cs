@@ -292,7 +292,7 @@ namespace GartaZa
                                                 outOfStockProds.Add(t.ITEM_NM);
                                                 isStockReceived = false;
                                             }
-                                            else if (stockCurQty < t.ITEM_AMT)
+                                            else if (stockCurQty < t.ITEM_QTY)
                                             {
                                                 insufficientProds.Add(t.ITEM_NM);
                                                 isStockReceived = false;
@@ -554,5 +554,105 @@ namespace GartaZa
 
             return sendStr;
         }
+
+        #region 주문 데이터 저장
+
+        /// <summary>
+        /// 주문 데이터 DB 저장: POS 가 E0000 으로 받은 6010/8020 요청 전문(reqData)을 주문번호(orderNo)와 ORDER_SEQ 로
+        /// TBO_ODHDR_T(헤더), TBO_ODDTL_T(상품), TBO_ODSET_T(세트), TBO_ODPAY_T(결제)에 저장 (주문내역 N510/N540 조회 대상).
+        /// 헤더 값은 POS 응답(rspData) → 요청 → 기본값 순, 합계가 없으면 상품 합계. POS 응답이 E0000 이 아니면 저장하지 않음.
+        /// </summary>
+        private bool SaveOrderData(string reqData, string orderNo, string rspData, out string errMsg)
+        {
+            errMsg = "";
+            try
+            {
+                JObject rsp = Util.JsonParse(rspData);
+                if (rsp == null || Util.ToString(rsp["ERROR_CD"]) != "E0000")
+                    return true;
+
+                JObject req = Util.JsonParse(reqData);
+                JArray items = req["ITEM_INFO"] as JArray ?? new JArray();
+                JArray pays = req["PAYMENT_INFO"] as JArray ?? new JArray();
+                string nowDt = Util.GetDateTimeNow();
+                if (string.IsNullOrEmpty(orderNo)) orderNo = Util.ToString(req["ORDER_NO"]);
+                int orderSeq = Math.Max(Util.ToInt(req["ORDER_SEQ"]), 1);
+                string Val(string key, object def)
+                {
+                    string v = Util.ToString(rsp[key]).Trim();
+                    if (v == "") v = Util.ToString(req[key]).Trim();
+                    return v == "" ? Util.ToString(def) : v;
+                }
+
+                JObject hdr = new JObject
+                {
+                    { "ORDER_NO", orderNo }, { "ORDER_SEQ", orderSeq }, { "TBL_NO", Val("TBL_NO", "") },
+                    { "TOTAL_AMT", Util.ToDouble(Val("TOTAL_AMT", items.Sum(x => Util.ToDouble(x["ITEM_AMT"])))) },
+                    { "TOTAL_VAT", Util.ToDouble(Val("TOTAL_VAT", items.Sum(x => Util.ToDouble(x["ITEM_VAT"])))) },
+                    { "TOTAL_DC", Util.ToDouble(Val("TOTAL_DC", items.Sum(x => Util.ToDouble(x["ITEM_DC"])))) },
+                    { "ORDER_STATUS", Val("ORDER_STATUS", "1") }, { "CANCEL_YN", Val("CANCEL_YN", "N") },
+                    { "PRINT_YN", Util.ToString(req["PRINT_YN"]) == "" ? "Y" : Util.ToString(req["PRINT_YN"]) },
+                    { "USER_PRINT_YN", Util.ToString(req["USER_PRINT_YN"]) == "" ? "N" : Util.ToString(req["USER_PRINT_YN"]) },
+                    { "TOT_INWON", Util.ToInt(req["TOT_INWON"]) },
+                    { "PREPAYMENT_YN", Util.ToString(req["PREPAYMENT_YN"]) == "" ? "N" : Util.ToString(req["PREPAYMENT_YN"]) },
+                    { "SHOP_CD", AppConfig.Shop.Code }, { "POS_NO", AppConfig.Shop.PosNo },
+                    { "INS_DATE", nowDt.Substring(0, 8) }, { "INS_TIME", nowDt.Substring(8) }, { "UPD_DT", nowDt },
+                    { "SALE_DATE", Util.ToString(req["SALE_DATE"]) == "" ? AppConfig.Shop.SaleDate : Util.ToString(req["SALE_DATE"]) }
+                };
+
+                JArray dtls = new JArray(), sets = new JArray(), payRows = new JArray();
+                for (int i = 0; i < items.Count; i++)
+                {
+                    int itemSeq = Util.ToInt(items[i]["ITEM_SEQ"]) > 0 ? Util.ToInt(items[i]["ITEM_SEQ"]) : i + 1;
+                    dtls.Add(new JObject
+                    {
+                        { "ORDER_NO", orderNo }, { "ORDER_SEQ", orderSeq }, { "ITEM_SEQ", itemSeq },
+                        { "ITEM_CD", Util.ToString(items[i]["ITEM_CD"]) }, { "ITEM_NM", Util.ToString(items[i]["ITEM_NM"]) },
+                        { "ITEM_QTY", Util.ToDouble(items[i]["ITEM_QTY"]) }, { "ITEM_AMT", Util.ToDouble(items[i]["ITEM_AMT"]) },
+                        { "ITEM_VAT", Util.ToDouble(items[i]["ITEM_VAT"]) }, { "ITEM_DC", Util.ToDouble(items[i]["ITEM_DC"]) },
+                        { "ITEM_CANCEL_YN", Util.ToString(items[i]["ITEM_CANCEL_YN"]) == "" ? "N" : Util.ToString(items[i]["ITEM_CANCEL_YN"]) },
+                        { "ITEM_GB", Util.ToString(items[i]["ITEM_GB"]) }, { "ITEM_MSG", Util.ToString(items[i]["ITEM_MSG"]) }
+                    });
+
+                    JArray setItems = items[i]["SETITEM_INFO"] as JArray ?? new JArray();
+                    for (int j = 0; j < setItems.Count; j++)
+                    {
+                        sets.Add(new JObject
+                        {
+                            { "ORDER_NO", orderNo }, { "ORDER_SEQ", orderSeq }, { "ITEM_SEQ", itemSeq },
+                            { "SET_SEQ", Util.ToInt(setItems[j]["SET_SEQ"]) > 0 ? Util.ToInt(setItems[j]["SET_SEQ"]) : j + 1 },
+                            { "SET_ITEM_CD", Util.ToString(setItems[j]["PROD_I_CD"]) }, { "SET_ITEM_NM", Util.ToString(setItems[j]["PROD_I_NM"]) },
+                            { "SET_QTY", Util.ToDouble(setItems[j]["QTY"]) }, { "SET_AMT", Util.ToDouble(setItems[j]["AMT"]) }, { "SET_VAT", Util.ToDouble(setItems[j]["VAT"]) }
+                        });
+                    }
+                }
+
+                for (int i = 0; i < pays.Count; i++)
+                {
+                    JObject pay = new JObject { { "ORDER_NO", orderNo }, { "ORDER_SEQ", orderSeq }, { "PAY_SEQ", Util.ToInt(pays[i]["PAY_SEQ"]) > 0 ? Util.ToInt(pays[i]["PAY_SEQ"]) : i + 1 } };
+                    foreach (string col in new[] { "PAY_KIND", "PAY_AMT", "PAY_VAT", "PAY_APV_NO", "PAY_APV_DATE", "PAY_CARD_NO", "PAY_UPD_DT", "PAY_CANCEL_YN", "PAY_CARD_TYPE", "PAY_CARD_MONTH" })
+                    {
+                        pay[col] = Util.ToString(pays[i][col]);
+                    }
+                    if (Util.ToString(pay["PAY_UPD_DT"]) == "") pay["PAY_UPD_DT"] = nowDt;
+                    if (Util.ToString(pay["PAY_CANCEL_YN"]) == "") pay["PAY_CANCEL_YN"] = "N";
+                    payRows.Add(pay);
+                }
+
+                // 같은 주문번호/순번의 재전송(8020 등)은 갱신
+                return DbManager.Instance.SetDataTable("TBO_ODHDR_T", Util.JarrayToDataTable(new JArray(hdr)), out errMsg, SetDataTableModes.InsertOrUpdate, "ORDER_NO", "ORDER_SEQ")
+                    && DbManager.Instance.SetDataTable("TBO_ODDTL_T", Util.JarrayToDataTable(dtls), out errMsg, SetDataTableModes.InsertOrUpdate, "ORDER_NO", "ORDER_SEQ", "ITEM_SEQ")
+                    && DbManager.Instance.SetDataTable("TBO_ODSET_T", Util.JarrayToDataTable(sets), out errMsg, SetDataTableModes.InsertOrUpdate, "ORDER_NO", "ORDER_SEQ", "ITEM_SEQ", "SET_SEQ")
+                    && DbManager.Instance.SetDataTable("TBO_ODPAY_T", Util.JarrayToDataTable(payRows), out errMsg, SetDataTableModes.InsertOrUpdate, "ORDER_NO", "ORDER_SEQ", "PAY_SEQ");
+            }
+            catch (Exception ex)
+            {
+                errMsg = ex.Message;
+                LogManager.Instance.Write(ex.Message, LogOption.File, LogLevel.Error, Tag);
+                return false;
+            }
+        }
+
+        #endregion
     }
 }

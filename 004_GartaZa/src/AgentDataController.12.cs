@@ -13,10 +13,8 @@ using GartaZa.data.model.ToTablet;
 
 namespace GartaZa
 {
-    public class AgentDataController : ServerController
+    public partial class AgentDataController : ServerController
     {
-        private readonly AgentController _agentController;
-
         #region Ticket 차수 정보 조회
 
         /// <summary>
@@ -774,6 +772,62 @@ namespace GartaZa
             }
 
             return Util.JsonParse(JsonConvert.SerializeObject(resObj));
+        }
+
+        /// <summary>
+        /// 재고관리 설정 변경 (N730 → N731): 받은 항목만 TBO_STOCK_T 에 저장하고, 초기화 타이머 재설정 후 태블릿 갱신
+        /// </summary>
+        private JObject SetStockEnvInfo(string data)
+        {
+            var resObj = new ChangeStockEnvInfo_Res();
+
+            try
+            {
+                var req = JsonConvert.DeserializeObject<ChangeStockEnvInfo_Req>(data);
+                var envVals = new Dictionary<string, string> { { "INIT_TYPE", req.INIT_TYPE }, { "RESET_TIME", req.RESET_TIME }, { "CUR_QTY_DISP_YN", req.CUR_QTY_DISP_YN } };
+                foreach (var envVal in envVals.Where(x => x.Value != null))
+                {
+                    if (!DbManager.Instance.UpdateStockSetEnvVal(envVal.Key, envVal.Value, out string errMsg))
+                    {
+                        resObj.ERROR_CD = "EN201";
+                        resObj.ERROR_MSG = errMsg;
+                        return Util.JsonParse(JsonConvert.SerializeObject(resObj));
+                    }
+                }
+
+                // 변경된 초기화 시간(RESET_TIME)으로 타이머 재설정
+                if (AppConfig.ShopEnv.UseStockMgr != "0")
+                {
+                    SetTimerStockMgr();
+                }
+                RefreshProduct();
+            }
+            catch (Exception e)
+            {
+                resObj.ERROR_CD = "EN999";
+                resObj.ERROR_MSG = e.Message;
+                LogManager.Instance.Write(e.Message, LogOption.File, LogLevel.Error, Tag);
+            }
+
+            return Util.JsonParse(JsonConvert.SerializeObject(resObj));
+        }
+
+        /// <summary>
+        /// 재고수량 초기화 (N740 → N741): INIT_TYPE 에 따라 현재 재고 초기화 후 태블릿 갱신
+        /// </summary>
+        private JObject InitStockCurQty()
+        {
+            var res = new JObject { { "VERSION", "0010" }, { "WORK_CD", "N741" }, { "ERROR_CD", "E0000" }, { "ERROR_MSG", "" } };
+
+            if (!ResetStockQty())
+            {
+                res["ERROR_CD"] = "EN201";
+                res["ERROR_MSG"] = "재고수량 초기화 실패";
+                return res;
+            }
+
+            RefreshProduct();
+            return res;
         }
 
         #endregion

@@ -1,5 +1,4 @@
 using Nice.Com;
-using MetaPlus;
 using GartaZa.data.model.FromTablet;
 using Newtonsoft.Json;
 using System;
@@ -7,7 +6,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using WarmUp;
 using Newtonsoft.Json.Linq;
 
 namespace GartaZa
@@ -79,7 +77,7 @@ namespace GartaZa
                                                     ORDER BY   INDEX_NO ASC");
 
                         DataTable dtTableLArr;
-                        if (Nice.Com.DbManager.Instance.GetDataTable("", out dtTableLArr, out sErrMsg, "", "", strQuery) == false)
+                        if (DbManager.Instance.GetDataTable("", out dtTableLArr, out sErrMsg, "", "", strQuery) == false)
                         {
                             resJson["ERROR_CD"] = "EN101";
                             resJson["ERROR_MSG"] = sErrMsg;
@@ -115,7 +113,7 @@ namespace GartaZa
                                               ORDER BY   TU_LCLS_CD ASC, INDEX_NO ASC");
 
                         DataTable dtTableMArr;
-                        if (Nice.Com.DbManager.Instance.GetDataTable("", out dtTableMArr, out sErrMsg, "", "", strQuery) == false)
+                        if (DbManager.Instance.GetDataTable("", out dtTableMArr, out sErrMsg, "", "", strQuery) == false)
                         {
                             resJson["ERROR_CD"] = "EN101";
                             resJson["ERROR_MSG"] = sErrMsg;
@@ -215,7 +213,7 @@ namespace GartaZa
                                  A.TU_LCLS_CD ASC, A.TU_MCLS_CD ASC, A.INDEX_NO ASC";
 
                         DataTable dtTableArr;
-                        if (Nice.Com.DbManager.Instance.GetDataTable("", out dtTableArr, out sErrMsg, "", "", strQuery) == false)
+                        if (DbManager.Instance.GetDataTable("", out dtTableArr, out sErrMsg, "", "", strQuery) == false)
                         {
                             resJson["ERROR_CD"] = "EN101";
                             resJson["ERROR_MSG"] = sErrMsg;
@@ -375,7 +373,7 @@ namespace GartaZa
                                     AND A.TO_CLS_CD = C.COM_CD 
                                     AND C.USE_YN = 'Y'";
                         DataTable dtTableProd;
-                        if (Nice.Com.DbManager.Instance.GetDataTable("", out dtTableProd, out sErrMsg, "", "", strQuery) == false)
+                        if (DbManager.Instance.GetDataTable("", out dtTableProd, out sErrMsg, "", "", strQuery) == false)
                         {
                             resJson["ERROR_CD"] = "EN101";
                             resJson["ERROR_MSG"] = sErrMsg;
@@ -574,7 +572,7 @@ namespace GartaZa
                                     ORDER BY GROUP_NO ASC, SEQ ASC
                             ";
                             DataTable dtSdsCdArr;
-                            if (Nice.Com.DbManager.Instance.GetDataTable("", out dtSdsCdArr, out sErrMsg, "", "", strQuery) == false)
+                            if (DbManager.Instance.GetDataTable("", out dtSdsCdArr, out sErrMsg, "", "", strQuery) == false)
                             {
                                 resJson["ERROR_CD"] = "EN101";
                                 resJson["ERROR_MSG"] = sErrMsg;
@@ -647,7 +645,7 @@ namespace GartaZa
                                     LEFT OUTER JOIN TBO_GUIDEMSG_T E ON SUBSTRING(A.PROD_CD, 4, INSTR(A.PROD_CD, '%') - 4) = E.PROD_CD
                                     ORDER BY GROUP_NO ASC, SEQ ASC";
                             DataTable dtSdsCdArr;
-                            if (Nice.Com.DbManager.Instance.GetDataTable("", out dtSdsCdArr, out sErrMsg, "", "", strQuery) == false)
+                            if (DbManager.Instance.GetDataTable("", out dtSdsCdArr, out sErrMsg, "", "", strQuery) == false)
                             {
                                 resJson["ERROR_CD"] = "EN101";
                                 resJson["ERROR_MSG"] = sErrMsg;
@@ -840,6 +838,50 @@ namespace GartaZa
                     return Util.JsonParse(JsonConvert.SerializeObject(p));
                 }
             }
+        }
+
+        /// <summary>
+        /// 다국어 설정 조회 (N170 → N171): 요청한 NATION_CD(없으면 전체)의 다국어명(SCD_TOMLD_T) 목록
+        /// </summary>
+        private JObject SetMultLang(string data)
+        {
+            JObject res = new JObject
+            {
+                { "VERSION", "0010" }, { "WORK_CD", "N171" }, { "ERROR_CD", "E0000" }, { "ERROR_MSG", "" },
+                { "MULTILANG_CNT", 0 }, { "MULTILANG_LIST", new JArray() }
+            };
+
+            try
+            {
+                string query = @"SELECT NATION_CD, TO_CLS_CD, TO_CLS_DTL_CD, MULTILANG_NM_UNICODE AS MULTILANG_NM
+                                 FROM SCD_TOMLD_T
+                                 WHERE (@NATION_CD = '' OR NATION_CD = @NATION_CD) AND COALESCE(USE_YN, 'Y') != 'N'
+                                 ORDER BY NATION_CD, TO_CLS_CD, TO_CLS_DTL_CD";
+                if (!DbManager.Instance.GetParamDataTable(query, out DataTable dt, out string errMsg, new[] { "NATION_CD" }, DataProvider.GetValue(data, "NATION_CD")))
+                {
+                    res["ERROR_CD"] = "EN101";
+                    res["ERROR_MSG"] = errMsg;
+                    return res;
+                }
+
+                // 유니코드 다국어명 변환 (CreateProdTotalData 와 같은 방식)
+                foreach (DataRow row in dt.Rows)
+                {
+                    row["MULTILANG_NM"] = AppUtil.ConvertMultiLanguage(row["MULTILANG_NM"]);
+                }
+
+                JArray list = Util.DataTableToJarray(dt);
+                res["MULTILANG_CNT"] = list.Count;
+                res["MULTILANG_LIST"] = list;
+            }
+            catch (Exception e)
+            {
+                LogManager.Instance.Write(e.Message, LogOption.File, LogLevel.Error, Tag);
+                res["ERROR_CD"] = "EN999";
+                res["ERROR_MSG"] = e.Message;
+            }
+
+            return res;
         }
     }
 }

@@ -439,6 +439,78 @@ namespace GartaZa
             return res;
         }
 
+        /// <summary>
+        /// 호출서비스 마스터 조회 (N300 → N301): 사용중인 호출서비스(SCD_CLSVC_T) 목록
+        /// </summary>
+        private JObject SetCallSvc(string data)
+        {
+            JObject res = new JObject
+            {
+                { "VERSION", "0010" }, { "WORK_CD", "N301" }, { "ERROR_CD", "E0000" }, { "ERROR_MSG", "" },
+                { "CALL_SVC_CNT", 0 }, { "CALL_SVC_LIST", new JArray() }
+            };
+
+            string query = @"SELECT CALL_SVC_CD, CALL_SVC_NM, CAST(CALL_SVC_UPRC AS INTEGER) AS CALL_SVC_UPRC, CAST(SVC_MAX_QTY AS INTEGER) AS SVC_MAX_QTY,
+                                    USE_YN, CALL_SVC_TYPE_CD, PROD_CD, DEFAULT_YN
+                             FROM SCD_CLSVC_T WHERE USE_YN = 'Y' ORDER BY CALL_SVC_CD";
+            if (!DbManager.Instance.GetDataTable(out DataTable dt, out string errMsg, "", "", query))
+            {
+                res["ERROR_CD"] = "EN101";
+                res["ERROR_MSG"] = errMsg;
+                return res;
+            }
+
+            JArray list = Util.DataTableToJarray(dt);
+            res["CALL_SVC_CNT"] = list.Count;
+            res["CALL_SVC_LIST"] = list;
+            return res;
+        }
+
+        /// <summary>
+        /// 호출서비스 메시지 리스트 조회 (N210 → N211): 호출서비스(SCD_CLSVC_T)를 메시지 코드/명칭으로 전달
+        /// </summary>
+        private string GetCallMsgList(string data)
+        {
+            CallMsgInfo_Res res = new CallMsgInfo_Res();
+            string query = @"SELECT CALL_SVC_CD AS CALL_MSG_CD, CALL_SVC_NM AS CALL_MSG_NM, COALESCE(USE_YN, 'Y') AS USE_YN, COALESCE(DEFAULT_YN, 'N') AS DEFAULT_YN
+                             FROM SCD_CLSVC_T ORDER BY CALL_SVC_CD";
+            if (!DbManager.Instance.GetDataTable(out DataTable dt, out string errMsg, "", "", query))
+            {
+                res.ERROR_CD = "EN101";
+                res.ERROR_MSG = errMsg;
+            }
+            else
+            {
+                res.CALL_MSG_LIST = JsonConvert.DeserializeObject<System.Collections.Generic.List<CALLMSGLIST>>(JsonConvert.SerializeObject(dt));
+                res.CALL_MSG_CNT = res.CALL_MSG_LIST.Count;
+            }
+
+            return JsonConvert.SerializeObject(res);
+        }
+
+        /// <summary>
+        /// 호출서비스 메시지 수신 (N220), 테이블 단말에게 전송 (N221 푸시, 테이블 단말은 TBL_NO 로 판단) 후 N221 응답
+        /// </summary>
+        private string ReqCallMsgToTablet(string data)
+        {
+            JObject res = new JObject { { "VERSION", "0010" }, { "WORK_CD", "N221" }, { "ERROR_CD", "E0000" }, { "ERROR_MSG", "" } };
+            try
+            {
+                SendCallMsg_Req callMsg = JsonConvert.DeserializeObject<SendCallMsg_Req>(data);
+                callMsg.WORK_CD = "N221";
+                callMsg.CALL_MSG_CNT = callMsg.CALL_MSG_LIST.Count;
+                _agentController?.SendToTablet("N221", JsonConvert.SerializeObject(callMsg));
+            }
+            catch (Exception ex)
+            {
+                res["ERROR_CD"] = "EN999";
+                res["ERROR_MSG"] = ex.Message;
+                LogManager.Instance.Write(ex.Message, LogOption.File, LogLevel.Error, Tag);
+            }
+
+            return res.ToString();
+        }
+
         private JObject ChangeProdInfo(string data)
         {
             // The lock serializes product changes, so the product, sold-out and guide-message

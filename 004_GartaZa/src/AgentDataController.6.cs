@@ -5,13 +5,10 @@ using System.Data.OleDb;
 using System.IO;
 
 using Nice.Com;
-using Nice.Com.Enum;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using GartaZa.packet;
-using GartaZa.websocket;
 using GartaZa.data.model;
 
 namespace GartaZa

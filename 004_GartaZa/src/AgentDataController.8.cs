@@ -8,13 +8,9 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Nice.Com;
 using GartaZa.data;
-using okPOS.ClientLib;
 using GartaZa.data.model.FromTablet;
-using Nice.Core.General.Orders;
-using Nice.Core.General.Service.Order;
 using System.Collections.Concurrent;
 using GartaZa.data.model.ToTablet;
-using Nice.Core.General.Util;
 using GartaZa.data.model.Robot;
 
 namespace GartaZa
@@ -247,7 +243,7 @@ namespace GartaZa
                 {
                     ServiceManager.Instance.AgentDataController.SetTimerStockMgr(true);
                 });
-                AddTimerTimeSale("0000", timer1);
+                AddTimerStockMgr("0000", timer1);
 
                 DateTime now   = DateTime.Now;
                 var day_of_week      = now.DayOfWeek;
@@ -695,7 +691,7 @@ namespace GartaZa
                                     //push tablet
                                     _agentController?.SendToTablet("N920", sJson_alarm);
 
-                                    // Takes up to CNT_POI pending CALL commands, oldest SEQ first.
+                                    // Takes up to CNT_POI pending CALL and GO_TRAY_RETURN (R300) commands, oldest SEQ first.
                                     // A table with no SCD_SVTBL_T row has an empty TABLE_POI after
                                     // the left join.
                                     var query = String.Format(@"--그릇 회수 호출용 쿼리
@@ -709,7 +705,7 @@ namespace GartaZa
                                                                         AND  CMD.TABLE_CD = POI.TABLE_CD
                                             WHERE   
                                                     CMD.SHOP_CD = '{0}' AND
-                                                    CMD.CMD = '{1}' AND
+                                                    CMD.CMD IN ('{1}', 'GO_TRAY_RETURN') AND
                                                     CMD.DONE = 'N'
                                             ORDER BY
                                                     CMD.SEQ
@@ -846,15 +842,6 @@ namespace GartaZa
                 return false;
             }
             return true;
-        }
-
-        /// <summary>
-        /// Doubles single quotes so values fit inside '...' SQL literals, for example O'Neil
-        /// becomes O''Neil. Null returns null.
-        /// </summary>
-        private static string EscapeSqlValue(string value)
-        {
-            return value?.Replace("'", "''");
         }
     }
 }

@@ -1,5 +1,4 @@
 using Nice.Com;
-using GartaZa.data.model;
 using GartaZa.data.model.FromTablet;
 using GartaZa.data.model.Robot;
 using GartaZa.data.model.ToTablet;
@@ -751,7 +750,7 @@ namespace GartaZa
                     if (_posController.Request("", Text, out string resResult, out string resMsg))
                     {
                         MetaOrderInfo_Res dataAck = Newtonsoft.Json.JsonConvert.DeserializeObject<MetaOrderInfo_Res>(resResult);
-                        if (dataAck != null && dataAck.ERROR_CD == AckCode.E0000 && dataAck?.ITEM_CNT > 0)
+                        if (dataAck != null && dataAck.ERROR_CD == DataErrorCodes.SUCCESS && dataAck?.ITEM_CNT > 0)
                         {
                             int posCashOrderSeq = Nice.Com.Util.ToInt(dataAck.ITEM_INFO.FirstOrDefault().ITEM_ORDER_SEQ);
                             // A POS sequence of 0 is treated as "none yet" and gives 1; otherwise

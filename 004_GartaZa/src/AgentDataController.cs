@@ -1,7 +1,5 @@
 using Nice.Com;
 using Nice.Com.Net;
-using Nice.Com.Security;
-using GartaZa.data.model.FromPos;
 using GartaZa.data.model.FromTablet;
 using GartaZa.data.model.ToTablet;
 using GartaZa.form;
@@ -30,6 +28,8 @@ namespace GartaZa
         private readonly object _robotSyncObj = new object();
         private readonly object _tableClearObj = new object();
         private readonly object _prodChangeObj = new object();
+        private static readonly object g_prodSyncObj = new object();   // 상품정보(N190) 생성 동기화
+        private static readonly object _tabletInfoObj = new object();  // 태블릿 등록(N900) 동기화 (static CreateTabletInfo)
         private Dictionary<string, TableClearInfo> _dicTableClearInfo = new Dictionary<string, TableClearInfo>();
         private readonly Dictionary<string, JObject> _prodTotalDic = new Dictionary<string, JObject>();
         private FrmCallNotification _frmCallNotification = new FrmCallNotification();

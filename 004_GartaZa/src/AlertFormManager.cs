@@ -1,3 +1,4 @@
+using GartaZa.form;
 using System;
 using System.Windows.Forms;
 

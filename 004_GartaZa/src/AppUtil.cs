@@ -25,7 +25,7 @@ namespace GartaZa
                 if (str[i] == '%' && i + 2 < str.Length)
                 {
                     var utf8 = Util.HexStringToBytes(str.Substring(i + 1, 2));
-                    sb.Append(Util.BytesToString(utf8, Encoding.Latin1));
+                    sb.Append(Util.BytesToString(utf8, Encoding.GetEncoding(28591)));
                     i += 3;
                 }
                 else if (str[i] == '\\' && i + 4 < str.Length)

@@ -119,6 +119,35 @@ namespace GartaZa
         }
 
         /// <summary>
+        /// 파라메터 조회: 쿼리의 @이름(names)에 값(values)을 순서대로 문자열 파라메터로 전달
+        /// </summary>
+        /// <param name="qry">쿼리문.</param>
+        /// <param name="dataTable">데이터 셋.</param>
+        /// <param name="errMsg">오류 내역.</param>
+        /// <param name="names">파라메터 이름.</param>
+        /// <param name="values">파라메터 값.</param>
+        /// <returns></returns>
+        public bool GetParamDataTable(string qry, out DataTable dataTable, out string errMsg, string[] names, params object[] values)
+        {
+            dataTable = new DataTable();
+            errMsg = "";
+
+            using (DbHelper db = DbHelper.Create(_dbConn, IsDbTrans.NO))
+            {
+                db.Parameters.SetParam(names.Select(x => new DbParam(x, DbDataType.STRING)).ToArray());
+                db.Parameters.SetValue(values);
+                if (db.ExcuteQuery(qry, true) < 0)
+                {
+                    errMsg = db.ErrorMessage;
+                    return false;
+                }
+
+                dataTable = db.ResultDt.Copy();
+                return true;
+            }
+        }
+
+        /// <summary>
         /// 데이터 입력(인수에 수신한 데이터가 들어가 있고 기본정보는 입력된 상태 사용중)
         /// </summary>
         /// <param name="tname">테이블 명.</param>
@@ -127,7 +156,7 @@ namespace GartaZa
         /// <param name="mode">실행 방법.</param>
         /// <param name="keys">체크키.</param>
         /// <returns></returns>
-        public bool SetDataTable(string tname, DataTable dataTable, out string errMsg, SetDataTableModes mode = SetDataTableModes.Insert, string[] keys = null)
+        public bool SetDataTable(string tname, DataTable dataTable, out string errMsg, SetDataTableModes mode = SetDataTableModes.Insert, params string[] keys)
         {
             errMsg = "";
 
@@ -204,7 +233,7 @@ namespace GartaZa
         /// <param name="mode">실행 방법.</param>
         /// <param name="keys">체크키.</param>
         /// <returns></returns>
-        public bool SetDataTable(string tname, object objDataTable, out string errMsg, SetDataTableModes mode = SetDataTableModes.Insert, string[] keys = null)
+        public bool SetDataTable(string tname, object objDataTable, out string errMsg, SetDataTableModes mode = SetDataTableModes.Insert, params string[] keys)
         {
             try
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using JalroFen;
 namespace GartaZa
 {
     /// <summary>
@@ -46,6 +45,7 @@ namespace GartaZa
                 // FrmCertification_FormClosing checks this value; without it, closing would end
                 // the process.
                 btnSave.DialogResult = DialogResult.OK;
+                this.DialogResult = DialogResult.OK;
                 AppConfig.Save();
                 this.Close();
                 #endregion

@@ -3,8 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 
-using JalroFen;
-
 namespace GartaZa
 {
     /// <summary>
@@ -56,6 +54,7 @@ namespace GartaZa
                 // FrmLogin_FormClosing checks this value; without it, closing would exit the
                 // application.
                 btnLogin.DialogResult = DialogResult.OK;
+                this.DialogResult = DialogResult.OK;
                 this.Close();
             }
         }
@@ -132,6 +131,7 @@ namespace GartaZa
                 , MessageBoxButtons.OKCancel) == DialogResult.OK)
             {
                 btnLogin.DialogResult = DialogResult.OK;
+                this.DialogResult = DialogResult.OK;
                 this.Close();
             }
             // Close does not end this handler, so the test POS type is stored after the form

@@ -1,4 +1,3 @@
-using GartaZa.Tables;
 using System;
 
 namespace GartaZa

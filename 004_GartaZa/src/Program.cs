@@ -1,8 +1,5 @@
-using Nice.Com;
-using PlusOrderAgent.Util;
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -40,7 +37,6 @@ namespace GartaZa
             Application.ThreadException += new ThreadExceptionEventHandler(PlusOrderAgent_ThreadException);
             dom.UnhandledException += new UnhandledExceptionEventHandler(PlusOrderAgent_UnhandledException);
 
-            Application.SetHighDpiMode(HighDpiMode.SystemAware);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
@@ -69,7 +65,7 @@ namespace GartaZa
                 Exception ex = e.Exception;
                 // Writes to file only, because first-chance exceptions also fire for ones that are
                 // caught later.
-                LogManager.Instance.Write(string.Format("[FirstChanceException 발생] ==> {0} : {1}", ex.StackTrace.ToString(), ex.Message), Nice.Com.LogOption.File, TAG);
+                LogManager.Instance.Write(string.Format("[FirstChanceException 발생] ==> {0} : {1}", ex.StackTrace.ToString(), ex.Message), LogOption.File, TAG);
             }
         }
 

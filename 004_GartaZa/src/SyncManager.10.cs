@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Nice.Com;
-using Nice.Com.Protocol;
-using Nice.Data.SqlClient;
 using GartaZa.data.model.Asp;
 using GartaZa.data.model.DataTable;
 using GartaZa.data.model.Pos;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Timers;
 using Nice.Com;
-using Nice.Com.Coment;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

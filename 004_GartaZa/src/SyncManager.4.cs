@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Nice.Com;
-using Nice.Core;
-using Nice.Database.Model;
-using Nice.Print;
-using GartaZa.Controller;
 using Newtonsoft.Json.Linq;
 
 namespace GartaZa

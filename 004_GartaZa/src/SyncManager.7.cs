@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using Nice.Com;
 using Nice.Com.Net;
-using Nice.Com.Security;
 
 namespace GartaZa
 {

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using GartaZa.data.model.Asp;
 using GartaZa.data.model.DataTable;
-using GartaZa.data.model.OkPos;
 using GartaZa.data.model.Pos;
 using System;
 using System.Collections.Generic;
@@ -544,10 +543,10 @@ namespace GartaZa
                 // DISTINCT over FLOOR and FLOOR_NM gives one group for each floor. A floor stored
                 // under two names becomes two groups with the same code.
                 string sql = string.Format(@"SELECT DISTINCT FLOOR, FLOOR_NM FROM {0}"
-                                           , DbManager.TableName.TBO_TABLE_T.ToString ());
+                                           , define.AgentDefine.DbTableName.TBO_TABLE_T.ToString ());
                 if (!DbManager.Instance.GetDataTable(out DataTable dataTable, out msg, "", "", sql))
                 {
-                    LogManager.Instance.Write(string.Format("테이블스키마[{0}] 조회 오류!!: " + msg, DbManager.TableName.TBO_TABLE_T.ToString())
+                    LogManager.Instance.Write(string.Format("테이블스키마[{0}] 조회 오류!!: " + msg, define.AgentDefine.DbTableName.TBO_TABLE_T.ToString())
                         , LogLevel.Error, TAG);
                     return false;
                 }
@@ -593,9 +592,9 @@ namespace GartaZa
             try
             {
                 string msg = string.Empty;
-                if (!DbManager.Instance.GetDataTable(DbManager.TableName.TBO_TABLE_T.ToString (), out DataTable dataTable, out msg, "", "", ""))
+                if (!DbManager.Instance.GetDataTable(define.AgentDefine.DbTableName.TBO_TABLE_T.ToString (), out DataTable dataTable, out msg, "", "", ""))
                 {
-                    LogManager.Instance.Write(string.Format("테이블스키마[{0}] 조회 오류!!: " + msg, DbManager.TableName.TBO_TABLE_T.ToString ())
+                    LogManager.Instance.Write(string.Format("테이블스키마[{0}] 조회 오류!!: " + msg, define.AgentDefine.DbTableName.TBO_TABLE_T.ToString ())
                         , LogLevel.Error, TAG);
                     return false;
                 }
@@ -844,7 +843,7 @@ namespace GartaZa
 
                 // The current product rows are read before anything is replaced, so that the
                 // local-only fields can be carried over in the merge below.
-                if (!DbManager.Instance.GetDataTable(DbManager.TableName.SCD_PRODM_T.ToString(), out DataTable dt, out string msg, "", "", ""))
+                if (!DbManager.Instance.GetDataTable(define.AgentDefine.DbTableName.SCD_PRODM_T.ToString(), out DataTable dt, out string msg, "", "", ""))
                 {
                     LogManager.Instance.Write("기존 상품 DB 조회 오류!!: " + msg, LogLevel.Error, TAG);
                     return false;

@@ -1,10 +1,7 @@
 using Newtonsoft.Json.Linq;
 using Nice.Com;
-using Nice.Com.Interface;
-using Nice.Com.Json.Tablet;
 using GartaZa.data.model.FromTablet;
 using GartaZa.data.model.ToTablet;
-using GartaZa.service;
 using System;
 using System.Collections.Generic;
 using System.Data;

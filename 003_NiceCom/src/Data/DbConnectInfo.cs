@@ -23,6 +23,10 @@ namespace Nice.Com.Data
             _password = password;
         }
 
+        public DbConnectInfo(DBMSType dbType, string dataSource) : this(dbType, dataSource, "", "", "", "")
+        {
+        }
+
         /// <summary>
         /// Returns empty text for any DBMS type other than MsSql or SQLite.
         /// </summary>

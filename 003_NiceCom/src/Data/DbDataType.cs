@@ -72,7 +72,20 @@ public enum DbDataType {
     SQLite_StringFixedLength = (int)System.Data.DbType.StringFixedLength,
     SQLite_Xml = (int)System.Data.DbType.Xml,
     SQLite_DateTime2 = (int)System.Data.DbType.DateTime2,
-    SQLite_DateTimeOffset = (int)System.Data.DbType.DateTimeOffset
+    SQLite_DateTimeOffset = (int)System.Data.DbType.DateTimeOffset,
+
+    /// <summary>
+    /// 호출부에서 쓰는 짧은 이름: SQLite_ 값(DbType)과 같다.
+    /// </summary>
+    STRING = SQLite_String,
+    TEXT = SQLite_String,
+    INT = SQLite_Int32,
+    Int16 = SQLite_Int16,
+    Int32 = SQLite_Int32,
+    Int64 = SQLite_Int64,
+    Decimal = SQLite_Decimal,
+    Single = SQLite_Single,
+    Double = SQLite_Double
 }
 
 
@@ -81,7 +94,9 @@ public enum DbDataType {
 /// </summary>
 public enum IsDbTrans {
     No = 0,
-    Yes = 1
+    Yes = 1,
+    NO = No,
+    YES = Yes
 }
 
 

@@ -30,7 +30,7 @@ namespace Nice.Com.Data
         /// <param name="cInfo"></param>
         /// <param name="trs"></param>
         /// <returns></returns>
-        public static DbHelper Create(DbConnectInfo cInfo, IsDbTrans trs)
+        public static DbHelper Create(DbConnectInfo cInfo, IsDbTrans trs = IsDbTrans.No)
         {
             DbHelper db;
 

@@ -124,7 +124,7 @@ namespace Nice.Com.Data
             {
                 // Only SQLiteException fills errCode. Other exceptions leave it unchanged and set
                 // only the message.
-                errCode = Util.ToInt(ex.ResultCode.ToString());
+                errCode = (int)ex.ResultCode;
                 errMsg = ex.Message;
             }
             catch (Exception ex)
@@ -199,7 +199,7 @@ namespace Nice.Com.Data
             }
             catch (SQLiteException ex)
             {
-                errCode = Util.ToInt(ex.ResultCode.ToString());
+                errCode = (int)ex.ResultCode;
                 errMsg = ex.Message;
             }
             catch(Exception ex)
@@ -256,7 +256,7 @@ namespace Nice.Com.Data
             }
             catch (SQLiteException ex)
             {
-                errCode = Util.ToInt(ex.ResultCode.ToString());
+                errCode = (int)ex.ResultCode;
                 errMsg = ex.Message;
             }
             catch (Exception ex)
@@ -328,7 +328,7 @@ namespace Nice.Com.Data
                 if (!bTrans)
                     Rollback();
 
-                errCode = Util.ToInt(ex.ResultCode.ToString());
+                errCode = (int)ex.ResultCode;
                 errMsg = ex.Message;
             }
             catch (Exception ex)
@@ -392,7 +392,7 @@ namespace Nice.Com.Data
             }
             catch (SQLiteException ex)
             {
-                errCode = Util.ToInt(ex.ResultCode.ToString());
+                errCode = (int)ex.ResultCode;
                 errMsg = ex.Message;
             }
             catch (Exception ex)

@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Linq;
+using System.Threading;
 
 namespace Nice.Com.Net
 {
@@ -31,6 +32,10 @@ namespace Nice.Com.Net
         private bool _disc        = false;
         private string _id        = "";
         private readonly int _bufSize = 4096;
+        /// <summary>
+        /// 완성된 첫 패킷 뒤에 함께 읽힌 바이트: 다음 수신의 앞부분이 된다.
+        /// </summary>
+        private byte[] _rest      = null;
         public event NcSockEventHandler OnSocketEvt;
         /// <summary>
         /// Winsock code for a timed-out operation, mapped to Code_Timeover so callers can tell a
@@ -38,6 +43,9 @@ namespace Nice.Com.Net
         /// </summary>
         private readonly int WSAETIMEDOUT = 10060;
 
+        public NcSockClient() : this(4096)
+        {
+        }
         public NcSockClient(int bufSize)
         {
             this._bufSize = bufSize;
@@ -130,7 +138,31 @@ namespace Nice.Com.Net
         /// </summary>
         public bool Receicve(int timeout, out byte[] rdata, out NcSockError err)
         {
-            return this.Receicve(null, timeout, out rdata, out err);
+            byte[] rest = this._rest;
+            this._rest = null;
+            if (rest != null && this._packet.Check(rest) == NcSockPacketCheckResult.Complete)
+            {
+                rdata = this.ParseFirst(rest);
+                err = new NcSockError();
+                return true;
+            }
+            return this.Receicve(rest, timeout, out rdata, out err);
+        }
+        /// <summary>
+        /// pdata 앞의 첫 패킷 내용을 돌려주고, 그 뒤 바이트는 _rest에 남긴다.
+        /// 첫 패킷 길이 = Check가 Complete를 주는 가장 짧은 앞부분 (Check는 길이가 모자라면 Continue).
+        /// </summary>
+        private byte[] ParseFirst(byte[] pdata)
+        {
+            int lo = 1, hi = pdata.Length;
+            while (lo < hi)
+            {
+                int mid = (lo + hi) / 2;
+                if (this._packet.Check(pdata.Take(mid).ToArray()) == NcSockPacketCheckResult.Complete) hi = mid;
+                else lo = mid + 1;
+            }
+            this._rest = (hi < pdata.Length) ? pdata.Skip(hi).ToArray() : null;
+            return this._packet.Parse(pdata.Take(hi).ToArray());
         }
         /// <summary>
         /// pdata holds bytes already read toward a packet and grows with every read until Check
@@ -163,7 +195,7 @@ namespace Nice.Com.Net
                             NcSockPacketCheckResult rs = this._packet.Check(pdata);
                             if (rs == NcSockPacketCheckResult.Complete)
                             {
-                                rdata = this._packet.Parse(pdata);
+                                rdata = this.ParseFirst(pdata);
                                 return true;
                             }
                             else if (rs == NcSockPacketCheckResult.Continue)
@@ -227,6 +259,14 @@ namespace Nice.Com.Net
             }
             try
             {
+                // 남은 바이트에 완성된 패킷이 있으면 읽지 않고 그 패킷을 Receive로 넘긴다.
+                byte[] rest = this._rest;
+                if (rest != null && this._packet.Check(rest) == NcSockPacketCheckResult.Complete)
+                {
+                    this._rest = null;
+                    ThreadPool.QueueUserWorkItem(x => RaiseEvent(this.OnSocketEvt, this, new NcSockEventArgs(NcSockEventType.Receive, this.ID, this.ParseFirst(rest), new NcSockError())));
+                    return true;
+                }
                 AsyncCallback cb = new AsyncCallback(ReceiveCallback);
                 this._socket.BeginReceive(this._buffer, 0, this._buffer.Length, SocketFlags.None, cb, this);
                 return true;
@@ -347,12 +387,13 @@ namespace Nice.Com.Net
                     if (client.Packet != null)
                     {
                         // Copies only the bytes of this read, since the rest of the buffer holds
-                        // older data.
-                        byte[] buffer = client.ReceiveBuffer.Take(rLen).ToArray();
+                        // older data, after the bytes left over from the previous packet.
+                        byte[] buffer = Util.Combine(client._rest, client.ReceiveBuffer.Take(rLen).ToArray());
+                        client._rest = null;
                         NcSockPacketCheckResult rs = client.Packet.Check(buffer);
                         if (rs == NcSockPacketCheckResult.Complete)
                         {
-                            data = client.Packet.Parse(buffer);
+                            data = client.ParseFirst(buffer);
                         }
                         else if (rs == NcSockPacketCheckResult.Continue)
                         {
@@ -364,7 +405,7 @@ namespace Nice.Com.Net
                             if (!client.Receicve(buffer, 0, out data, out err))
                             {
                                 var args = new NcSockEventArgs(NcSockEventType.Error, client.ID, null, err);
-                                client.OnSocketEvt?.Invoke(client, args);
+                                RaiseEvent(client.OnSocketEvt, client, args);
                                 return;
                             }
                             // rLen now decides whether the Receive event below fires, so a parsed
@@ -375,7 +416,7 @@ namespace Nice.Com.Net
                         {
                             var err = new NcSockError(NcSockErrorType.NcSock, NcSockErrorDefine.Code_Packet, NcSockErrorDefine.Msg_Packet);
                             var args = new NcSockEventArgs(NcSockEventType.Error, client.ID, null, err);
-                            client.OnSocketEvt?.Invoke(client, args);
+                            RaiseEvent(client.OnSocketEvt, client, args);
                             return;
                         }
                     }
@@ -390,7 +431,7 @@ namespace Nice.Com.Net
                     // The server removes the client when it receives this Dispose event.
                     var err = new NcSockError(NcSockErrorType.NcSock, NcSockErrorDefine.Code_Dispose, NcSockErrorDefine.Msg_Dispose);
                     var args = new NcSockEventArgs(NcSockEventType.Dispose, client.ID, null, err);
-                    client.OnSocketEvt?.Invoke(client, args);
+                    RaiseEvent(client.OnSocketEvt, client, args);
                 }
             }
             catch (SocketException wscEx)
@@ -399,7 +440,7 @@ namespace Nice.Com.Net
                 {
                     var err = new NcSockError(NcSockErrorType.WinSock, wscEx.ErrorCode, wscEx.Message);
                     var args = new NcSockEventArgs(NcSockEventType.Error, client.ID, null, err);
-                    client.OnSocketEvt?.Invoke(client, args);
+                    RaiseEvent(client.OnSocketEvt, client, args);
                 }
             }
             catch (Exception ex)
@@ -408,14 +449,14 @@ namespace Nice.Com.Net
                 {
                     var err = new NcSockError(NcSockErrorType.NcSock, NcSockErrorDefine.Code_Etc, ex.Message);
                     var args = new NcSockEventArgs(NcSockEventType.Error, client.ID, null, err);
-                    client.OnSocketEvt?.Invoke(client, args);
+                    RaiseEvent(client.OnSocketEvt, client, args);
                 }
             }
             // The Receive event is raised last, and this callback never starts another read. The
             // owner must call ReceicveAsync again, as the server does from its Receive handler.
             if( (client != null) && (rLen > 0) )
             {
-                client.OnSocketEvt?.Invoke(client, new NcSockEventArgs(NcSockEventType.Receive, client.ID, data, new NcSockError()));
+                RaiseEvent(client.OnSocketEvt, client, new NcSockEventArgs(NcSockEventType.Receive, client.ID, data, new NcSockError()));
             }
         }
         /// <summary>
@@ -431,7 +472,7 @@ namespace Nice.Com.Net
                     return;
                 }
                 client.Socket.EndSend(ar);
-                client.OnSocketEvt?.Invoke(client, new NcSockEventArgs(NcSockEventType.Send, client.ID, client.SendBuffer, new NcSockError()));
+                RaiseEvent(client.OnSocketEvt, client, new NcSockEventArgs(NcSockEventType.Send, client.ID, client.SendBuffer, new NcSockError()));
             }
             catch (SocketException wscEx)
             {
@@ -439,7 +480,7 @@ namespace Nice.Com.Net
                 {
                     var err = new NcSockError(NcSockErrorType.WinSock, wscEx.ErrorCode, wscEx.Message);
                     var args = new NcSockEventArgs(NcSockEventType.Error, client.ID, null, err);
-                    client.OnSocketEvt?.Invoke(client, args);
+                    RaiseEvent(client.OnSocketEvt, client, args);
                 }
             }
             catch (Exception ex)
@@ -448,9 +489,17 @@ namespace Nice.Com.Net
                 {
                     var err = new NcSockError(NcSockErrorType.NcSock, NcSockErrorDefine.Code_Etc, ex.Message);
                     var args = new NcSockEventArgs(NcSockEventType.Error, client.ID, null, err);
-                    client.OnSocketEvt?.Invoke(client, args);
+                    RaiseEvent(client.OnSocketEvt, client, args);
                 }
             }
+        }
+        /// <summary>
+        /// 이벤트 처리기의 예외는 여기서 버린다: I/O 스레드에서 새어 나가면 프로세스가 끝난다.
+        /// </summary>
+        internal static void RaiseEvent(NcSockEventHandler handler, object sender, NcSockEventArgs args)
+        {
+            try { handler?.Invoke(sender, args); }
+            catch { }
         }
         public Socket Socket { get { return this._socket; } }
         /// <summary>

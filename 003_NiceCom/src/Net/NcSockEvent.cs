@@ -22,6 +22,7 @@ public enum NcSockEventType {
     Error = 0,
     Accept = 1,
     Receive = 2,
+    Received = Receive,
     Send = 3,
     Dispose = 4,
     Listener = 5

@@ -188,11 +188,11 @@ namespace Nice.Com.Net
                 // Registered before the first read starts, so the first Receive event already
                 // reaches this server.
                 server.AddClient(client.ID, client);
-                server.OnSocketEvt?.Invoke(server, new NcSockEventArgs(NcSockEventType.Accept, client.ID, null, new NcSockError()));
+                NcSockClient.RaiseEvent(server.OnSocketEvt, server, new NcSockEventArgs(NcSockEventType.Accept, client.ID, null, new NcSockError()));
                 if (!client.ReceicveAsync(out NcSockError err))
                 {
                     server.RemoveClient(client.ID);
-                    server.OnSocketEvt?.Invoke(server, new NcSockEventArgs(NcSockEventType.Error, client.ID, null, err));
+                    NcSockClient.RaiseEvent(server.OnSocketEvt, server, new NcSockEventArgs(NcSockEventType.Error, client.ID, null, err));
                 }
             }
             catch (SocketException wscEx)
@@ -200,7 +200,7 @@ namespace Nice.Com.Net
                 if (server != null)
                 {
                     var err = new NcSockError(NcSockErrorType.WinSock, wscEx.ErrorCode, wscEx.Message);
-                    server.OnSocketEvt?.Invoke(server, new NcSockEventArgs(NcSockEventType.Error, client != null ? client.ID : "", null, err));
+                    NcSockClient.RaiseEvent(server.OnSocketEvt, server, new NcSockEventArgs(NcSockEventType.Error, client != null ? client.ID : "", null, err));
                 }
             }
             catch (Exception ex)
@@ -208,7 +208,7 @@ namespace Nice.Com.Net
                 if (server != null)
                 {
                     var err = new NcSockError(NcSockErrorType.NcSock, NcSockErrorDefine.Code_Etc, ex.Message);
-                    server.OnSocketEvt?.Invoke(server, new NcSockEventArgs(NcSockEventType.Error, client != null ? client.ID : "", null, err));
+                    NcSockClient.RaiseEvent(server.OnSocketEvt, server, new NcSockEventArgs(NcSockEventType.Error, client != null ? client.ID : "", null, err));
                 }
             }
 
@@ -226,7 +226,7 @@ namespace Nice.Com.Net
                 {
                     server.Stop();
                     var err = new NcSockError(NcSockErrorType.NcSock, NcSockErrorDefine.Code_Listener, ex.Message);
-                    server.OnSocketEvt?.Invoke(server, new NcSockEventArgs(NcSockEventType.Listener, "", null, err));
+                    NcSockClient.RaiseEvent(server.OnSocketEvt, server, new NcSockEventArgs(NcSockEventType.Listener, "", null, err));
                 }
             }
         }
@@ -243,7 +243,7 @@ namespace Nice.Com.Net
             {
                 this.RemoveClient(args.ClientID);
             }
-            this.OnSocketEvt?.Invoke(this, args);
+            NcSockClient.RaiseEvent(this.OnSocketEvt, this, args);
             if (args.EventType == NcSockEventType.Receive)
             {
                 NcSockClient client = null;
@@ -257,13 +257,13 @@ namespace Nice.Com.Net
                     if (!client.ReceicveAsync(out NcSockError err))
                     {
                         this.RemoveClient(client.ID);
-                        this.OnSocketEvt?.Invoke(this, new NcSockEventArgs(NcSockEventType.Error, client.ID, null, err));
+                        NcSockClient.RaiseEvent(this.OnSocketEvt, this, new NcSockEventArgs(NcSockEventType.Error, client.ID, null, err));
                     }
                 }
                 catch (Exception ex)
                 {
                     var err = new NcSockError(NcSockErrorType.NcSock, NcSockErrorDefine.Code_Etc, ex.Message);
-                    this.OnSocketEvt?.Invoke(this, new NcSockEventArgs(NcSockEventType.Error, client != null ? client.ID : "", null, err));
+                    NcSockClient.RaiseEvent(this.OnSocketEvt, this, new NcSockEventArgs(NcSockEventType.Error, client != null ? client.ID : "", null, err));
                 }
             }
         }

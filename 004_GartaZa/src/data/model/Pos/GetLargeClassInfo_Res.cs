@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+
+namespace GartaZa.data.model.Pos
+{
+    /// <summary>
+    /// 대분류 정보 응답
+    /// </summary>
+    public class GetLargeClassInfo_Res
+    {
+        public string VERSION { get; set; } = "";
+
+        public string WORK_CD { get; set; } = "";
+
+        public string ERROR_CD { get; set; } = "";
+
+        public string ERROR_MSG { get; set; } = "";
+
+        public int PROD_L1_CNT { get; set; }
+
+        public List<LargeClassInfo> PROD_L1_LIST { get; set; } = new List<LargeClassInfo>();
+    }
+
+    public class LargeClassInfo
+    {
+        public string PROD_L1_CD { get; set; } = "";
+
+        public string PROD_L1_NM { get; set; } = "";
+
+        public int SEQ { get; set; } = 0;
+
+        public string USE_YN { get; set; } = "";
+    }
+}

@@ -1,0 +1,130 @@
+using GartaZa;
+using Nice.Com.Data;
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using Xunit;
+
+namespace Agent.Tests
+{
+    /// <summary>
+    /// 동기화(A2): ASP 마스터/환경설정 → data.db3 + AppConfig, 이어서 POS 마스터 (stubs/Stubs 대역을 띄워서)
+    /// </summary>
+    [Collection("ServiceManager")]
+    public class SyncTests
+    {
+        [Fact]
+        public void Sync_MetaShop_FillsAspMastersSettingsAndPosTables()
+        {
+            Sync("S0001", "1", 20800, outDir =>
+            {
+                Assert.Equal(PosType.META, AppConfig.GetPosType());
+                Assert.Equal(27, Count("SELECT COUNT(*) FROM SCD_ENVPS_T WHERE SHOP_CD = 'S0001'"));
+                Assert.Equal(6, Count("SELECT COUNT(*) FROM TBO_TABLE_T"));
+                Assert.Equal(5, Count("SELECT COUNT(*) FROM SCD_PRODM_T WHERE SHOP_CD = 'S0001'"));
+            });
+        }
+
+        [Fact]
+        public void Sync_OkposShop_ThroughOkdc_FillsAspSettingsAndPagedPosTables()
+        {
+            Sync("S0002", "2", 20810, outDir =>
+            {
+                Assert.Equal(PosType.OKPOS, AppConfig.GetPosType());
+                Assert.Equal("OKCONN-0002", AppConfig.Shop.CONNKEY);
+                // 72 tables come in two pages of 70 (TOTAL_PAGE_COUNT 2)
+                Assert.Equal(72, Count("SELECT COUNT(*) FROM TBO_TABLE_T"));
+                Assert.Equal(27, Count("SELECT COUNT(*) FROM SCD_ENVPS_T WHERE SHOP_CD = 'S0002'"));
+            });
+        }
+
+        /// <summary>
+        /// Starts the stand-ins on port..port+1, points the agent at them, runs SyncManager.Sync for the shop (H02 of
+        /// the ASP data sets the POS type), checks, then puts the settings back.
+        /// </summary>
+        static void Sync(string shopCd, string posType, int port, Action<string> check)
+        {
+            string root = Root();
+            string outDir = Path.Combine(Path.GetTempPath(), "synctest_" + Guid.NewGuid().ToString("N"));
+            string agentDir = Path.GetDirectoryName(typeof(SyncManager).Assembly.Location);
+            // OKDC.dll → libOKDC.so (dllmap) is looked for beside the agent; never overwrite a loaded copy
+            string lib = Path.Combine(root, "stubs", "okdc", "libOKDC.so");
+            if (File.Exists(lib) && !File.Exists(Path.Combine(agentDir, "libOKDC.so")))
+                File.Copy(lib, Path.Combine(agentDir, "libOKDC.so"));
+            Environment.SetEnvironmentVariable("OKDC_PORT", (port + 1).ToString());
+
+            var stubs = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --asp {1} --pos {2} --robot 0 --drive 0 --data \"{3}\" --out \"{4}\"",
+                StubsExe(root), port, port + 1, Path.Combine(root, "stubs", "data"), outDir)) { UseShellExecute = false, RedirectStandardOutput = true });
+            string[] saved = { AppConfig.Network.AspServUrl, AppConfig.Network.PosServIp, AppConfig.Network.PosServPort, AppConfig.Shop.Code, AppConfig.Shop.PosNo, AppConfig.ShopEnv.PosType };
+            try
+            {
+                WaitPort(port + 1);
+                AppConfig.Network.AspServUrl = "http://127.0.0.1:" + port;
+                AppConfig.Network.PosServIp = "127.0.0.1";
+                AppConfig.Network.PosServPort = (port + 1).ToString();
+                AppConfig.Shop.Code = shopCd;
+                AppConfig.Shop.PosNo = "01";
+                AppConfig.ShopEnv.PosType = posType;
+                DbManager.Instance.UpdateScheme(out string err);
+                Exec("UPDATE RECV_SEQ_T SET LAST_SEQ = 0");
+
+                new SyncManager().Sync(false);
+                check(outDir);
+            }
+            finally
+            {
+                stubs.Kill();
+                AppConfig.Network.AspServUrl = saved[0];
+                AppConfig.Network.PosServIp = saved[1];
+                AppConfig.Network.PosServPort = saved[2];
+                AppConfig.Shop.Code = saved[3];
+                AppConfig.Shop.PosNo = saved[4];
+                AppConfig.ShopEnv.PosType = saved[5];
+                AppConfig.Save();
+            }
+        }
+
+        static string Root([CallerFilePath] string file = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
+        }
+
+        /// <summary>The newest built Stubs.exe: stubs/Stubs/bin/*/ or, with --artifacts-path, the sibling bin/Stubs/*/.</summary>
+        static string StubsExe(string root)
+        {
+            string here = Path.GetDirectoryName(typeof(SyncTests).Assembly.Location);
+            var dirs = new[] { Path.Combine(root, "stubs", "Stubs", "bin"), Path.Combine(here, "..", "..", "Stubs") }.Where(Directory.Exists);
+            return dirs.SelectMany(d => Directory.GetFiles(d, "Stubs.exe", SearchOption.AllDirectories))
+                       .OrderByDescending(File.GetLastWriteTimeUtc).First();
+        }
+
+        static void WaitPort(int port)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                try { using (new TcpClient("127.0.0.1", port)) return; }
+                catch (SocketException) { Thread.Sleep(100); }
+            }
+        }
+
+        static void Exec(string sql)
+        {
+            using (DbHelper db = DbHelper.Create(new DbConnectInfo(DBMSType.SQLite, "data.db3"), IsDbTrans.NO))
+                db.ExcuteNonQuery(sql);
+        }
+
+        static int Count(string sql)
+        {
+            using (DbHelper db = DbHelper.Create(new DbConnectInfo(DBMSType.SQLite, "data.db3"), IsDbTrans.NO))
+            {
+                db.ExcuteQuery(sql);
+                return Convert.ToInt32(db.ResultDt.Rows[0][0]);
+            }
+        }
+    }
+}
