@@ -47,6 +47,7 @@ namespace Agent.Tests
                 _outDir = Path.Combine(Path.GetTempPath(), "h6test_" + Guid.NewGuid().ToString("N"));
                 _stubs = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --asp 0 --pos 20601 --robot 20602 --drive 0 --data \"{1}\" --out \"{2}\"",
                     exe, Path.Combine(root, "stubs", "data"), _outDir)) { UseShellExecute = false, RedirectStandardOutput = true });
+                _stubs.BeginOutputReadLine();
                 AppDomain.CurrentDomain.ProcessExit += (s, e) => _stubs.Kill();
                 for (int i = 0; i < 100; i++)
                 {
