@@ -373,6 +373,7 @@ namespace GartaZa
                     if (reqTable.Columns["SET_YN"] == null)
                     {
                         reqTable.Columns.Add(new DataColumn("SET_YN", Type.GetType("System.String")));
+                        reqTable.Rows[0]["SET_YN"] = "";
                     }
                     for (int i = 0; i < reqTable.Rows.Count; i++)
                     {

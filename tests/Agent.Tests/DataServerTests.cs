@@ -48,7 +48,9 @@ namespace Agent.Tests
                 _stubs = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --asp 0 --pos 20601 --robot 20602 --drive 0 --data \"{1}\" --out \"{2}\"",
                     exe, Path.Combine(root, "stubs", "data"), _outDir)) { UseShellExecute = false, RedirectStandardOutput = true });
                 _stubs.BeginOutputReadLine();
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => _stubs.Kill();
+                EventHandler kill = (s, e) => { try { _stubs.Kill(); } catch (InvalidOperationException) { } };
+                AppDomain.CurrentDomain.ProcessExit += kill;
+                AppDomain.CurrentDomain.DomainUnload += kill;
                 for (int i = 0; i < 100; i++)
                 {
                     try { using (new TcpClient("127.0.0.1", 20602)) break; }

@@ -33,11 +33,12 @@ namespace Agent.Tests
             return (Form)typeof(AgentDataController).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
         }
 
-        // 팝업 UI 스레드가 처리할 때까지 기다림
+        // 폼을 만든 이 스레드의 메시지를 처리하며 BeginInvoke 작업을 기다림
         private static bool WaitVisible(Form form, bool visible)
         {
             for (int i = 0; i < 100 && form.Visible != visible; i++)
             {
+                Application.DoEvents();
                 Thread.Sleep(50);
             }
             return form.Visible == visible;

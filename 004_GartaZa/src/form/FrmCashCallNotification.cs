@@ -28,7 +28,7 @@ namespace GartaZa.form
         public bool isExit = false;
 
         /// <summary>
-        /// 확인 안 된 현금결제 요청과 그 시각 (팝업 UI 스레드에서만 사용).
+        /// 확인 안 된 현금결제 요청과 받은 시각 (UI 스레드에서만 사용).
         /// </summary>
         private readonly List<Tuple<CallService_Res, string>> _callList = new List<Tuple<CallService_Res, string>>();
 
@@ -39,6 +39,8 @@ namespace GartaZa.form
         public FrmCashCallNotification()
         {
             InitializeComponent();
+            // 핸들을 만든 스레드(에이전트를 시작한 UI 스레드)에서 BeginInvoke 작업이 실행됨.
+            IntPtr handle = Handle;
         }
 
         #endregion 생성자
@@ -46,12 +48,12 @@ namespace GartaZa.form
         #region 메서드
 
         /// <summary>
-        /// 요청을 추가하고 팝업을 보여줌 (소켓 스레드에서 호출, 기다리지 않음).
+        /// 요청을 추가하고 팝업을 보여줌 (소켓 스레드에서 호출됨).
         /// </summary>
         public void ShowForm(CallService_Res callService_Res)
         {
-            string dateTime = PopupThread.GetDateTimeText(callService_Res);
-            PopupThread.Post(() =>
+            string dateTime = DateTime.Now.ToString("yyyy년 MM월 dd일 tt hh시 mm분 ss초");
+            BeginUi(() =>
             {
                 _callList.Add(Tuple.Create(callService_Res, dateTime));
                 ShowFirst();
@@ -64,11 +66,26 @@ namespace GartaZa.form
         /// </summary>
         public void CloseForm(string uuid)
         {
-            PopupThread.Post(() =>
+            BeginUi(() =>
             {
                 _callList.RemoveAll(t => t.Item1.UUID == uuid);
                 ShowFirst();
             });
+        }
+
+        /// <summary>
+        /// UI 스레드에서 실행하도록 넘기고 기다리지 않음.
+        /// </summary>
+        private void BeginUi(Action action)
+        {
+            try
+            {
+                BeginInvoke(action);
+            }
+            catch (Exception e)
+            {
+                LogManager.Instance.Write(e.Message, LogOption.File, LogLevel.Error, TAG);
+            }
         }
 
         /// <summary>
