@@ -33,7 +33,7 @@ namespace Agent.Tests
 
         private static Process _stubs;
         private static string _outDir;
-        private readonly string[] _saved = { AppConfig.Network.PosServIp, AppConfig.Network.PosServPort, AppConfig.Shop.Code, AppConfig.Shop.PosNo, AppConfig.ShopEnv.PosType, AppConfig.ShopEnv.UseStockMgr };
+        private readonly string[] _saved = { AppConfig.Network.PosServIp, AppConfig.Network.PosServPort, AppConfig.Shop.Code, AppConfig.Shop.PosNo, AppConfig.ShopEnv.PosType, AppConfig.ShopEnv.UseStockMgr, AppConfig.Network.AgentControlPort, AppConfig.RobotEnv.ROBOT_SVR };
 
         public DataServerTests()
         {
@@ -73,6 +73,8 @@ namespace Agent.Tests
             AppConfig.Shop.PosNo = _saved[3];
             AppConfig.ShopEnv.PosType = _saved[4];
             AppConfig.ShopEnv.UseStockMgr = _saved[5];
+            AppConfig.Network.AgentControlPort = _saved[6];
+            AppConfig.RobotEnv.ROBOT_SVR = _saved[7];
         }
 
         private static string SrcDir([CallerFilePath] string file = "") { return Path.GetDirectoryName(file); }
@@ -95,16 +97,18 @@ namespace Agent.Tests
         }
 
         [Fact]
-        public void N000_N170_TabletSetupGetsEnvironmentAndLanguages()
+        public void N900_N000_N170_TabletSetupRegistersAndGetsEnvironmentAndLanguages()
         {
             Exec("INSERT OR REPLACE INTO SCD_ENVPS_T(SHOP_CD, POS_NO, ENV_SET_CD, ENV_SET_VAL) VALUES('H6SHOP', '01', 'H02', '1')");
             Exec("INSERT OR REPLACE INTO SCD_TOMLD_T(SHOP_CD, NATION_CD, TO_CLS_CD, TO_CLS_DTL_CD, MULTILANG_NM_UNICODE, USE_YN) VALUES('H6SHOP', 'en', '98', 'H6P1', 'Noodle', 'Y')");
             var ctl = new Ctl(null);
 
+            JObject reg = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N900\",\"TBL_NO\":\"H6T9\",\"TABLET_ID\":\"TAB-H6\",\"TABLET_IP\":\"127.0.0.1\",\"TABLET_APP_VER\":\"1.0\",\"TABLET_TYPE\":\"0\"}");
             JObject env = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N000\"}");
             JObject lang = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N170\",\"NATION_CD\":\"en\"}");
             JObject none = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N170\",\"NATION_CD\":\"xx\"}");
 
+            Assert.Equal("E0000", (string)reg["ERROR_CD"]);
             Assert.Equal("N001", (string)env["WORK_CD"]);
             Assert.Contains(env["ENV_LIST"], e => (string)e["ENV_SET_CD"] == "H02" && (string)e["ENV_SET_VAL"] == "1");
             Assert.Contains(lang["MULTILANG_LIST"], e => (string)e["TO_CLS_DTL_CD"] == "H6P1" && (string)e["MULTILANG_NM"] == "Noodle");
