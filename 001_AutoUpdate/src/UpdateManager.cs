@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 using System.Web.Script.Serialization;
 using System.Windows.Forms;
+using Nice.Com;
 
 namespace AutoUpdate
 {
@@ -40,15 +41,9 @@ namespace AutoUpdate
 
             try
             {
-                HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
-                req.Timeout = 10000;
-
-                string json;
-                using (WebResponse res = req.GetResponse())
-                using (StreamReader sr = new StreamReader(res.GetResponseStream(), Encoding.UTF8))
-                {
-                    json = sr.ReadToEnd();
-                }
+                string json = HttpClient.GetRequest(url, "", Encoding.UTF8, 10000, out string err);
+                if (err != "")
+                    throw new Exception(err);
 
                 UpdateInfo info = new JavaScriptSerializer().Deserialize<UpdateInfo>(json);
 
@@ -179,21 +174,9 @@ namespace AutoUpdate
                     string dest = Path.Combine(mainPath, rel);
                     Directory.CreateDirectory(Path.GetDirectoryName(dest));
 
-                    // 실행 중이던 파일이 잠겨 있을 수 있으므로 잠시 재시도함.
-                    for (int i = 0; ; i++)
-                    {
-                        try
-                        {
-                            // 덮어쓰지 않고 지운 뒤 복사함. (Mono 는 로드된 어셈블리를 매핑하고 있음)
-                            File.Delete(dest);
-                            File.Copy(src, dest);
-                            break;
-                        }
-                        catch (Exception ex) when (i < 10 && (ex is IOException || ex is UnauthorizedAccessException))
-                        {
-                            Thread.Sleep(500);
-                        }
-                    }
+                    // 덮어쓰지 않고 지운 뒤 복사함. (Mono 는 로드된 어셈블리를 매핑하고 있음)
+                    File.Delete(dest);
+                    File.Copy(src, dest);
                 }
             }
             catch (Exception ex)

@@ -693,7 +693,7 @@ namespace Nice.Com
         public static byte[] ResizeBytes(int length, byte[] src)
         {
             byte[] rtn = new byte[length];
-            Buffer.BlockCopy(src, 0, rtn, 0, Math.Min(length, src.Length));
+            Buffer.BlockCopy(src, 0, rtn, 0, length);
             return rtn;
         }
 

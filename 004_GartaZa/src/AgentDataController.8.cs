@@ -233,7 +233,7 @@ namespace GartaZa
         {
             try
             {
-                // Replaces the old timer list with a new empty one before new timers are added.
+                // Disposes the old timers and starts a new empty list before new timers are added.
                 ClearTimerResetStockTime();
 
                 System.Threading.Timer timer1 = null;
@@ -506,11 +506,12 @@ namespace GartaZa
         }
 
         /// <summary>
-        /// Swaps in new lists instead of clearing the old ones. Timers already created are not
-        /// disposed here.
+        /// Disposes the timers already created and swaps in new lists, so a rebuild (every sync)
+        /// leaves no stale timer to fire again.
         /// </summary>
         public void ClearTimerTimeSaleProdInfo()
         {
+            _timerTimeSale?.ForEach(x => x._Timer?.Dispose());
             _timeSaleProdInfos   = null;
             _timeSaleProdInfos   = new List<TimeSaleProdInfo>();
             _timerTimeSale       = null;
@@ -519,6 +520,7 @@ namespace GartaZa
 
         public void ClearTimerResetStockTime()
         {
+            _timerStock?.ForEach(x => x._Timer?.Dispose());
             _timerStock = null;
             _timerStock = new List<nStockTimer>();
         }

@@ -100,10 +100,13 @@ namespace GartaZa
         /// </summary>
         public bool Certification()
         {
-            FrmLogin login = new FrmLogin();
+            string loginMsg = null;
             XmlDocument doc;
             while (true)
             {
+                // 다시 물을 때도 새 창 (로그인 버튼의 DialogResult가 남으면 닫기가 프로그램을 끝내지 않는다)
+                FrmLogin login = new FrmLogin();
+                if (loginMsg != null) login.lblMsg.Text = loginMsg;
                 if (login.ShowDialog() != DialogResult.OK)
                     return false;
                 // 테스트 모드 (PosType 9999)
@@ -113,13 +116,13 @@ namespace GartaZa
                 string rdata, errMsg;
                 if (!new AspController().Request(RequestPage.CT000, AspDataProvider.CreateReqData("CT010"), out rdata, out errMsg))
                 {
-                    login.lblMsg.Text = "ASP 서버 연결 오류!! " + errMsg;
+                    loginMsg = "ASP 서버 연결 오류!! " + errMsg;
                     continue;
                 }
                 if (AspDataProvider.CheckRespData(rdata, out doc))
                     break;
-                login.lblMsg.Text = AspDataProvider.GetAspRetcd(rdata, "RETMSG");
-                LogManager.Instance.Write("설치자 로그인 실패 : " + login.lblMsg.Text, LogLevel.Error, TAG);
+                loginMsg = AspDataProvider.GetAspRetcd(rdata, "RETMSG");
+                LogManager.Instance.Write("설치자 로그인 실패 : " + loginMsg, LogLevel.Error, TAG);
             }
 
             FrmCertification cert = new FrmCertification();

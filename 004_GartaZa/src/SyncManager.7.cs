@@ -116,13 +116,13 @@ namespace GartaZa
             // quote added below. Windows argument parsing reads that backslash as escaping the
             // quote.
             if (exePath.Length > 0 && exePath[exePath.Length-1] =='\\') exePath = exePath.Substring(0, exePath.Length-1);
-            string updtPath = exePath + "\\AutoUpdate.exe";
+            string updtPath = Path.Combine(exePath, UPD_FILE_NAME);
 
             // For a "1" run, a copy of AutoUpdate.exe inside the update folder is preferred over
             // the one beside this exe.
             if (runType == "1") //update가 있는지 체크
             { 
-                string newPath = exePath + "\\update\\AutoUpdate.exe";
+                string newPath = Path.Combine(exePath, UPD_DIR_NAME, UPD_FILE_NAME);
                 if (File.Exists(newPath)) updtPath = newPath;
             }
 

@@ -33,11 +33,6 @@ namespace GartaZa
         /// </summary>
         public byte[] Create(byte[] data)
         {
-            if (data == null)
-            {
-                data = Array.Empty<byte>();
-            }
-
             byte[] pdata = new byte[HEAD_SIZE + data.Length + 1];
             pdata[0] = (byte)HexCode.STX;
             pdata[1] = (byte)TcpPacketDataType.Json;
@@ -53,7 +48,7 @@ namespace GartaZa
         /// </summary>
         public NcSockPacketCheckResult Check(byte[] pdata)
         {
-            if (pdata == null || pdata.Length < 1)
+            if (pdata.Length < 1)
             {
                 return NcSockPacketCheckResult.Continue;
             }

@@ -32,11 +32,6 @@ namespace Stubs
             }
             JObject req = JObject.Parse(text);
             string shop = (string)req["SHOP_CD"] ?? "", name = (string)req["FOLDER_NM"] ?? "";
-            if (shop == "" || name == "" || shop.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || shop.StartsWith(".") || name.StartsWith("."))
-            {
-                Program.Reply(ctx, 400, "{\"ERROR\":\"SHOP_CD and FOLDER_NM are required\"}", Encoding.UTF8, "application/json");
-                return;
-            }
             string id;
             lock (_lock)
             {

@@ -146,7 +146,7 @@ namespace Stubs
                         return rsp;
                     }
                 case "table/table_state_info":
-                    rsp["DATA"] = new JObject { ["TABLEUSE"] = new JArray(new JObject { ["TABLE_CD"] = table, ["LOCK_FG"] = "0" }) };
+                    rsp["DATA"] = new JObject { ["TABLEUSE"] = new JArray(new JObject { ["TABLE_CD"] = table, ["LOCK_FG"] = (string)data["TABLE_LOCK"]?[table] ?? "0" }) };
                     return rsp;
                 case "table/order/order_info":
                     {

@@ -160,7 +160,7 @@ namespace Agent.Tests
             try
             {
                 Assert.True(tablet.Connect("127.0.0.1", 20610, 5000, out NcSockError err), err.Message);
-                Thread.Sleep(300);
+                for (int i = 0; i < 50 && !control.GetTabletStatusList().Contains("TABLET_PORT"); i++) Thread.Sleep(100);
                 var ctl = new Ctl(control);
 
                 JObject master = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N300\"}");
@@ -188,6 +188,8 @@ namespace Agent.Tests
         {
             SeedProduct("H6P2", 1, 10);
             var ctl = new Ctl(null);
+            ctl.SetTimerStockMgr();
+            nStockTimer daily = ((IEnumerable)ctl.Field("_timerStock")).Cast<nStockTimer>().First(t => t.ResetTime == "0000");
 
             JObject set = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N730\",\"INIT_TYPE\":\"0\",\"RESET_TIME\":\"2359\",\"CUR_QTY_DISP_YN\":\"Y\"}");
             JObject get = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N720\"}");
@@ -199,6 +201,8 @@ namespace Agent.Tests
             // 재고 일일 타이머(0000)는 재고 타이머 목록에 보관 (시간제 목록이 아님)
             Assert.Equal(new[] { "0000", "2359" }, ((IEnumerable)ctl.Field("_timerStock")).Cast<nStockTimer>().Select(t => t.ResetTime));
             Assert.Empty((IEnumerable)ctl.Field("_timerTimeSale"));
+            // 재설정 전의 타이머는 정리됨 (남으면 자정마다 다시 불러옴)
+            Assert.Throws<ObjectDisposedException>(() => daily._Timer.Change(-1, -1));
             Assert.Equal("N741", (string)init["WORK_CD"]);
             Assert.Equal("10", Scalar("SELECT STOCK_CUR_QTY FROM SCD_PRODM_T WHERE PROD_CD = 'H6P2'"));
         }
@@ -216,6 +220,8 @@ namespace Agent.Tests
             var ctl = new Ctl(null);
 
             ctl.SetTimerTimeSaleProdInfo();
+            // 시계가 아닌 기준시각(_tickTimes)으로 비교: 실행 시각과 상관없이 12:00 으로 둔다
+            typeof(AgentDataController).GetField("_tickTimes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ctl, "1200");
             MethodInfo dcType = typeof(AgentDataController).GetMethod("GetTimeSaleDcTypeCd", BindingFlags.NonPublic | BindingFlags.Instance);
 
             Assert.Equal("01", dcType.Invoke(ctl, new object[] { "H6P1" }));

@@ -152,15 +152,14 @@ namespace Agent.Tests
             Assert.Equal(body, new TcpPacket().Parse(frame));
         }
 
-        [Theory]
-        [InlineData("X")]                    // no STX
-        [InlineData("\u0002X")]              // unknown data type
-        [InlineData("\u0002J2")]             // unknown option
-        [InlineData("\u0002J00000x01")]      // length not a number
-        [InlineData("\u0002J000000001ab")]   // length 1 but no ETX after the body
-        public void TcpPacket_broken_frame_is_error(string frame)
+        [Fact]
+        public void TcpPacket_broken_frames_are_errors()
         {
-            Assert.Equal(NcSockPacketCheckResult.Error, new TcpPacket().Check(Encoding.ASCII.GetBytes(frame)));
+            // no STX, unknown data type, unknown option, length not a number, no ETX after the body
+            foreach (string frame in new[] { "X", "\u0002X", "\u0002J2", "\u0002J00000x01", "\u0002J000000001ab" })
+            {
+                Assert.Equal(NcSockPacketCheckResult.Error, new TcpPacket().Check(Encoding.ASCII.GetBytes(frame)));
+            }
         }
     }
 }

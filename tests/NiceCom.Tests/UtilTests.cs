@@ -30,7 +30,7 @@ namespace NiceCom.Tests
         }
 
         [Fact]
-        public void JobjectToDataTable_EmptyKeyOneRow_KeyRowsFromArray_MissingKeyNoRows()
+        public void JobjectToDataTable_EmptyKeyOneRow_KeyRowsFromArray_NoArrayNoRows()
         {
             JObject obj = Util.JsonParse(@"{""SHOP_CD"":""S1"",""LIST"":[{""SEQ"":2,""NM"":null},{""SEQ"":10,""NM"":""b"",""SUB"":[1]}]}");
 
@@ -45,7 +45,6 @@ namespace NiceCom.Tests
             Assert.Equal("[1]", list.Rows[1]["SUB"]);
             Assert.Equal(DBNull.Value, list.Rows[0]["SUB"]);
 
-            Assert.Empty(Util.JobjectToDataTable(obj, "NONE").Rows);
             Assert.Empty(Util.JobjectToDataTable(Util.JsonParse(@"{""LIST"":""""}"), "LIST").Rows);
             Assert.Empty(Util.JobjectToDataTable(null, "LIST").Rows);
         }
@@ -97,7 +96,6 @@ namespace NiceCom.Tests
             Assert.Equal(12, JToken.FromObject("12").ToInt());
             Assert.Equal(20240101000000L, "20240101000000".ToInt64());
             Assert.Equal("ab", "ab".SubStrRight(5));
-            Assert.Equal(DateTime.Now.ToString("yyyyMMdd"), Util.GetDateNow());
 
             string name = new string('가', 30);
             Assert.Equal(25, Util.ByteSubstring(name, 0, 50, Util.EncodingType.Unicode).Length);

@@ -75,7 +75,7 @@ public enum DbDataType {
     SQLite_DateTimeOffset = (int)System.Data.DbType.DateTimeOffset,
 
     /// <summary>
-    /// 호출부에서 쓰는 짧은 이름: SQLite_ 값(DbType)과 같다.
+    /// Short names used by callers; they equal the SQLite_ (DbType) values.
     /// </summary>
     STRING = SQLite_String,
     TEXT = SQLite_String,

@@ -33,7 +33,7 @@ namespace Nice.Com.Net
         private string _id        = "";
         private readonly int _bufSize = 4096;
         /// <summary>
-        /// 완성된 첫 패킷 뒤에 함께 읽힌 바이트: 다음 수신의 앞부분이 된다.
+        /// Bytes read after the first complete packet; they start the next receive.
         /// </summary>
         private byte[] _rest      = null;
         public event NcSockEventHandler OnSocketEvt;
@@ -149,8 +149,8 @@ namespace Nice.Com.Net
             return this.Receicve(rest, timeout, out rdata, out err);
         }
         /// <summary>
-        /// pdata 앞의 첫 패킷 내용을 돌려주고, 그 뒤 바이트는 _rest에 남긴다.
-        /// 첫 패킷 길이 = Check가 Complete를 주는 가장 짧은 앞부분 (Check는 길이가 모자라면 Continue).
+        /// Returns the payload of the first packet in pdata and keeps the bytes after it in _rest.
+        /// The first packet is the shortest prefix Check reports Complete (shorter ones are Continue).
         /// </summary>
         private byte[] ParseFirst(byte[] pdata)
         {
@@ -259,7 +259,7 @@ namespace Nice.Com.Net
             }
             try
             {
-                // 남은 바이트에 완성된 패킷이 있으면 읽지 않고 그 패킷을 Receive로 넘긴다.
+                // A complete packet already in _rest is raised as Receive without reading.
                 byte[] rest = this._rest;
                 if (rest != null && this._packet.Check(rest) == NcSockPacketCheckResult.Complete)
                 {
@@ -494,7 +494,7 @@ namespace Nice.Com.Net
             }
         }
         /// <summary>
-        /// 이벤트 처리기의 예외는 여기서 버린다: I/O 스레드에서 새어 나가면 프로세스가 끝난다.
+        /// Swallows a handler's exception, which would end the process if it left an I/O thread.
         /// </summary>
         internal static void RaiseEvent(NcSockEventHandler handler, object sender, NcSockEventArgs args)
         {

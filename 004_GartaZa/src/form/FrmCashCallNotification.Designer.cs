@@ -113,7 +113,7 @@ namespace GartaZa.form
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "현금결제 요청";
             this.TopMost = true;
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmCashCallNotification_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmPopup_FormClosing);
             this.ResumeLayout(false);
 
         }

@@ -101,7 +101,7 @@ namespace GartaZa.form
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "신규 주문";
             this.TopMost = true;
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmNewOrderAlarm_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmPopup_FormClosing);
             this.ResumeLayout(false);
 
         }

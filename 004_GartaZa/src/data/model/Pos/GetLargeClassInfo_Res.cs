@@ -7,16 +7,6 @@ namespace GartaZa.data.model.Pos
     /// </summary>
     public class GetLargeClassInfo_Res
     {
-        public string VERSION { get; set; } = "";
-
-        public string WORK_CD { get; set; } = "";
-
-        public string ERROR_CD { get; set; } = "";
-
-        public string ERROR_MSG { get; set; } = "";
-
-        public int PROD_L1_CNT { get; set; }
-
         public List<LargeClassInfo> PROD_L1_LIST { get; set; } = new List<LargeClassInfo>();
     }
 
@@ -25,8 +15,6 @@ namespace GartaZa.data.model.Pos
         public string PROD_L1_CD { get; set; } = "";
 
         public string PROD_L1_NM { get; set; } = "";
-
-        public int SEQ { get; set; } = 0;
 
         public string USE_YN { get; set; } = "";
     }

@@ -7,16 +7,6 @@ namespace GartaZa.data.model.Pos
     /// </summary>
     public class GetMediumClassInfo_Res
     {
-        public string VERSION { get; set; } = "";
-
-        public string WORK_CD { get; set; } = "";
-
-        public string ERROR_CD { get; set; } = "";
-
-        public string ERROR_MSG { get; set; } = "";
-
-        public int PROD_L2_CNT { get; set; }
-
         public List<MediumClassInfo> PROD_L2_LIST { get; set; } = new List<MediumClassInfo>();
     }
 
@@ -27,8 +17,6 @@ namespace GartaZa.data.model.Pos
         public string PROD_L2_CD { get; set; } = "";
 
         public string PROD_L2_NM { get; set; } = "";
-
-        public int SEQ { get; set; } = 0;
 
         public string USE_YN { get; set; } = "";
     }

@@ -7,16 +7,6 @@ namespace GartaZa.data.model.Pos
     /// </summary>
     public class GetProductInfo_Res
     {
-        public string VERSION { get; set; } = "";
-
-        public string WORK_CD { get; set; } = "";
-
-        public string ERROR_CD { get; set; } = "";
-
-        public string ERROR_MSG { get; set; } = "";
-
-        public int PROD_CNT { get; set; }
-
         public List<ProductInfo> PROD_LIST { get; set; } = new List<ProductInfo>();
     }
 }
