@@ -18,8 +18,8 @@ using Xunit;
 namespace Agent.Tests
 {
     /// <summary>
-    /// 데이터 서버 업무(A4 설정, A6 주문, A7 호출, A10 재고, A11 시간제, A12 로봇): AgentDataController.OnReceive 로 요청하고
-    /// data.db3 와 대역(stubs/Stubs: POS 20601, 로봇 20602)으로 확인.
+    /// 데이터 서버 업무(A4 설정, A6 주문, A7 호출, A10 재고, A11 시간제, A12 로봇, A9 공지/예약/마감, A13 앱로그/드라이브/POS 전달):
+    /// AgentDataController.OnReceive 로 요청하고 data.db3 와 대역(stubs/Stubs: POS 20601, 로봇 20602, 드라이브 21500)으로 확인.
     /// </summary>
     [Collection("ServiceManager")]
     public class DataServerTests : IDisposable
@@ -33,7 +33,7 @@ namespace Agent.Tests
 
         private static Process _stubs;
         private static string _outDir;
-        private readonly string[] _saved = { AppConfig.Network.PosServIp, AppConfig.Network.PosServPort, AppConfig.Shop.Code, AppConfig.Shop.PosNo, AppConfig.ShopEnv.PosType, AppConfig.ShopEnv.UseStockMgr, AppConfig.Network.AgentControlPort, AppConfig.RobotEnv.ROBOT_SVR };
+        private readonly string[] _saved = { AppConfig.Network.PosServIp, AppConfig.Network.PosServPort, AppConfig.Shop.Code, AppConfig.Shop.PosNo, AppConfig.ShopEnv.PosType, AppConfig.ShopEnv.UseStockMgr, AppConfig.Network.AgentControlPort, AppConfig.RobotEnv.ROBOT_SVR, Util.DriveServUrl };
 
         public DataServerTests()
         {
@@ -45,7 +45,7 @@ namespace Agent.Tests
                 string exe = new[] { Path.Combine(root, "stubs", "Stubs", "bin"), Path.Combine(here, "..", "..", "Stubs") }.Where(Directory.Exists)
                     .SelectMany(d => Directory.GetFiles(d, "Stubs.exe", SearchOption.AllDirectories)).OrderByDescending(File.GetLastWriteTimeUtc).First();
                 _outDir = Path.Combine(Path.GetTempPath(), "h6test_" + Guid.NewGuid().ToString("N"));
-                _stubs = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --asp 0 --pos 20601 --robot 20602 --drive 0 --data \"{1}\" --out \"{2}\"",
+                _stubs = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --asp 0 --pos 20601 --robot 20602 --drive 21500 --data \"{1}\" --out \"{2}\"",
                     exe, Path.Combine(root, "stubs", "data"), _outDir)) { UseShellExecute = false, RedirectStandardOutput = true });
                 _stubs.BeginOutputReadLine();
                 EventHandler kill = (s, e) => { try { _stubs.Kill(); } catch (InvalidOperationException) { } };
@@ -53,7 +53,7 @@ namespace Agent.Tests
                 AppDomain.CurrentDomain.DomainUnload += kill;
                 for (int i = 0; i < 100; i++)
                 {
-                    try { using (new TcpClient("127.0.0.1", 20602)) break; }
+                    try { using (new TcpClient("127.0.0.1", 21500)) break; }
                     catch (SocketException) { Thread.Sleep(100); }
                 }
             }
@@ -75,6 +75,7 @@ namespace Agent.Tests
             AppConfig.ShopEnv.UseStockMgr = _saved[5];
             AppConfig.Network.AgentControlPort = _saved[6];
             AppConfig.RobotEnv.ROBOT_SVR = _saved[7];
+            Util.DriveServUrl = _saved[8];
         }
 
         private static string SrcDir([CallerFilePath] string file = "") { return Path.GetDirectoryName(file); }
@@ -226,6 +227,46 @@ namespace Agent.Tests
 
             Assert.Equal("01", dcType.Invoke(ctl, new object[] { "H6P1" }));
             Assert.Equal("00", dcType.Invoke(ctl, new object[] { "H6P2" }));
+        }
+
+        [Fact]
+        public void N660_N670_N690_NoticeReservationClosingAreSavedAndReadBack()
+        {
+            foreach (string table in new[] { "TBO_NOTICE_MSG_T", "TBO_NOTICE_TABLE_T", "TBO_RESERV_T", "TBO_CLOSE_DTL_T" }) Exec("DELETE FROM " + table);
+            var ctl = new Ctl(null);
+
+            JObject[] set = {
+                ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N660\",\"USE_YN\":\"Y\",\"OPTION\":\"1\",\"DELAY_TIME\":5,\"NTC_MSG_LIST\":[{\"NTC_SEQ\":1,\"NTC_MSG\":\"오늘 휴무\"}],\"TABLE_LIST\":[{\"TBL_NO\":\"H6T1\"}]}"),
+                ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N670\",\"RSV_LIST\":[{\"RSV_PK\":\"H6R1\",\"TBL_NO\":\"H6T1\",\"RSV_TM\":\"1830\",\"CUS_NM\":\"홍길동\"}]}"),
+                ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N690\",\"CLOSE_LIST\":[{\"TYPE_CD\":\"H6\",\"ONOFF\":\"Y\",\"WEEK_LIST\":[{\"WEEK\":\"MON\",\"START_TIME\":\"2200\",\"END_TIME\":\"2359\"}]}]}") };
+            JObject notice = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N590\"}");
+            JObject reserv = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N680\"}");
+            JObject close = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N710\"}");
+
+            Assert.All(set, r => Assert.Equal("E0000", (string)r["ERROR_CD"]));
+            Assert.Equal("오늘 휴무", (string)notice["NTC_MSG_LIST"].Single()["NTC_MSG"]);
+            Assert.Equal("H6T1", (string)notice["TABLE_LIST"].Single()["TBL_NO"]);
+            Assert.Equal("홍길동", (string)reserv["RSV_LIST"].Single(r => (string)r["RSV_PK"] == "H6R1")["CUS_NM"]);
+            Assert.Equal("2200", (string)close["CLOSE_LIST"].Single(c => (string)c["TYPE_CD"] == "H6")["WEEK_LIST"].Single()["START_TIME"]);
+        }
+
+        [Fact]
+        public void N400_N700_8040_AppLogDriveFolderAndPosRelay()
+        {
+            Util.DriveServUrl = "http://127.0.0.1:21500";
+            string method = "H6LOG_" + Guid.NewGuid().ToString("N");
+            var ctl = new Ctl(null);
+
+            JObject log = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N400\",\"TBL_NO\":\"H6T1\",\"METHOD_NAME\":\"" + method + "\",\"REQUEST\":{}}");
+            JObject folder = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"N700\"}");
+            JObject relayed = ctl.Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"8040\",\"TBL_NO\":\"H6T1\"}");
+
+            Assert.Equal("E0000", (string)log["ERROR_CD"]);
+            Assert.Contains("Method Name : " + method, File.ReadAllText(LogManager.Instance.AppLogPath));
+            Assert.Equal("E0000", (string)folder["ERROR_CD"]);
+            Assert.Contains((string)folder["DRIVE_FOLDER_ID"], Directory.GetFiles(Path.Combine(_outDir, "drive", "H6SHOP"), ".id", SearchOption.AllDirectories).Select(File.ReadAllText));
+            Assert.Equal("8041", (string)relayed["WORK_CD"]);
+            Assert.Contains(File.ReadLines(Path.Combine(_outDir, "pos.log")), l => l.Contains("\"WORK_CD\":\"8040\""));
         }
 
         [Fact]

@@ -8,12 +8,13 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace Agent.Tests
 {
     /// <summary>
-    /// 동기화(A2): ASP 마스터/환경설정 → data.db3 + AppConfig, 이어서 POS 마스터 (stubs/Stubs 대역을 띄워서)
+    /// 동기화(A2): ASP 마스터/환경설정 → data.db3 + AppConfig, 이어서 POS 마스터 (stubs/Stubs 대역을 띄워서); 테스트 모드(A14)는 보내지 않음
     /// </summary>
     [Collection("ServiceManager")]
     public class SyncTests
@@ -41,6 +42,43 @@ namespace Agent.Tests
                 Assert.Equal(72, Count("SELECT COUNT(*) FROM TBO_TABLE_T"));
                 Assert.Equal(27, Count("SELECT COUNT(*) FROM SCD_ENVPS_T WHERE SHOP_CD = 'S0002'"));
             });
+        }
+
+        [Fact]
+        public void Sync_TestMode9999_SendsNothingToAspOrPos()
+        {
+            Sync("S0001", "9999", 21510, outDir =>
+            {
+                Assert.False(File.Exists(Path.Combine(outDir, "asp.log")));
+                Assert.False(File.Exists(Path.Combine(outDir, "pos.log")));
+                Assert.Equal(PosType.SAMPLE, AppConfig.GetPosType());
+            });
+        }
+
+        [Fact]
+        public void StrtUpdateProcess_RunsAutoUpdateBesideAgent_StagesZipAndReturnsOne()
+        {
+            // AutoUpdate.exe 는 Application.StartupPath (테스트에서는 xunit 러너 폴더) 에서 찾는다
+            string here = Path.GetDirectoryName(typeof(SyncTests).Assembly.Location), startup = Application.StartupPath;
+            string[] files = { "AutoUpdate.exe", "Nice.Com.dll", "ICSharpCode.SharpZipLib.dll", "Newtonsoft.Json.dll" };
+            var stub = Process.Start(new ProcessStartInfo("/usr/bin/python3", "update_stub.py 21520 21521 data " + Path.GetTempFileName())
+                { WorkingDirectory = Path.Combine(Root(), "stubs", "update"), UseShellExecute = false });
+            Environment.SetEnvironmentVariable("AUTOUPDATE_URL", "http://127.0.0.1:21520/update/updatecheck.json");
+            try
+            {
+                WaitPort(21521);
+                foreach (string f in files) File.Copy(Path.Combine(here, f), Path.Combine(startup, f), true);
+
+                Assert.Equal(1, new SyncManager().StrtUpdateProcess("0", "PLUSORDERAGENT", "1100", "1.0.0.0"));
+                Assert.True(File.Exists(Path.Combine(startup, "update", "doc", "version.txt")));
+            }
+            finally
+            {
+                stub.Kill();
+                Environment.SetEnvironmentVariable("AUTOUPDATE_URL", null);
+                foreach (string f in files) File.Delete(Path.Combine(startup, f));
+                if (Directory.Exists(Path.Combine(startup, "update"))) Directory.Delete(Path.Combine(startup, "update"), true);
+            }
         }
 
         /// <summary>
