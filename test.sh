@@ -4,7 +4,10 @@ set -euo pipefail
 cd "$(dirname "$0")"
 make -s -C stubs/okdc
 dotnet build PlusOrder.sln -c Release -nologo -v q
-RUNNER="$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)/xunit.console.exe"
+# 러너 사본: 테스트 중 Application.StartupPath(= 러너 폴더)에 생기는 log/, images/, adv/ 가 NuGet 캐시에 남지 않도록
+RUNDIR="$(mktemp -d)"
+cp -r ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/. "$RUNDIR"
+RUNNER="$RUNDIR/xunit.console.exe"
 export MONO_IOMAP=all
 # 테스트 어셈블리마다 따로 실행한다 (한 프로세스에 e_sqlite3가 두 경로에서 로드되면 Mono가 죽는다)
 OUT="$(mktemp -d)"
