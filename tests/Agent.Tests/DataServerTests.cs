@@ -41,9 +41,7 @@ namespace Agent.Tests
             if (_stubs == null)
             {
                 string root = Path.GetFullPath(Path.Combine(SrcDir(), "..", ".."));
-                string here = Path.GetDirectoryName(typeof(DataServerTests).Assembly.Location);
-                string exe = new[] { Path.Combine(root, "stubs", "Stubs", "bin"), Path.Combine(here, "..", "..", "Stubs") }.Where(Directory.Exists)
-                    .SelectMany(d => Directory.GetFiles(d, "Stubs.exe", SearchOption.AllDirectories)).OrderByDescending(File.GetLastWriteTimeUtc).First();
+                string exe = SyncTests.StubsExe(root);
                 _outDir = Path.Combine(Path.GetTempPath(), "h6test_" + Guid.NewGuid().ToString("N"));
                 _stubs = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --asp 0 --pos 20601 --robot 20602 --drive 21500 --data \"{1}\" --out \"{2}\"",
                     exe, Path.Combine(root, "stubs", "data"), _outDir)) { UseShellExecute = false, RedirectStandardOutput = true });
@@ -51,11 +49,7 @@ namespace Agent.Tests
                 EventHandler kill = (s, e) => { try { _stubs.Kill(); } catch (InvalidOperationException) { } };
                 AppDomain.CurrentDomain.ProcessExit += kill;
                 AppDomain.CurrentDomain.DomainUnload += kill;
-                for (int i = 0; i < 100; i++)
-                {
-                    try { using (new TcpClient("127.0.0.1", 21500)) break; }
-                    catch (SocketException) { Thread.Sleep(100); }
-                }
+                SyncTests.WaitPort(21500);
             }
             AppConfig.Network.PosServIp = "127.0.0.1";
             AppConfig.Network.PosServPort = "20601";

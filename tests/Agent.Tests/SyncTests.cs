@@ -133,7 +133,7 @@ namespace Agent.Tests
         }
 
         /// <summary>The newest built Stubs.exe: stubs/Stubs/bin/*/ or, with --artifacts-path, the sibling bin/Stubs/*/.</summary>
-        static string StubsExe(string root)
+        internal static string StubsExe(string root)
         {
             string here = Path.GetDirectoryName(typeof(SyncTests).Assembly.Location);
             var dirs = new[] { Path.Combine(root, "stubs", "Stubs", "bin"), Path.Combine(here, "..", "..", "Stubs") }.Where(Directory.Exists);
@@ -141,7 +141,7 @@ namespace Agent.Tests
                        .OrderByDescending(File.GetLastWriteTimeUtc).First();
         }
 
-        static void WaitPort(int port)
+        internal static void WaitPort(int port)
         {
             for (int i = 0; i < 100; i++)
             {
