@@ -87,5 +87,21 @@ namespace Agent.Tests
             ctl.Receive("{\"VERSION\":\"0010\",\"WORK_CD\":\"N630\",\"ORDER_NO\":\"\",\"UUID\":\"P3\"}");
             Assert.True(WaitVisible(form, false));
         }
+
+        [Fact]
+        public void OkposCheck_NoOkposProcess_ShowsAlert_CloseFormClosesIt()
+        {
+            var ctl = new Ctl();
+            var manager = (AlertFormManager)typeof(AgentDataController).GetField("_alertFormManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
+            // 점검 타이머가 부르는 CheckOKProc: OKPos 프로세스가 없으면 알림창을 띄우고 그 스레드에서 메시지 루프를 돈다
+            new Thread(() => typeof(AgentDataController).GetMethod("CheckOKProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ctl, null)) { IsBackground = true }.Start();
+            Func<FrmAlert> alert = () => (FrmAlert)typeof(AlertFormManager).GetField("_frmAlert", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager);
+            for (int i = 0; i < 100 && (alert() == null || !alert().IsHandleCreated || alert().Controls["lblMsgText"].Text == ""); i++) Thread.Sleep(50);
+            Assert.Equal("OKPOS 실행여부를 확인해주세요!", alert().Controls["lblMsgText"].Text);
+
+            manager.CloseForm();
+            for (int i = 0; i < 100 && !alert().IsDisposed; i++) Thread.Sleep(50);
+            Assert.True(alert().IsDisposed);
+        }
     }
 }
