@@ -57,7 +57,6 @@ namespace GartaZa
             public static string AspServUrl = "https://order.shopsvc.example";
             public static string PosServIp = "127.0.0.1";
             public static string PosServPort = "8090";
-            public static string PosServerUrl = "";
             public static string DriveServUrl = "";
             /// <summary>
             /// 태블릿에 넘기는 URL의 주소 ("" = 이 PC의 주소)
