@@ -96,7 +96,7 @@ namespace GartaZa
 
         /// <summary>
         /// 설치자 로그인(CT010) → 설치 매장 선택 → 저장 → 인증(CT020).
-        /// 로그인 화면을 닫으면 false (프로그램 종료 중)
+        /// 로그인 화면을 닫으면(프로그램 종료 중) 또는 인증이 거절되면 false
         /// </summary>
         public bool Certification()
         {
@@ -105,10 +105,12 @@ namespace GartaZa
             while (true)
             {
                 // 다시 물을 때도 새 창 (로그인 버튼의 DialogResult가 남으면 닫기가 프로그램을 끝내지 않는다)
-                FrmLogin login = new FrmLogin();
-                if (loginMsg != null) login.lblMsg.Text = loginMsg;
-                if (login.ShowDialog() != DialogResult.OK)
-                    return false;
+                using (FrmLogin login = new FrmLogin())
+                {
+                    if (loginMsg != null) login.lblMsg.Text = loginMsg;
+                    if (login.ShowDialog() != DialogResult.OK)
+                        return false;
+                }
                 // 테스트 모드 (PosType 9999)
                 if (AppConfig.GetPosType() == PosType.SAMPLE)
                     return true;
@@ -125,24 +127,32 @@ namespace GartaZa
                 LogManager.Instance.Write("설치자 로그인 실패 : " + loginMsg, LogLevel.Error, TAG);
             }
 
-            FrmCertification cert = new FrmCertification();
-            int no = 0;
-            foreach (XmlNode node in doc.SelectNodes("TSP-NVP/DATA-DT"))
+            using (FrmCertification cert = new FrmCertification())
             {
-                cert.lstShopList.Items.Add(new ListViewItem(new[] { (++no).ToString(),
-                    AspDataProvider.GetInstShopLst(node, "SHOP_CD"), AspDataProvider.GetInstShopLst(node, "SHOP_NM"), AspDataProvider.GetInstShopLst(node, "POS_NO"), "localhost" }));
+                int no = 0;
+                foreach (XmlNode node in doc.SelectNodes("TSP-NVP/DATA-DT"))
+                {
+                    cert.lstShopList.Items.Add(new ListViewItem(new[] { (++no).ToString(),
+                        AspDataProvider.GetInstShopLst(node, "SHOP_CD"), AspDataProvider.GetInstShopLst(node, "SHOP_NM"), AspDataProvider.GetInstShopLst(node, "POS_NO"), "localhost" }));
+                }
+                // 저장하지 않고 닫으면 FrmCertification이 프로그램을 종료한다
+                if (cert.ShowDialog() != DialogResult.OK)
+                    return false;
             }
-            // 저장하지 않고 닫으면 FrmCertification이 프로그램을 종료한다
-            if (cert.ShowDialog() != DialogResult.OK)
-                return false;
             LogManager.Instance.Write("설치 매장 저장 : [" + AppConfig.Shop.Code + "] " + AppConfig.Shop.Name + " POS " + AppConfig.Shop.PosNo, TAG);
 
             string rdata2, errMsg2;
             if (new AspController().Request(RequestPage.CT000, AspDataProvider.CreateReqData("CT020"), out rdata2, out errMsg2) && AspDataProvider.CheckRespData(rdata2, out doc))
+            {
                 LogManager.Instance.Write("설치 인증 완료 (CT020)", TAG);
-            else
-                LogManager.Instance.Write("설치 인증(CT020) 오류!! : " + (errMsg2 != "" ? errMsg2 : AspDataProvider.GetAspRetcd(rdata2, "RETMSG")), LogLevel.Error, TAG);
-            return true;
+                return true;
+            }
+            LogManager.Instance.Write("설치 인증(CT020) 오류!! : " + (errMsg2 != "" ? errMsg2 : AspDataProvider.GetAspRetcd(rdata2, "RETMSG")), LogLevel.Error, TAG);
+            LogManager.Instance.Write("인증되지 않아 서버와 동기화를 시작하지 않습니다. 다시 시작하면 설치자 로그인부터 다시 합니다.", LogLevel.Error, TAG);
+            // 저장한 매장을 지워 다음 시작에서 다시 묻는다
+            AppConfig.Shop.Code = AppConfig.Shop.Name = AppConfig.Shop.PosNo = "";
+            AppConfig.Save();
+            return false;
         }
 
         /// <summary>
