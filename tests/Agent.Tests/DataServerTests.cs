@@ -264,6 +264,18 @@ namespace Agent.Tests
         }
 
         [Fact]
+        public void R100_RobotLiteListWithStandbyRobot_QueuesCall()
+        {
+            Exec("DELETE FROM TBO_SVCMD_T WHERE TABLE_CD = 'H6T1'");
+            AppConfig.RobotEnv.ROBOT_SVR = "http://127.0.0.1:20602";
+
+            JObject rsp = new Ctl(null).Rq("{\"VERSION\":\"0010\",\"WORK_CD\":\"R100\",\"TBL_NO\":\"H6T1\"}");
+
+            Assert.Equal("E0000", (string)rsp["ERROR_CD"]);
+            Assert.Equal("1", Scalar("SELECT COUNT(*) FROM TBO_SVCMD_T WHERE TABLE_CD = 'H6T1' AND CMD = 'CALL' AND DONE = 'N'"));
+        }
+
+        [Fact]
         public void R300_QueuedTrayReturnIsSentToRobot()
         {
             Exec("INSERT OR REPLACE INTO SCD_SVTBL_T(SHOP_CD, TABLE_CD, CP_ID) VALUES('H6SHOP', 'H6T3', 'POI_H6T3')");

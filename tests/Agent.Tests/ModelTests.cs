@@ -1,14 +1,11 @@
 using GartaZa;
 using System.Data;
-using System.Net;
-using System.Text;
-using System.Threading;
 using Xunit;
 
 namespace Agent.Tests
 {
     /// <summary>
-    /// 로봇 API 응답과 태블릿 요청을 AgentDataController가 읽는 모델로 역직렬화.
+    /// 태블릿 요청을 AgentDataController가 읽는 모델로 역직렬화.
     /// </summary>
     public class ModelTests
     {
@@ -21,36 +18,6 @@ namespace Agent.Tests
         public ModelTests()
         {
             DbManager.Instance.UpdateScheme(out string errMsg);
-        }
-
-        [Fact]
-        public void R100_RobotLiteListWithStandbyRobot_QueuesCall()
-        {
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:20500/");
-            listener.Start();
-            new Thread(() =>
-            {
-                var ctx = listener.GetContext();
-                byte[] body = Encoding.UTF8.GetBytes("{\"resultCode\":\"0000\",\"result\":{\"list\":[{\"deviceId\":\"D1\",\"robotState\":\"STANDBY\",\"pagerMode\":\"Y\",\"poiNameInOperation\":\"\",\"snapshot\":{\"deviceState\":{\"operationState\":{\"main\":\"STANDBY\",\"sub\":\"\"}}}}]}}");
-                ctx.Response.OutputStream.Write(body, 0, body.Length);
-                ctx.Response.Close();
-            }) { IsBackground = true }.Start();
-            AppConfig.RobotEnv.ROBOT_SVR = "http://127.0.0.1:20500";
-            AppConfig.RobotEnv.ApiKey = "K";
-            AppConfig.RobotEnv.RefreshToken = "T";
-            try
-            {
-                string res = new Ctl().Receive("{\"VERSION\":\"0010\",\"WORK_CD\":\"R100\",\"TBL_NO\":\"M01\"}");
-
-                Assert.Equal("E0000", DataProvider.GetValue(res, "ERROR_CD"));
-                DbManager.Instance.GetDataTable("", out DataTable dt, out string errMsg, "", "", "SELECT * FROM TBO_SVCMD_T WHERE TABLE_CD = 'M01' AND CMD = 'CALL' AND DONE = 'N'");
-                Assert.Equal(1, dt.Rows.Count);
-            }
-            finally
-            {
-                listener.Close();
-            }
         }
 
         [Fact]

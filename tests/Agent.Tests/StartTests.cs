@@ -1,9 +1,9 @@
 using GartaZa;
-using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+using System;
 using System.Configuration;
+using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -11,42 +11,69 @@ using Xunit;
 namespace Agent.Tests
 {
     /// <summary>
-    /// 최초 실행: FrmLogin → CT010 → FrmCertification 매장 선택 → 저장 → CT020 (FrmMain.Certification)
+    /// 최초 실행: FrmLogin → CT010 → FrmCertification 매장 선택 → 저장 → CT020 (FrmMain.Certification), ASP 대역(stubs/Stubs)으로
     /// </summary>
-    public class StartTests
+    public class StartTests : IDisposable
     {
+        public void Dispose()
+        {
+            AppConfig.Shop.Code = AppConfig.Shop.Name = AppConfig.Shop.PosNo = "";
+            AppConfig.Save();
+        }
+
         [Fact]
         public void FirstStart_RefusedLoginShowsRetMsg_ThenChosenShopIsSavedAndCertified()
         {
-            // 작은 가짜 ASP (127.0.0.1:20300): 비밀번호 "pw"만 받아들인다
-            var received = new List<string>();
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:20300/");
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    HttpListenerContext ctx;
-                    try { ctx = listener.GetContext(); } catch { return; }
-                    string req = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                    lock (received) received.Add(ctx.Request.Url.AbsolutePath + " " + req);
-                    string reply = req.Contains("SRID=\"CT020\"") ? "<TSP-NVP><TXJM-FD SRID=\"CT020\" RETCD=\"0000\" RETMSG=\"\"/></TSP-NVP>"
-                        : req.Contains("INST_USER_PWD=\"pw\"") ? "<TSP-NVP><TXJM-FD SRID=\"CT010\" RETCD=\"0000\" RETMSG=\"\"/><DATA-DT SHOP_CD=\"S001\" SHOP_NM=\"테스트매장\" POS_NO=\"01\"/></TSP-NVP>"
-                        : "<TSP-NVP><TXJM-FD SRID=\"CT010\" RETCD=\"1001\" RETMSG=\"비밀번호가 일치하지 않습니다.\"/></TSP-NVP>";
-                    byte[] b = Encoding.UTF8.GetBytes(reply);
-                    ctx.Response.OutputStream.Write(b, 0, b.Length);
-                    ctx.Response.Close();
-                }
-            }) { IsBackground = true }.Start();
+            bool ok = FirstStart(20300, "wrong", dataDir => { }, out string refusedMsg, out string[] asp);
 
-            string url0 = AppConfig.Network.AspServUrl;
-            AppConfig.Network.AspServUrl = "http://127.0.0.1:20300";
-            string refusedMsg = null;
+            Assert.True(ok);
+            Assert.Equal("아이디 또는 비밀번호가 일치하지 않습니다.", refusedMsg);
+            Assert.Equal("S0001", AppConfig.Shop.Code);
+            Assert.Equal("01", AppConfig.Shop.PosNo);
+            Assert.Equal(3, asp.Length);
+            Assert.Contains(" /SvrApp/CT000.java CT020 ", asp[2]);
+            Assert.Contains("SHOP_CD=\"S0001\"", asp[2]);
+            // 저장된 설정 파일에서 다시 읽힌다
+            Assert.Equal("S0001", SavedShopCode());
+        }
+
+        [Fact]
+        public void FirstStart_RefusedCertification_ReturnsFalseAndNextStartAsksAgain()
+        {
+            // 매장을 고른 뒤 설치자의 매장이 ASP에서 빠진다 (대역은 요청마다 asp.json 을 다시 읽는다) → CT020 거절
+            bool ok = FirstStart(20310, "1234", dataDir =>
+            {
+                string file = Path.Combine(dataDir, "asp.json");
+                JObject data = JObject.Parse(File.ReadAllText(file));
+                data["installers"][0]["shops"] = new JArray();
+                File.WriteAllText(file, data.ToString());
+            }, out string refusedMsg, out string[] asp);
+
+            Assert.False(ok);
+            Assert.Contains(" CT020 ", asp[asp.Length - 1]);
+            Assert.Equal("", AppConfig.Shop.Code);
+            // 다음 시작은 Shop.Code 가 비어 있어 다시 로그인부터 묻는다
+            Assert.Equal("", SavedShopCode());
+        }
+
+        /// <summary>
+        /// ASP 대역(--asp port, asp.json 사본)에 대고 FrmMain.Certification 을 STA 스레드에서 실행하며 사람 대신 창을 채운다:
+        /// installer / firstPassword (거절되면 1234), 매장 목록 첫 줄을 골라 저장 (저장 직전 beforeSave(데이터 폴더)).
+        /// </summary>
+        static bool FirstStart(int port, string firstPassword, Action<string> beforeSave, out string refusedMsg, out string[] aspLog)
+        {
+            string root = SyncTests.Root();
+            string dataDir = Path.Combine(Path.GetTempPath(), "starttest_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dataDir);
+            File.Copy(Path.Combine(root, "stubs", "data", "asp.json"), Path.Combine(dataDir, "asp.json"));
+            var stubs = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --asp {1} --pos 0 --robot 0 --drive 0 --data \"{2}\" --out \"{2}\"",
+                SyncTests.StubsExe(root), port, dataDir)) { UseShellExecute = false, RedirectStandardOutput = true });
+            string url0 = AppConfig.Network.AspServUrl, msg = null;
             bool ok = false;
             try
             {
-                // 사람 대신 열린 대화상자를 채우고 누른다 (첫 로그인은 틀린 비밀번호)
+                SyncTests.WaitPort(port);
+                AppConfig.Network.AspServUrl = "http://127.0.0.1:" + port;
                 var ui = new Thread(() =>
                 {
                     int logins = 0;
@@ -57,9 +84,9 @@ namespace Agent.Tests
                         {
                             if (f is FrmLogin login && login.Visible)
                             {
-                                if (logins == 1) refusedMsg = login.lblMsg.Text;
-                                login.Controls["TxtUserId"].Text = "inst";
-                                login.Controls["TxtPassword"].Text = logins++ == 0 ? "wrong" : "pw";
+                                if (logins == 1) msg = login.lblMsg.Text;
+                                login.Controls["TxtUserId"].Text = "installer";
+                                login.Controls["TxtPassword"].Text = logins++ == 0 ? firstPassword : "1234";
                                 ((Button)login.Controls["btnLogin"]).PerformClick();
                                 return;
                             }
@@ -67,6 +94,7 @@ namespace Agent.Tests
                             {
                                 cert.lstShopList.Items[0].Focused = true;
                                 cert.lstShopList.Items[0].Selected = true;
+                                beforeSave(dataDir);
                                 ((Button)cert.Controls["btnSave"]).PerformClick();
                                 return;
                             }
@@ -79,26 +107,22 @@ namespace Agent.Tests
                 ui.SetApartmentState(ApartmentState.STA);
                 ui.Start();
                 Assert.True(ui.Join(60000));
-
-                Assert.True(ok);
-                Assert.Equal("비밀번호가 일치하지 않습니다.", refusedMsg);
-                Assert.Equal("S001", AppConfig.Shop.Code);
-                Assert.Equal("01", AppConfig.Shop.PosNo);
-                Assert.Equal(3, received.Count);
-                Assert.StartsWith("/SvrApp/CT000.java ", received[2]);
-                Assert.Contains("SRID=\"CT020\"", received[2]);
-                Assert.Contains("SHOP_CD=\"S001\"", received[2]);
-                // 저장된 설정 파일에서 다시 읽힌다
-                var map = new ExeConfigurationFileMap { ExeConfigFilename = typeof(AppConfig).Assembly.Location + ".config" };
-                Assert.Equal("S001", ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).AppSettings.Settings["Shop.Code"].Value);
+                refusedMsg = msg;
+                aspLog = File.ReadAllLines(Path.Combine(dataDir, "asp.log"));
+                return ok;
             }
             finally
             {
-                listener.Stop();
+                stubs.Kill();
                 AppConfig.Network.AspServUrl = url0;
-                AppConfig.Shop.Code = AppConfig.Shop.Name = AppConfig.Shop.PosNo = "";
                 AppConfig.Save();
             }
+        }
+
+        static string SavedShopCode()
+        {
+            var map = new ExeConfigurationFileMap { ExeConfigFilename = typeof(AppConfig).Assembly.Location + ".config" };
+            return ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).AppSettings.Settings["Shop.Code"].Value;
         }
     }
 }

@@ -127,7 +127,7 @@ namespace Agent.Tests
             }
         }
 
-        static string Root([CallerFilePath] string file = "")
+        internal static string Root([CallerFilePath] string file = "")
         {
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
         }

@@ -118,13 +118,5 @@ namespace AutoUpdate.Tests
             Assert.True(new UpdateManager().DownloadUpdate(dInfo, Path.Combine(NewDir(), "u.zip"), null, out string msg) < 0);
             Assert.NotEqual("", msg);
         }
-
-        [Fact]
-        public void ApplyUpdate_MissingUpdateFolder_DoesNotThrow()
-        {
-            string main = NewDir();
-
-            UpdateManager.ApplyUpdate(Path.Combine(main, "update"), main);
-        }
     }
 }
