@@ -6,6 +6,9 @@
 //  - OKPOS: EUC-KR JSON posted to /okdc by stubs/okdc/libOKDC.so (the stand-in for the native OKDC.dll), answered
 //    by COMMAND from stubs/data/pos_okpos.json, master_info paged by COUNT_PER_PAGE/CURRENT_PAGE_NUMBER with
 //    TOTAL_PAGE_COUNT; req_order kept per table, order_info returns them, table_clear drops them.
+//  - OKPOS callbacks: a document posted to /okdc/callback by the person running it (UTF-8 JSON, e.g.
+//    {"COMMAND":"callback/master_change"}) is queued; GET /okdc/callback (asked by libOKDC.so) takes the oldest
+//    (UTF-8) or answers 204 when there is none.
 // Every request is kept in <out>/pos.log; the orders in <out>/pos_orders_meta.json and pos_orders_okpos.json.
 using System;
 using System.Collections.Generic;
@@ -24,10 +27,16 @@ namespace Stubs
         readonly object _lock = new object();
         readonly Dictionary<string, JArray> _metaOrders = new Dictionary<string, JArray>();
         readonly Dictionary<string, JArray> _okposOrders = new Dictionary<string, JArray>();
+        readonly Queue<string> _callbacks = new Queue<string>();
         int _posOrderNo;
 
         public void Handle(HttpListenerContext ctx, byte[] body)
         {
+            if (ctx.Request.Url.AbsolutePath.TrimEnd('/').EndsWith("/okdc/callback"))
+            {
+                Callback(ctx, body);
+                return;
+            }
             bool okdc = ctx.Request.Url.AbsolutePath.TrimEnd('/').EndsWith("/okdc");
             Encoding enc = okdc ? EucKr : Encoding.UTF8;
             string text = enc.GetString(body);
@@ -42,6 +51,40 @@ namespace Stubs
             string reply = rsp.ToString(Formatting.None);
             Program.Log("POS", "-> " + reply);
             Program.Reply(ctx, 200, reply, enc, "application/json; charset=" + (okdc ? "euc-kr" : "utf-8"));
+        }
+
+        /// <summary>POST: queues the posted callback document; GET: hands out the oldest one (204 when none).</summary>
+        void Callback(HttpListenerContext ctx, byte[] body)
+        {
+            string doc = null;
+            int queued;
+            lock (_lock)
+            {
+                if (ctx.Request.HttpMethod == "POST")
+                {
+                    doc = JObject.Parse(Encoding.UTF8.GetString(body)).ToString(Formatting.None);
+                    _callbacks.Enqueue(doc);
+                }
+                else if (_callbacks.Count > 0)
+                {
+                    doc = _callbacks.Dequeue();
+                }
+                queued = _callbacks.Count;
+            }
+            if (ctx.Request.HttpMethod == "POST")
+            {
+                Program.Log("POS", "/okdc/callback queued " + doc);
+                Program.Reply(ctx, 200, new JObject { ["RESULT"] = "queued", ["QUEUED"] = queued }.ToString(Formatting.None), Encoding.UTF8, "application/json; charset=utf-8");
+            }
+            else if (doc != null)
+            {
+                Program.Log("POS", "/okdc/callback taken " + doc);
+                Program.Reply(ctx, 200, doc, Encoding.UTF8, "application/json; charset=utf-8");
+            }
+            else
+            {
+                Program.Reply(ctx, 204, new byte[0], "text/plain");
+            }
         }
 
         #region META
