@@ -4,11 +4,17 @@
  * (stubs/Stubs, path /okdc) on 127.0.0.1, port from the environment variable OKDC_PORT (default 18090), and the
  * reply body is copied back. Return values: reply length (> 0), or
  *   -1 request not JSON, -2 cannot connect, -3 send failed, -4 no reply / timeout, -5 bad reply, -6 reply too long.
- * RegServerCallback only keeps the callback (returns 1); this stand-in never calls it. */
+ * RegServerCallback keeps the callback (returns 1) and starts one thread that, until UNRegServerCallback (which
+ * stops and joins it), asks the same POS stand-in for the next callback document (GET /okdc/callback) every 200 ms
+ * and passes each one, in order, to the callback as (length, NUL-terminated text); a second RegServerCallback only
+ * replaces the callback. The text is handed over as the stand-in sends it, UTF-8: Mono on Linux marshals the char*
+ * into the agent's StringBuilder as UTF-8 (EUC-KR bytes would reach it as an empty string), as Windows marshals the
+ * real OKDC.dll's ANSI (CP949) text. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <unistd.h>
+#include <pthread.h>
 #include <sys/socket.h>
 #include <sys/time.h>
 #include <netinet/in.h>
@@ -16,6 +22,9 @@
 
 typedef void (*OKDC_CALLBACK)(int recvLen, char *recvData);
 static OKDC_CALLBACK g_callback;
+static pthread_mutex_t g_lock = PTHREAD_MUTEX_INITIALIZER;   /* guards g_callback, g_running, g_thread */
+static pthread_t g_thread;
+static int g_running;
 
 static int pos_port(void)
 {
@@ -94,20 +103,22 @@ int CheckConnect(void)
     return 1;
 }
 
-int RequestPosTimeOut(const char *inputMsg, char *outputMsg, int maxOutputMsgSize, int timeoutSec)
+/* One HTTP/1.0 exchange with the POS stand-in (len bytes of data as the body). Returns the reply status, with
+ * *body = the reply body (malloc'd, NUL-terminated, in a buffer of at least 64 KiB; the caller frees it) and
+ * *bodyLen its length, or -2 cannot connect, -3 send failed, -4 no reply / timeout, -5 bad reply. */
+static int pos_http(const char *method, const char *path, const char *data, int len, int timeoutSec,
+                    char **body, int *bodyLen)
 {
-    char head[256], *reply = NULL, *body;
-    int len = json_length(inputMsg), s, total = 0, cap = 65536, bodyLen;
+    char head[256], *reply = NULL, *p;
+    int s, total = 0, cap = 65536, status;
     ssize_t n;
 
-    if (len < 0)
-        return -1;
     if ((s = pos_connect(timeoutSec)) < 0)
         return -2;
     snprintf(head, sizeof(head),
-             "POST /okdc HTTP/1.0\r\nHost: 127.0.0.1:%d\r\nContent-Type: application/json; charset=euc-kr\r\n"
-             "Content-Length: %d\r\nConnection: close\r\n\r\n", pos_port(), len);
-    if (send_all(s, head, (int)strlen(head)) < 0 || send_all(s, inputMsg, len) < 0) {
+             "%s %s HTTP/1.0\r\nHost: 127.0.0.1:%d\r\nContent-Type: application/json; charset=euc-kr\r\n"
+             "Content-Length: %d\r\nConnection: close\r\n\r\n", method, path, pos_port(), len);
+    if (send_all(s, head, (int)strlen(head)) < 0 || send_all(s, data, len) < 0) {
         close(s);
         return -3;
     }
@@ -127,19 +138,33 @@ int RequestPosTimeOut(const char *inputMsg, char *outputMsg, int maxOutputMsgSiz
         return -4;
     }
     reply[total] = '\0';
-    body = strstr(reply, "\r\n\r\n");
-    if (strncmp(reply, "HTTP/1.", 7) != 0 || strncmp(reply + 9, "200", 3) != 0 || !body) {
+    p = strstr(reply, "\r\n\r\n");
+    if (strncmp(reply, "HTTP/1.", 7) != 0 || !p || (status = atoi(reply + 9)) <= 0) {
         free(reply);
         return -5;
     }
-    body += 4;
-    bodyLen = total - (int)(body - reply);
-    if (bodyLen > maxOutputMsgSize) {
-        free(reply);
-        return -6;
+    p += 4;
+    *bodyLen = total - (int)(p - reply);
+    memmove(reply, p, *bodyLen + 1);
+    *body = reply;
+    return status;
+}
+
+int RequestPosTimeOut(const char *inputMsg, char *outputMsg, int maxOutputMsgSize, int timeoutSec)
+{
+    char *body;
+    int len = json_length(inputMsg), bodyLen, status;
+
+    if (len < 0)
+        return -1;
+    if ((status = pos_http("POST", "/okdc", inputMsg, len, timeoutSec, &body, &bodyLen)) < 0)
+        return status;
+    if (status != 200 || bodyLen > maxOutputMsgSize) {
+        free(body);
+        return status != 200 ? -5 : -6;
     }
     memcpy(outputMsg, body, bodyLen);
-    free(reply);
+    free(body);
     return bodyLen;
 }
 
@@ -148,15 +173,58 @@ int RequestPos(const char *inputMsg, char *outputMsg, int maxOutputMsgSize)
     return RequestPosTimeOut(inputMsg, outputMsg, maxOutputMsgSize, 60);
 }
 
+/* The callback thread: one GET /okdc/callback every 200 ms, each document given to the callback of the moment. */
+static void *callback_loop(void *arg)
+{
+    char *body;
+    int bodyLen, status, run;
+    OKDC_CALLBACK cb;
+
+    (void)arg;
+    for (;;) {
+        pthread_mutex_lock(&g_lock);
+        run = g_running && pthread_equal(g_thread, pthread_self());
+        pthread_mutex_unlock(&g_lock);
+        if (!run)
+            return NULL;
+        if ((status = pos_http("GET", "/okdc/callback", NULL, 0, 5, &body, &bodyLen)) >= 0) {
+            pthread_mutex_lock(&g_lock);
+            cb = g_callback;
+            pthread_mutex_unlock(&g_lock);
+            /* body: NUL-terminated, with room after it should the marshaller copy the StringBuilder back */
+            if (status == 200 && bodyLen > 0 && cb)
+                cb(bodyLen, body);
+            free(body);
+        }
+        usleep(200000);
+    }
+}
+
 int RegServerCallback(const char *userId, OKDC_CALLBACK lpCallbackFunc)
 {
+    int ret = 1;
     (void)userId;
+    pthread_mutex_lock(&g_lock);
     g_callback = lpCallbackFunc;
-    return 1;
+    if (!g_running) {
+        g_running = pthread_create(&g_thread, NULL, callback_loop, NULL) == 0;
+        ret = g_running ? 1 : -1;
+    }
+    pthread_mutex_unlock(&g_lock);
+    return ret;
 }
 
 int UNRegServerCallback(void)
 {
+    int running;
+    pthread_t t;
+    pthread_mutex_lock(&g_lock);
+    running = g_running;
+    t = g_thread;
+    g_running = 0;
     g_callback = NULL;
+    pthread_mutex_unlock(&g_lock);
+    if (running)
+        pthread_join(t, NULL);
     return 1;
 }
