@@ -25,7 +25,7 @@ namespace Agent.Tests
         /// <summary>
         /// Starts the servers once on ports 20400-20403 (or keeps the ports of an earlier Start).
         /// </summary>
-        private static void StartAgent()
+        internal static void StartAgent()
         {
             lock (_startObj)
             {
@@ -46,6 +46,24 @@ namespace Agent.Tests
         {
             NcSockClient sock = new NcSockClient(8192) { Packet = new TcpPacket() };
             Assert.True(sock.Connect("127.0.0.1", Util.ToInt(port), 5000, out NcSockError err), err.Message);
+            return sock;
+        }
+
+        /// <summary>
+        /// A tablet on the control port: connects, sends a heartbeat and returns once the agent has recorded it.
+        /// </summary>
+        internal static NcSockClient ConnectTablet(out string port)
+        {
+            NcSockClient sock = Connect(AppConfig.Network.AgentControlPort);
+            port = ((IPEndPoint)sock.Socket.LocalEndPoint).Port.ToString();
+            Assert.True(sock.Send(new byte[] { (byte)HexCode.ENQ }, 5000, out NcSockError err), err.Message);
+
+            AgentController control = ServiceManager.Instance.AgentController;
+            for (int i = 0; i < 50 && !(control.tabletEnqInfoDic.TryGetValue("127.0.0.1", out TabletEnqInfo info) && info.TabletPort == port); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Equal(port, control.tabletEnqInfoDic["127.0.0.1"].TabletPort);
             return sock;
         }
 
@@ -71,23 +89,15 @@ namespace Agent.Tests
         public void ControlServer_records_heartbeat_lists_tablet_and_pushes()
         {
             StartAgent();
-            NcSockClient sock = Connect(AppConfig.Network.AgentControlPort);
-            string port = ((IPEndPoint)sock.Socket.LocalEndPoint).Port.ToString();
-            Assert.True(sock.Send(new byte[] { (byte)HexCode.ENQ }, 5000, out NcSockError err), err.Message);
-
+            NcSockClient sock = ConnectTablet(out string port);
             AgentController control = ServiceManager.Instance.AgentController;
-            for (int i = 0; i < 50 && !control.tabletEnqInfoDic.ContainsKey("127.0.0.1"); i++)
-            {
-                Thread.Sleep(100);
-            }
-            Assert.Equal(port, control.tabletEnqInfoDic["127.0.0.1"].TabletPort);
 
             JObject status = Request("{\"VERSION\":\"0010\",\"WORK_CD\":\"N930\"}");
             Assert.Equal("N931", (string)status["WORK_CD"]);
             Assert.Contains(status["TABLET_LIST"], t => (string)t["TABLET_PORT"] == port);
 
             control.SendToTablet("N920", "{\"WORK_CD\":\"N920\",\"ALR_CODE\":\"N\",\"ALR_ATTR3\":\"창가\"}", "127.0.0.1:" + port);
-            Assert.True(sock.Receicve(5000, out byte[] rdata, out err), err.Message);
+            Assert.True(sock.Receicve(5000, out byte[] rdata, out NcSockError err), err.Message);
             sock.Disconnect();
             Assert.Equal("창가", (string)JObject.Parse(Util.EucKr.GetString(rdata))["ALR_ATTR3"]);
         }

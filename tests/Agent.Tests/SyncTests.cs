@@ -87,21 +87,12 @@ namespace Agent.Tests
         /// </summary>
         static void Sync(string shopCd, string posType, int port, Action<string> check)
         {
-            string root = Root();
             string outDir = Path.Combine(Path.GetTempPath(), "synctest_" + Guid.NewGuid().ToString("N"));
-            string agentDir = Path.GetDirectoryName(typeof(SyncManager).Assembly.Location);
-            // OKDC.dll → libOKDC.so (dllmap) is looked for beside the agent; never overwrite a loaded copy
-            string lib = Path.Combine(root, "stubs", "okdc", "libOKDC.so");
-            if (File.Exists(lib) && !File.Exists(Path.Combine(agentDir, "libOKDC.so")))
-                File.Copy(lib, Path.Combine(agentDir, "libOKDC.so"));
-            Environment.SetEnvironmentVariable("OKDC_PORT", (port + 1).ToString());
-
-            var stubs = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --asp {1} --pos {2} --robot 0 --drive 0 --data \"{3}\" --out \"{4}\"",
-                StubsExe(root), port, port + 1, Path.Combine(root, "stubs", "data"), outDir)) { UseShellExecute = false, RedirectStandardOutput = true });
+            UseOkdc(port + 1);
+            var stubs = StartStubs(port, port + 1, outDir);
             string[] saved = { AppConfig.Network.AspServUrl, AppConfig.Network.PosServIp, AppConfig.Network.PosServPort, AppConfig.Shop.Code, AppConfig.Shop.PosNo, AppConfig.ShopEnv.PosType };
             try
             {
-                WaitPort(port + 1);
                 AppConfig.Network.AspServUrl = "http://127.0.0.1:" + port;
                 AppConfig.Network.PosServIp = "127.0.0.1";
                 AppConfig.Network.PosServPort = (port + 1).ToString();
@@ -127,7 +118,28 @@ namespace Agent.Tests
             }
         }
 
-        static string Root([CallerFilePath] string file = "")
+        /// <summary>OKDC.dll → libOKDC.so (dllmap) beside the agent, asking the POS stand-in on posPort.</summary>
+        internal static void UseOkdc(int posPort)
+        {
+            string agentDir = Path.GetDirectoryName(typeof(SyncManager).Assembly.Location);
+            // never overwrite a loaded copy
+            string lib = Path.Combine(Root(), "stubs", "okdc", "libOKDC.so");
+            if (File.Exists(lib) && !File.Exists(Path.Combine(agentDir, "libOKDC.so")))
+                File.Copy(lib, Path.Combine(agentDir, "libOKDC.so"));
+            Environment.SetEnvironmentVariable("OKDC_PORT", posPort.ToString());
+        }
+
+        /// <summary>Starts stubs/Stubs with the ASP and POS stand-ins (port 0 = off), keeping what they get in outDir; returns once the POS listens.</summary>
+        internal static Process StartStubs(int aspPort, int posPort, string outDir)
+        {
+            string root = Root();
+            var stubs = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --asp {1} --pos {2} --robot 0 --drive 0 --data \"{3}\" --out \"{4}\"",
+                StubsExe(root), aspPort, posPort, Path.Combine(root, "stubs", "data"), outDir)) { UseShellExecute = false, RedirectStandardOutput = true });
+            WaitPort(posPort);
+            return stubs;
+        }
+
+        internal static string Root([CallerFilePath] string file = "")
         {
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
         }
