@@ -4,12 +4,12 @@
  * (stubs/Stubs, path /okdc) on 127.0.0.1, port from the environment variable OKDC_PORT (default 18090), and the
  * reply body is copied back. Return values: reply length (> 0), or
  *   -1 request not JSON, -2 cannot connect, -3 send failed, -4 no reply / timeout, -5 bad reply, -6 reply too long.
- * RegServerCallback keeps the callback (returns 1) and starts one thread that, until UNRegServerCallback (which
- * stops and joins it), asks the same POS stand-in for the next callback document (GET /okdc/callback) every 200 ms
- * and passes each one, in order, to the callback as (length, NUL-terminated text); a second RegServerCallback only
- * replaces the callback. The text is handed over as the stand-in sends it, UTF-8: Mono on Linux marshals the char*
- * into the agent's StringBuilder as UTF-8 (EUC-KR bytes would reach it as an empty string), as Windows marshals the
- * real OKDC.dll's ANSI (CP949) text. */
+ * RegServerCallback keeps the callback (returns 1; -1 if the thread cannot start) and starts one thread that, until
+ * UNRegServerCallback (which stops and joins it), asks the same POS stand-in for the next callback document
+ * (GET /okdc/callback) every 200 ms and passes each one, in order, to the callback as (length, NUL-terminated text);
+ * a second RegServerCallback only replaces the callback. The text is handed over as the stand-in sends it, UTF-8:
+ * Mono on Linux marshals the char* into the agent's StringBuilder as UTF-8 (EUC-KR bytes would reach it as an empty
+ * string), as Windows marshals the real OKDC.dll's ANSI (CP949) text. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
