@@ -66,13 +66,11 @@ namespace Agent.Tests
             string dataDir = Path.Combine(Path.GetTempPath(), "starttest_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dataDir);
             File.Copy(Path.Combine(root, "stubs", "data", "asp.json"), Path.Combine(dataDir, "asp.json"));
-            var stubs = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" --asp {1} --pos 0 --robot 0 --drive 0 --data \"{2}\" --out \"{2}\"",
-                SyncTests.StubsExe(root), port, dataDir)) { UseShellExecute = false, RedirectStandardOutput = true });
+            Process stubs = SyncTests.StartStubs(port, 0, dataDir, dataDir);
             string url0 = AppConfig.Network.AspServUrl, msg = null;
             bool ok = false;
             try
             {
-                SyncTests.WaitPort(port);
                 AppConfig.Network.AspServUrl = "http://127.0.0.1:" + port;
                 var ui = new Thread(() =>
                 {
