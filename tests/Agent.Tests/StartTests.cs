@@ -47,7 +47,7 @@ namespace Agent.Tests
                 JObject data = JObject.Parse(File.ReadAllText(file));
                 data["installers"][0]["shops"] = new JArray();
                 File.WriteAllText(file, data.ToString());
-            }, out string refusedMsg, out string[] asp);
+            }, out _, out string[] asp);
 
             Assert.False(ok);
             Assert.Contains(" CT020 ", asp[asp.Length - 1]);
