@@ -92,7 +92,8 @@ namespace GartaZa
         private void FrmCertification_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Closing without a save ends the whole process with exit code 1.
-            if (btnSave.DialogResult != DialogResult.OK)
+            // Application.Exit 가 이 창에도 FormClosing 을 다시 보내므로, 그때는 건너뛴다 (바깥 호출이 Environment.Exit(1))
+            if (btnSave.DialogResult != DialogResult.OK && e.CloseReason != CloseReason.ApplicationExitCall)
             {
                 if (lstShopList.SelectedItems.Count > 0)
                 {

@@ -100,7 +100,8 @@ namespace GartaZa
 
         private void FrmLogin_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (btnLogin.DialogResult != DialogResult.OK)
+            // Application.Exit 가 이 창에도 FormClosing 을 다시 보내므로, 그때는 다시 부르지 않는다
+            if (btnLogin.DialogResult != DialogResult.OK && e.CloseReason != CloseReason.ApplicationExitCall)
             {
                 // Unlike FrmCertification, no Environment.Exit follows here.
                 Application.Exit();

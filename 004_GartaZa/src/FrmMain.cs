@@ -71,7 +71,12 @@ namespace GartaZa
             if (AppConfig.Shop.Code == "" && AppConfig.GetPosType() != PosType.SAMPLE)
             {
                 if (!Certification())
+                {
+                    // 로그인 창을 닫아 Application.Exit 가 이 창까지 닫았으면 프로그램을 끝낸다. Mono 에서는 그 종료 메시지를
+                    // 로그인의 모달 루프가 받아 가므로, 창이 없는 다른 스레드에서 다시 불러 이 바깥 루프에 닿게 한다
+                    if (IsDisposed) new Thread(Application.Exit).Start();
                     return;
+                }
             }
             this.Text = "플러스 오더 - AGENT [" + AppConfig.Shop.Name + "]";
 

@@ -7,7 +7,7 @@
 //    by COMMAND from stubs/data/pos_okpos.json, master_info paged by COUNT_PER_PAGE/CURRENT_PAGE_NUMBER with
 //    TOTAL_PAGE_COUNT; req_order kept per table, order_info returns them, table_clear drops them.
 //  - OKPOS callbacks: a document posted to /okdc/callback by the person running it (UTF-8 JSON, e.g.
-//    {"COMMAND":"callback/master_change"}) is queued; GET /okdc/callback (asked by libOKDC.so) takes the oldest
+//    {"COMMAND":"callback/master_change"}) is queued as posted; GET /okdc/callback (asked by libOKDC.so) takes the oldest
 //    (UTF-8) or answers 204 when there is none.
 // Every request is kept in <out>/pos.log; the orders in <out>/pos_orders_meta.json and pos_orders_okpos.json.
 using System;
@@ -62,7 +62,9 @@ namespace Stubs
             {
                 if (ctx.Request.HttpMethod == "POST")
                 {
-                    doc = JObject.Parse(Encoding.UTF8.GetString(body)).ToString(Formatting.None);
+                    // Queued exactly as posted; Parse only refuses a body that is not JSON.
+                    doc = Encoding.UTF8.GetString(body);
+                    JObject.Parse(doc);
                     _callbacks.Enqueue(doc);
                 }
                 else if (_callbacks.Count > 0)

@@ -33,7 +33,7 @@ namespace Agent.Tests
                     typeof(FrmMain).GetMethod("RegOKDCCallback", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
                     Assert.NotNull(main.callBackOKDC);
 
-                    string doc = "{\"COMMAND\":\"callback/master_change\",\"DATA\":{\"MSG\":\"창가\"}}";
+                    string doc = "{\"COMMAND\": \"callback/master_change\", \"DATA\": {\"MSG\": \"창가\", \"CHG_DT\": \"2026-12-14T10:00:00+09:00\"}}";
                     using (WebClient web = new WebClient())
                     {
                         // 모르는 명령이 먼저: 태블릿에 갔다면 첫 푸시가 그것이다

@@ -4,6 +4,7 @@ using System;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -55,6 +56,64 @@ namespace Agent.Tests
             // 다음 시작은 Shop.Code 가 비어 있어 다시 로그인부터 묻는다
             Assert.Equal("", SavedShopCode());
         }
+
+        [Fact]
+        public void FirstStart_ClosingLoginWindow_EndsProgram()
+        {
+            // 에이전트 사본 (Shop.Code 없음) 을 따로 띄우고, 창 관리자가 닫기 버튼에 보내는 WM_DELETE_WINDOW 를 로그인 창에 보낸다
+            string dir = Path.Combine(Path.GetTempPath(), "closetest_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (string f in Directory.GetFiles(Path.GetDirectoryName(typeof(AppConfig).Assembly.Location)))
+                if (Path.GetFileName(f) != "data.db3") File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            Process agent = Process.Start(new ProcessStartInfo("mono", "PlusOrderAgent.exe") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardError = true });
+            IntPtr display = XOpenDisplay(null);
+            try
+            {
+                IntPtr login = IntPtr.Zero;
+                for (int i = 0; i < 150 && login == IntPtr.Zero; i++)
+                {
+                    Thread.Sleep(200);
+                    XQueryTree(display, XDefaultRootWindow(display), out _, out _, out IntPtr children, out int n);
+                    for (int k = 0; k < n; k++)
+                    {
+                        IntPtr w = Marshal.ReadIntPtr(children, k * IntPtr.Size);
+                        if (XFetchName(display, w, out IntPtr name) != 0 && Marshal.PtrToStringAnsi(name) == "로그인") login = w;
+                    }
+                }
+                Assert.NotEqual(IntPtr.Zero, login);
+                var ev = new XClientMessageEvent { type = 33, window = login, message_type = XInternAtom(display, "WM_PROTOCOLS", false), format = 32, l0 = XInternAtom(display, "WM_DELETE_WINDOW", false) };
+                XSendEvent(display, login, false, IntPtr.Zero, ref ev);
+                XFlush(display);
+
+                // Application.Exit 가 되풀이되면 스택이 넘치고, 바깥 메시지 루프가 남으면 끝나지 않는다
+                Assert.True(agent.WaitForExit(10000));
+                Assert.Equal(0, agent.ExitCode);
+                Assert.DoesNotContain("overflow", agent.StandardError.ReadToEnd(), StringComparison.OrdinalIgnoreCase);
+            }
+            finally
+            {
+                if (!agent.HasExited) agent.Kill();
+                XCloseDisplay(display);
+            }
+        }
+
+        [StructLayout(LayoutKind.Explicit, Size = 192)]
+        struct XClientMessageEvent
+        {
+            [FieldOffset(0)] public int type;
+            [FieldOffset(32)] public IntPtr window;
+            [FieldOffset(40)] public IntPtr message_type;
+            [FieldOffset(48)] public int format;
+            [FieldOffset(56)] public IntPtr l0;
+        }
+        [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(string name);
+        [DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr display);
+        [DllImport("libX11.so.6")] static extern IntPtr XDefaultRootWindow(IntPtr display);
+        [DllImport("libX11.so.6")] static extern int XQueryTree(IntPtr display, IntPtr w, out IntPtr root, out IntPtr parent, out IntPtr children, out int n);
+        [DllImport("libX11.so.6")] static extern int XFetchName(IntPtr display, IntPtr w, out IntPtr name);
+        [DllImport("libX11.so.6")] static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+        [DllImport("libX11.so.6")] static extern int XSendEvent(IntPtr display, IntPtr w, bool propagate, IntPtr mask, ref XClientMessageEvent ev);
+        [DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);
 
         /// <summary>
         /// ASP 대역(--asp port, asp.json 사본)에 대고 FrmMain.Certification 을 STA 스레드에서 실행하며 사람 대신 창을 채운다:
