@@ -117,7 +117,9 @@ namespace AutoUpdate
                         continue;
 
                     // 파일명과 기준 일자를 비교해서 삭제 파일을 목록에 포함 시킨다.
-                    if(filter >= Util.ToInt64(infos[i].Name.Replace(infos[i].Extension, "")))
+                    string name = infos[i].Name.Replace(infos[i].Extension, "");
+                    long date = Util.ToInt64(name.Substring(name.LastIndexOf('_') + 1));
+                    if(date > 0 && filter >= date)
                     {
                         fileList.Add(infos[i].FullName);
                     }
