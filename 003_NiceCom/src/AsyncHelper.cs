@@ -47,7 +47,9 @@ namespace Nice.Com
             // A background thread does not keep the process alive on exit.
             thrd.IsBackground = true;
             // Added before Start so IsRunning and Stop see the thread at once.
-            this._thrLst.Add(thrd);
+            lock(((ICollection)this._thrLst).SyncRoot) {
+                this._thrLst.Add(thrd);
+            }
             // Start
             try {
                 // Slot 0 holds the thread so it can remove itself from the list when done; slot 1
@@ -60,17 +62,27 @@ namespace Nice.Com
             return true;
         }
         private void ThreadProc(object arg) {
-            // Every work item runs under this one lock, so with None a new request waits for
-            // earlier work to finish instead of running alongside it.
-            lock(this._dummy) {
-                object[] objArr = (object[]) arg;
-                if (objArr[1] is ASyncMethodHandler handler1) {
-                    handler1();
-                } else {
-                    ((ASyncMethodParamHandler)objArr[1])((object[])objArr[2]);
+            object[] objArr = (object[]) arg;
+            try {
+                // Every work item runs under this one lock, so with None a new request waits for
+                // earlier work to finish instead of running alongside it.
+                lock(this._dummy) {
+                    if (objArr[1] is ASyncMethodHandler handler1) {
+                        handler1();
+                    } else {
+                        ((ASyncMethodParamHandler)objArr[1])((object[])objArr[2]);
+                    }
                 }
-				// 스레드 끝
-				this._thrLst.Remove((Thread) objArr[0]);
+            } catch (ThreadInterruptedException) {
+                // Stop broke the thread out of a wait, sleep or the lock.
+            } finally {
+                // 스레드 끝
+                try {
+                    lock(((ICollection)this._thrLst).SyncRoot) {
+                        this._thrLst.Remove((Thread) objArr[0]);
+                    }
+                } catch (ThreadInterruptedException) {
+                }
             }
         }
         private static bool ThreadCheck(Thread thread) {
@@ -84,20 +96,22 @@ namespace Nice.Com
             return this.ThreadStart(method, args);
         }
         public void Stop() {
+            Thread[] thrArr;
             lock(((ICollection)this._thrLst).SyncRoot) {
-                for (int i = this._thrLst.Count-1; i > -1 ; i--) {
-					if (ThreadCheck(this._thrLst[i])) {
-                        try {
-                            // Interrupt only breaks a thread out of a wait, sleep or join; Join
-                            // then blocks until the thread ends.
-                            this._thrLst[i].Interrupt();
-                            this._thrLst[i].Join();
-                        } catch (Exception ex) {
-                            Console.WriteLine("error: " + ex.Message);
-                        }
+                thrArr = this._thrLst.ToArray();
+                this._thrLst.Clear();
+            }
+            for (int i = thrArr.Length-1; i > -1 ; i--) {
+                if (ThreadCheck(thrArr[i])) {
+                    try {
+                        // Interrupt only breaks a thread out of a wait, sleep or join; Join
+                        // then blocks until the thread ends.
+                        thrArr[i].Interrupt();
+                        thrArr[i].Join();
+                    } catch (Exception ex) {
+                        Console.WriteLine("error: " + ex.Message);
                     }
                 }
-                this._thrLst.Clear();
             }
         }
         public bool IsRunning {
