@@ -113,7 +113,13 @@ namespace Nice.Com.Net
         public bool Send(string id, byte[] sdata, out NcSockError err)
         {
             err = new NcSockError();
-            if(!this._clients.ContainsKey(id))
+            NcSockClient client;
+            bool found;
+            lock(this._syncObj)
+            {
+                found = this._clients.TryGetValue(id, out client);
+            }
+            if(!found)
             {
                 err.ErrorType = NcSockErrorType.NcSock;
                 err.Code      = NcSockErrorDefine.Code_Etc;
@@ -122,7 +128,7 @@ namespace Nice.Com.Net
             bool rs = false;
             try
             {
-                rs = this._clients[id].SendAsync(sdata, out err);
+                rs = client.SendAsync(sdata, out err);
             }
             catch(Exception ex)
             {
