@@ -149,8 +149,10 @@ namespace GartaZa
             }
             catch (Exception ex)
             {
-                // Exceptions are only logged here, so the reply keeps E0000 and the empty list.
+                // Exceptions are logged and reported as EN999 with the exception message.
                 LogManager.Instance.Write(ex.Message, LogOption.File, LogLevel.Error);
+                retObj["ERROR_CD"] = "EN999";
+                retObj["ERROR_MSG"] = ex.Message;
             }
             return retObj;
         }
@@ -248,8 +250,9 @@ namespace GartaZa
             }
             catch (Exception ex)
             {
-                // A failure here is only logged. ERROR_CD stays as it was when the exception was
-                // thrown, so the reply can still read E0000.
+                // A failure here is logged and reported as EN999 with the exception message.
+                retObj["ERROR_CD"] = "EN999";
+                retObj["ERROR_MSG"] = ex.Message;
                 LogManager.Instance.Write(ex.Message, LogOption.File, LogLevel.Error, Tag);
             }
             return retObj;
