@@ -113,10 +113,10 @@ namespace GartaZa
             }
             catch (Exception ex)
             {
-                retVal.Add("VERSION", "0010");
-                retVal.Add("WORK_CD", "N571");
-                retVal.Add("ERROR_CD", "EN999");
-                retVal.Add("ERROR_MSG", ex.Message);
+                retVal["VERSION"] = "0010";
+                retVal["WORK_CD"] = "N571";
+                retVal["ERROR_CD"] = "EN999";
+                retVal["ERROR_MSG"] = ex.Message;
             }
 
             return retVal;
@@ -165,7 +165,11 @@ namespace GartaZa
                         if (AppConfig.ShopEnv.ProdLangOfCustReceipt == "01")
                         {
                             if (!DbManager.Instance.GetDataTable("SCD_PRODM_T", out DataTable prodDt, out errText, "", "", ""))
+                            {
+                                sendStr = (new JObject { { "VERSION", "0010" }, { "WORK_CD", "    " }, { "ERROR_CD", "EN101" }, { "ERROR_MSG", errText } }).ToString();
+                                isFail = true;
                                 return sendStr;
+                            }
 
                             MetaPreOrderInfo_Req metaPreOrderInfoReq = JsonConvert.DeserializeObject<MetaPreOrderInfo_Req>(data);
 
@@ -178,7 +182,7 @@ namespace GartaZa
                                         // Only the first matching active product row supplies the
                                         // name.
                                         DataRow[] dr = prodDt.Select(ProdCodeFilter(t.ITEM_CD) + " AND USE_YN = 'Y'");
-                                        t.ITEM_NM = dr[0]["PROD_NM"] != null ? Util.ToString(dr[0]["PROD_NM"]) : t.ITEM_NM;
+                                        t.ITEM_NM = dr.Length > 0 && dr[0]["PROD_NM"] != null ? Util.ToString(dr[0]["PROD_NM"]) : t.ITEM_NM;
 
                                         if (t.SETITEM_CNT > 0)
                                         {
@@ -187,7 +191,7 @@ namespace GartaZa
                                                 if (!string.IsNullOrEmpty(e.PROD_I_CD))
                                                 {
                                                     dr = prodDt.Select(ProdCodeFilter(e.PROD_I_CD) + " AND USE_YN = 'Y'");
-                                                    e.PROD_I_NM = dr != null ? Util.ToString(dr[0]["PROD_NM"]) : e.PROD_I_NM;
+                                                    e.PROD_I_NM = dr != null && dr.Length > 0 ? Util.ToString(dr[0]["PROD_NM"]) : e.PROD_I_NM;
                                                 }
                                             });
                                         }
