@@ -494,6 +494,8 @@ namespace GartaZa
             catch (Exception e)
             {
                 LogManager.Instance.Write(e.Message, LogOption.File, LogLevel.Error);
+                res["ERROR_CD"] = "EN999";
+                res["ERROR_MSG"] = e.Message;
             }
             return res;
         }
