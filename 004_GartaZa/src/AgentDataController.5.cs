@@ -599,8 +599,9 @@ namespace GartaZa
                 }
                 catch (Exception ex)
                 {
-                    // Exceptions are only logged; the reply keeps whatever error code was set
-                    // before, E0000 if none.
+                    // Exceptions are logged and reported in the reply as EN999.
+                    res["ERROR_CD"] = "EN999";
+                    res["ERROR_MSG"] = ex.Message;
                     LogManager.Instance.Write(ex.Message, LogOption.File, LogLevel.Error, Tag);
                 }
 
