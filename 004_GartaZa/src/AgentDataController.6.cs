@@ -20,7 +20,7 @@ namespace GartaZa
         /// </summary>
         private static JObject GetOrderList(string data)
         {
-            // These defaults are the reply for both "no orders" and a caught exception.
+            // These defaults are the reply for "no orders". A caught exception sets the error fields.
             JObject res = new JObject
             {
                 { "VERSION", "0010" },
@@ -34,8 +34,8 @@ namespace GartaZa
 
             try
             {
-                // A null or malformed request body throws inside the try, so the reply falls back
-                // to the defaults above.
+                // A null or malformed request body throws inside the try, so the reply reports
+                // EN999 with the exception message.
                 data.model.FromTablet.OrderList_Req req = new data.model.FromTablet.OrderList_Req();
                 req = JsonConvert.DeserializeObject<data.model.FromTablet.OrderList_Req>(data);
 
@@ -396,9 +396,11 @@ namespace GartaZa
             }
             catch (Exception ex)
             {
-                // Exceptions are only logged here. ERROR_CD stays E0000, so the tablet sees an
-                // empty or partly built success reply.
+                // Exceptions are logged and reported to the tablet as EN999 with the message.
                 LogManager.Instance.Write(ex.Message, LogOption.File, LogLevel.Error);
+
+                res["ERROR_CD"] = "EN999";
+                res["ERROR_MSG"] = ex.Message;
             }
 
             return res;
@@ -567,7 +569,7 @@ namespace GartaZa
             {
                 LogManager.Instance.Write(ex.Message, LogOption.File, LogLevel.Error);
 
-                // Unlike GetOrderList, an exception here is reported to the tablet as EN999 with
+                // As in GetOrderList, an exception here is reported to the tablet as EN999 with
                 // its message.
                 res.ERROR_CD = "EN999";
                 res.ERROR_MSG = ex.Message;
