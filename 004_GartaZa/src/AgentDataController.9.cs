@@ -528,7 +528,7 @@ namespace GartaZa
                     {
                         // The header confirmation is written only when the request carries a
                         // non-empty CONFIRM_YN.
-                        if (data.CONFIRM_YN != string.Empty)
+                        if (!string.IsNullOrEmpty(data.CONFIRM_YN))
                         {
                             dtHDR.Rows[0]["CONFIRM_YN"] = ConfirmYN;
                             dtHDR.Rows[0]["UPD_DT"] = UpdDT;
@@ -599,6 +599,8 @@ namespace GartaZa
             }
             catch (Exception e)
             {
+                res.ERROR_CD = "EN999";
+                res.ERROR_MSG = e.Message;
                 LogManager.Instance.Write(e.Message, LogOption.File, LogLevel.Error, this.Tag);
             }
 
