@@ -829,7 +829,8 @@ namespace GartaZa
                     t = new Timer(x =>
                     {
                         SendToTabletMasterModify(t, sendAlarm);
-                    }, null, 0, 500);
+                    }, null, Timeout.Infinite, 500);
+                    t.Change(0, 500);
                 }
             }
             catch (Exception ex)
