@@ -38,6 +38,7 @@ namespace GartaZa
             try
             {
                 alertMsg = msg;
+                bool createdForm = false;
 
                 // Only the first call after a close builds and shows a form; later calls reuse the
                 // open form and replace its text and time.
@@ -48,6 +49,7 @@ namespace GartaZa
                     // touching the closed one.
                     _frmAlert.FormCloseEvent += CloseForm;
                     isAlive = true;
+                    createdForm = true;
                     _frmAlert.Show();
                 }
 
@@ -71,9 +73,12 @@ namespace GartaZa
                 }
 
                 System.Threading.Thread.Sleep(10);
-                // Application.Run() with no form blocks this thread in a message loop, so ShowForm
-                // does not return right after showing the form; any exception is only logged.
-                System.Windows.Forms.Application.Run();
+                // The call that built the form runs a message loop bound to it, so ShowForm returns
+                // once that form closes; any exception is only logged.
+                if (createdForm)
+                {
+                    System.Windows.Forms.Application.Run(_frmAlert);
+                }
 
             }
             catch (Exception e)

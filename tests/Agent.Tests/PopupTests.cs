@@ -94,7 +94,8 @@ namespace Agent.Tests
             var ctl = new Ctl();
             var manager = (AlertFormManager)typeof(AgentDataController).GetField("_alertFormManager", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctl);
             // 점검 타이머가 부르는 CheckOKProc: OKPos 프로세스가 없으면 알림창을 띄우고 그 스레드에서 메시지 루프를 돈다
-            new Thread(() => typeof(AgentDataController).GetMethod("CheckOKProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ctl, null)) { IsBackground = true }.Start();
+            var check = new Thread(() => typeof(AgentDataController).GetMethod("CheckOKProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ctl, null)) { IsBackground = true };
+            check.Start();
             Func<FrmAlert> alert = () => (FrmAlert)typeof(AlertFormManager).GetField("_frmAlert", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager);
             for (int i = 0; i < 100 && (alert() == null || !alert().IsHandleCreated || alert().Controls["lblMsgText"].Text == ""); i++) Thread.Sleep(50);
             Assert.Equal("OKPOS 실행여부를 확인해주세요!", alert().Controls["lblMsgText"].Text);
@@ -102,6 +103,8 @@ namespace Agent.Tests
             manager.CloseForm();
             for (int i = 0; i < 100 && !alert().IsDisposed; i++) Thread.Sleep(50);
             Assert.True(alert().IsDisposed);
+            // 창이 닫히면 그 메시지 루프도 끝나 점검 스레드가 돌아온다
+            Assert.True(check.Join(5000));
         }
     }
 }
