@@ -137,7 +137,7 @@ namespace GartaZa
                     // These cases set only SRID. They keep the full header, including MST_SEQ="0"
                     // and empty installer fields, and one DATA-DT whose attributes are all empty.
                     case "MS000":
-                        sridAtt.Value = "CT010";
+                        sridAtt.Value = "MS000";
                         break;
                     case "MS020":
                         sridAtt.Value = "MS020";
