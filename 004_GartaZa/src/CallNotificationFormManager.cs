@@ -15,8 +15,8 @@ namespace GartaZa
         private const string TAG = "CallNotificationFormManager";
 
         /// <summary>
-        /// Shared between the caller thread and the form thread with no lock; the form loop polls
-        /// its Count rather than being signalled.
+        /// Shared between the caller thread and the form thread under a lock on the list itself;
+        /// the form loop polls its Count rather than being signalled.
         /// </summary>
         private List<CallService_Res> callNotificationList = new List<CallService_Res>();
         private Thread formThread;
@@ -39,7 +39,8 @@ namespace GartaZa
         {
             try
             {
-                this.callNotificationList.Add(callService_Res);
+                lock (this.callNotificationList)
+                    this.callNotificationList.Add(callService_Res);
 
                 // If a cash form thread is already running, this call joins that form and is
                 // rendered with the cash wording, and the reverse holds for ShowCashForm.
@@ -64,7 +65,8 @@ namespace GartaZa
         {
             try
             {
-                this.callNotificationList.Add(callService_Res);
+                lock (this.callNotificationList)
+                    this.callNotificationList.Add(callService_Res);
 
                 if (this.formThread.IsAlive == false)
                 {
@@ -87,6 +89,7 @@ namespace GartaZa
         {
             try
             {
+                lock (this.callNotificationList)
                 foreach (var data in this.callNotificationList)
                 {
                     if (data.ORDER_NO == orderNumber)
@@ -130,7 +133,8 @@ namespace GartaZa
                 {
                     // Redraws only when the count changes; a replaced entry with the same count is
                     // not shown.
-                    if (lastCount != this.callNotificationList.Count)
+                    lock (this.callNotificationList)
+                    if (lastCount != this.callNotificationList.Count && this.callNotificationList.Count > 0)
                     {
                         if (AppConfig.GetIsUseAgentPopupSound())
                         {
@@ -186,6 +190,10 @@ namespace GartaZa
             {
                 Console.WriteLine("interrupted by close response : " + ie.Message);
             }
+            catch (Exception e)
+            {
+                LogManager.Instance.Write(e.Message, TAG);
+            }
         }
 
         /// <summary>
@@ -207,7 +215,8 @@ namespace GartaZa
 
                 while (this.callNotificationList.Count > 0)
                 {
-                    if (lastCount != this.callNotificationList.Count)
+                    lock (this.callNotificationList)
+                    if (lastCount != this.callNotificationList.Count && this.callNotificationList.Count > 0)
                     {
                         if (AppConfig.GetIsUseAgentPopupSound())
                         {
@@ -254,6 +263,10 @@ namespace GartaZa
             {
                 Console.WriteLine("interrupted by close response : " + ie.Message);
             }
+            catch (Exception e)
+            {
+                LogManager.Instance.Write(e.Message, TAG);
+            }
         }
 
         /// <summary>
@@ -264,6 +277,7 @@ namespace GartaZa
         {
             try
             {
+                lock (this.callNotificationList)
                 foreach (var data in this.callNotificationList)
                 {
                     if (data.ORDER_NO == orderNumber)
