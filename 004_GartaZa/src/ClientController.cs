@@ -301,8 +301,8 @@ namespace GartaZa
                                     return true;
                                 }
                                 // This is reached only when a response came back but there was no
-                                // converter, and it then returns false.
-                                break;
+                                // converter, and it then returns true.
+                                return true;
                             }
                             LogManager.Instance.Write("[OKDC] 응답오류!! - 요청전문: " + sdata, LogOption.File, LogLevel.Error, Tag);
                             LogManager.Instance.Write("[OKDC] 응답오류!! (" + DataProvider.GetValue(sdata, "COMMAND") + ")", LogOption.ListBox, LogLevel.Error, Tag);
