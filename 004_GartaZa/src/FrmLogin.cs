@@ -66,15 +66,15 @@ namespace GartaZa
         /// <returns>성공여부</returns>
         private Boolean EmptyCheck()
         {
-            if (String.IsNullOrEmpty(this.TxtUserId.Text))
+            if (String.IsNullOrEmpty(this.TxtUserId.Text) || this.TxtUserId.Text == "Enter UserId...")
             {
-                // The hint is written as the field's value, so the field is no longer empty at the
-                // next check.
+                // The hint is written as the field's value, so the check also treats the hint
+                // text as empty.
                 this.TxtUserId.Text = "Enter UserId...";
                 this.TxtUserId.Focus();
                 return false;
             }
-            if (String.IsNullOrEmpty(this.TxtPassword.Text))
+            if (String.IsNullOrEmpty(this.TxtPassword.Text) || this.TxtPassword.Text == "Enter Password...")
             {
                 this.TxtPassword.Text = "Enter Password...";
                 this.TxtPassword.Focus();
