@@ -18,9 +18,9 @@ namespace GartaZa
         private const string UPD_FILE_NAME = "AutoUpdate.exe";
 
         /// <summary>
-        /// Created at type load, before Main runs, so OnApplicationExit can always read it.
+        /// Created in Main before OnApplicationExit is attached, so the handler can always read it.
         /// </summary>
-        private static FrmMain frmMain = new FrmMain();
+        private static FrmMain frmMain;
 
         #endregion 상수, 변수
 
@@ -50,6 +50,7 @@ namespace GartaZa
 
             // Lets queued messages be processed before the main form starts.
             Application.DoEvents();
+            frmMain = new FrmMain();
             Application.ApplicationExit += OnApplicationExit;
 
             Application.Run(frmMain);
