@@ -85,7 +85,9 @@ namespace GartaZa
                 // Data server receives the control server and a new POS client, so the control
                 // server must be created first.
                 _agentDataController = new AgentDataController(_agentController, new PosController());
+                _agentImageController?.Stop();
                 _agentImageController = new AgentImageController();
+                _agentAdvController?.Stop();
                 _agentAdvController = new AgentAdvController();
 
                 string exMsg;
