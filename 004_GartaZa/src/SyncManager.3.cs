@@ -94,8 +94,7 @@ namespace GartaZa
                         {
                             // The loop keeps requesting until currentPageCount passes
                             // TotalPageCount. The request builder or response checker is expected
-                            // to update TotalPageCount. If ERROR_CD is not E0000, the counter does
-                            // not advance and the same page is requested again.
+                            // to update TotalPageCount. If ERROR_CD is not E0000, the sync stops.
                             jobjectData = DataProvider.CreateReqData("8010_SDACD"); //SDS%[종류]코드(3자리)%SDSCD(마지막 2자리)= PROD_CD      SDA%[종류]코드(10자리)%SDACD(마지막 2자리)
                             if (!_posController.Request("", jobjectData, out sendMessage,
                                 out errorMessage))
@@ -112,6 +111,8 @@ namespace GartaZa
                                 }
                                 AppConfig.currentPageCount++;
                             }
+                            else
+                                return;
                         } while (AppConfig.currentPageCount <= AppConfig.TotalPageCount);
 
                         // The page counters must be reset between paging loops. Otherwise the next
@@ -138,8 +139,7 @@ namespace GartaZa
                                 if (AppConfig.currentPageCount == 1)
                                 {
                                     // The first page replaces the list and later pages are
-                                    // appended. resp keeps only the last page, and that page is
-                                    // parsed again later for TAX_YN.
+                                    // appended. The full list is used again later for TAX_YN.
                                     prodList = jsonArray2;
                                 }
                                 else
@@ -212,7 +212,7 @@ namespace GartaZa
                             if (string.IsNullOrEmpty(db.Rows[row]["SDA_CD"].ToString()))
                                 db.Rows[row]["SDA_CD"] = "SDA" + row.ToString(); //SDA CD 없다면 SDA+row
                             if (string.IsNullOrEmpty(db.Rows[row]["SDA_NM"].ToString()))
-                                db.Rows[row]["SDS_NM"] = ""; //SDA NM 없다면 SDS_NM ""
+                                db.Rows[row]["SDA_NM"] = ""; //SDA NM 없다면 SDA_NM ""
                             if (string.IsNullOrEmpty(db.Rows[row]["SDA_CLS_CD"].ToString()))
                                 db.Rows[row]["SDA_CLS_CD"] = "";
                             if (string.IsNullOrEmpty(db.Rows[row]["SDA_ORDER_SEQ"].ToString()))
@@ -279,6 +279,8 @@ namespace GartaZa
                                 }
                                 AppConfig.currentPageCount++;
                             }
+                            else
+                                return;
                         } while (AppConfig.currentPageCount <= AppConfig.TotalPageCount);
 
                         AppConfig.currentPageCount = 1;
@@ -302,6 +304,8 @@ namespace GartaZa
                                 }
                                 AppConfig.currentPageCount++;
                             }
+                            else
+                                return;
                         } while (AppConfig.currentPageCount <= AppConfig.TotalPageCount);
 
                         AppConfig.currentPageCount = 1;
@@ -547,10 +551,9 @@ namespace GartaZa
                                      
                                         sourceTable.Rows[row]["PROD_GB"] = "00";
                                         
-                                        // TAX_YN is taken from the last product page that was kept
-                                        // in resp. Products that appeared only on earlier pages
-                                        // leave TAX_YN empty and get no VAT.
-                                        foreach (JToken item in (JArray)Util.JsonParse(resp)["PROD_LIST"])
+                                        // TAX_YN is taken from the product list collected from
+                                        // all pages.
+                                        foreach (JToken item in prodList)
                                         {
                                             if (prodNmChk && sdacd == (item["PROD_CD"]).ToString())
                                             {
