@@ -193,9 +193,8 @@ namespace GartaZa
                                 if (!DataProvider.CheckRespDataIsNull(respData_ProdCnt, out JsonResult))
                                     return ResultDic;
 
-                                // currentPageCount only moves forward on an E0000 response. With
-                                // any other code the same page number is requested on the next
-                                // pass.
+                                // currentPageCount only moves forward on an E0000 response. Any
+                                // other code ends the work early.
                                 if ("E0000" == Util.ToString(JsonResult["ERROR_CD"]))
                                 {
                                     foreach (var item in JsonResult["SETITEM_INFO"] as JArray)
@@ -205,6 +204,8 @@ namespace GartaZa
 
                                     AppConfig.currentPageCount++;
                                 }
+                                else
+                                    return ResultDic;
                             }
                             while (AppConfig.currentPageCount <= AppConfig.TotalPageCount);
                             // The shared page counters are reset to 1 after each paged service, so
@@ -233,6 +234,8 @@ namespace GartaZa
 
                                     AppConfig.currentPageCount++;
                                 }
+                                else
+                                    return ResultDic;
                             }
                             while (AppConfig.currentPageCount <= AppConfig.TotalPageCount);
                             AppConfig.currentPageCount = AppConfig.TotalPageCount = 1;
@@ -259,6 +262,8 @@ namespace GartaZa
 
                                     AppConfig.currentPageCount++;
                                 }
+                                else
+                                    return ResultDic;
                             }
                             while (AppConfig.currentPageCount <= AppConfig.TotalPageCount);
                             AppConfig.currentPageCount = AppConfig.TotalPageCount = 1;
@@ -470,6 +475,8 @@ namespace GartaZa
 
                                     AppConfig.currentPageCount++;
                                 }
+                                else
+                                    return ResultDic;
                             }
                             while (AppConfig.currentPageCount <= AppConfig.TotalPageCount);
                             AppConfig.currentPageCount = AppConfig.TotalPageCount = 1;
@@ -496,6 +503,8 @@ namespace GartaZa
 
                                     AppConfig.currentPageCount++;
                                 }
+                                else
+                                    return ResultDic;
                             }
                             while (AppConfig.currentPageCount <= AppConfig.TotalPageCount);
                             AppConfig.currentPageCount = AppConfig.TotalPageCount = 1;
@@ -522,6 +531,8 @@ namespace GartaZa
 
                                     AppConfig.currentPageCount++;
                                 }
+                                else
+                                    return ResultDic;
                             }
                             while (AppConfig.currentPageCount <= AppConfig.TotalPageCount);
                             AppConfig.currentPageCount = AppConfig.TotalPageCount = 1;
