@@ -308,12 +308,12 @@ namespace GartaZa
                     {
                         if (sideAttributeCodeItem.SDA_CLS_CD == productItem.SDA_CLS_CD)
                         {
-                            // The same SideAttributeCodeSetItemInfo instance is reused for every
-                            // product with a matching SDA_CLS_CD. PROD_I_CD is overwritten each
-                            // time, so every added entry shows the last matching product.
-                            sideAttributeCodeItem.PROD_I_CD = productItem.PROD_CD;
-                            sideAttributeCodeItem.SEQ = 1;
-                            sideAttributeSetItemInfo.Add(sideAttributeCodeItem);
+                            // Each product with a matching SDA_CLS_CD gets its own copy of the
+                            // SideAttributeCodeSetItemInfo, tagged with that product.
+                            var productAttributeCodeItem = JsonConvert.DeserializeObject<SideAttributeCodeSetItemInfo>(JsonConvert.SerializeObject(sideAttributeCodeItem));
+                            productAttributeCodeItem.PROD_I_CD = productItem.PROD_CD;
+                            productAttributeCodeItem.SEQ = 1;
+                            sideAttributeSetItemInfo.Add(productAttributeCodeItem);
                         }
                     }
                 }
@@ -378,22 +378,19 @@ namespace GartaZa
                             // and the outer catch then fails the whole conversion.
                             if (productItem.SDS_GRP_CD == sideSelectClassItem.GROUP_NO.Split("%")[0].Substring(3))
                             {
-                                // PROD_CD is never cleared once set, so a class item matched by an
-                                // earlier product stays tagged with it. It is then added again for
-                                // every later product that has a side select group.
+                                // Tags the class item with the current product.
                                 sideSelectClassItem.PROD_CD = productItem.PROD_CD;
                             }
-                            // This check runs even when the code comparison above failed. An item
-                            // already tagged by an earlier product is added once for each later
-                            // product.
-                            if (!string.IsNullOrEmpty(sideSelectClassItem.PROD_CD))
+                            // Only items tagged with the current product are added, each as its
+                            // own copy.
+                            if (sideSelectClassItem.PROD_CD == productItem.PROD_CD)
                             {
                                 //사이드속성 포스에서 안 보냄. 키오스크 사용여부가 Y이면 QTY 1로 설정
                                 if (!string.IsNullOrEmpty(sideSelectClassItem.KIOSK_USE_FG) && sideSelectClassItem.KIOSK_USE_FG == "Y")
                                 {
                                     sideSelectClassItem.QTY = 1;
                                 }
-                                sideSelectClassSetItemInfo.Add(sideSelectClassItem);
+                                sideSelectClassSetItemInfo.Add(JsonConvert.DeserializeObject<SideSelectClassSetItemInfo>(JsonConvert.SerializeObject(sideSelectClassItem)));
                             }
                         }
                     }
