@@ -18,7 +18,7 @@ using Xunit;
 namespace Agent.Tests
 {
     /// <summary>
-    /// 데이터 서버 업무(A4 설정, A6 주문, A7 호출, A10 재고, A11 시간제, A12 로봇, A9 공지/예약/마감, A13 앱로그/드라이브/POS 전달):
+    /// 데이터 서버 업무(태블릿 설정, 주문, 호출, 재고, 시간제, 로봇, 공지/예약/마감, 앱로그/드라이브/POS 전달):
     /// AgentDataController.OnReceive 로 요청하고 data.db3 와 대역(stubs/Stubs: POS 20601, 로봇 20602, 드라이브 21500)으로 확인.
     /// </summary>
     [Collection("ServiceManager")]

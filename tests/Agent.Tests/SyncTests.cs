@@ -14,7 +14,7 @@ using Xunit;
 namespace Agent.Tests
 {
     /// <summary>
-    /// 동기화(A2): ASP 마스터/환경설정 → data.db3 + AppConfig, 이어서 POS 마스터 (stubs/Stubs 대역을 띄워서); 테스트 모드(A14)는 보내지 않음
+    /// 동기화: ASP 마스터/환경설정 → data.db3 + AppConfig, 이어서 POS 마스터 (stubs/Stubs 대역을 띄워서); 테스트 모드는 보내지 않음
     /// </summary>
     [Collection("ServiceManager")]
     public class SyncTests
