@@ -83,11 +83,11 @@ namespace GartaZa
                 // An empty INS_DATE together with a SALE_DATE selects the sale-date filter. In
                 // every other case rows are matched by INS_DT prefix, and an empty INS_DATE then
                 // becomes LIKE '%', which matches every date.
-                var isCringDateList = false;
+                var isSaleDateList = false;
                 if (string.IsNullOrEmpty(model.INS_DATE) 
                     && !string.IsNullOrEmpty(model.SALE_DATE))
                 {
-                    isCringDateList = true;
+                    isSaleDateList = true;
                 }
 
                 var strFloor = string.Empty;
@@ -122,7 +122,7 @@ namespace GartaZa
                 // narrows the joined table rows. Both date branches return at most the 200 newest
                 // rows.
                 var query = text + strFloor;
-                if (isCringDateList)
+                if (isSaleDateList)
                 {
                     query += " WHERE\r\n                                  SALE_DATE = '{SALE_DATE}'\r\n                              ORDER BY \r\n                                  A.INS_DT DESC LIMIT 200".Replace("{SALE_DATE}", EscapeSqlValue(model.SALE_DATE));
                 }

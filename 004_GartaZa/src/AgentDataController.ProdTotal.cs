@@ -53,7 +53,7 @@ namespace GartaZa
 
                     try
                     {
-                        DataTable dtMuiszm;
+                        DataTable dtMultiLang;
 
                         string sErrMsg = "";
                         // A null nation code is treated as empty, and single quotes are doubled so
@@ -63,7 +63,7 @@ namespace GartaZa
                         // This loads every translation row for the nation. COALESCE treats a null
                         // USE_YN as in use, so only rows marked 'N' are dropped. All the lookups
                         // below read from this one table by TO_CLS_CD and TO_CLS_DTL_CD.
-                        if (DbManager.Instance.GetDataTable("SCD_TOMLD_T", out dtMuiszm, out sErrMsg, "NATION_CD = '" + safeNationCd + "' AND COALESCE(USE_YN, 'Y') != 'N'", "") == false)
+                        if (DbManager.Instance.GetDataTable("SCD_TOMLD_T", out dtMultiLang, out sErrMsg, "NATION_CD = '" + safeNationCd + "' AND COALESCE(USE_YN, 'Y') != 'N'", "") == false)
                         {
                             resJson["ERROR_CD"] = "EN101";
                             resJson["ERROR_MSG"] = sErrMsg;
@@ -98,7 +98,7 @@ namespace GartaZa
                         for (int i = 0; i < dtTableLArr.Rows.Count; i++)
                         {
                             string lclscd = Nice.Com.Util.ToString(dtTableLArr.Rows[i]["TU_LCLS_CD"]);
-                            DataRow[] currentRows = dtMuiszm.Select("TO_CLS_CD = '96' AND TO_CLS_DTL_CD = '" + lclscd + "'");
+                            DataRow[] currentRows = dtMultiLang.Select("TO_CLS_CD = '96' AND TO_CLS_DTL_CD = '" + lclscd + "'");
                             if (currentRows != null && currentRows.Length > 0)
                             {
                                 string lclsNm = AppUtil.ConvertMultiLanguage(currentRows[0]["MULTILANG_NM_UNICODE"]);
@@ -131,7 +131,7 @@ namespace GartaZa
                         for (int i = 0; i < dtTableMArr.Rows.Count; i++)
                         {
                             string mclsCd = Nice.Com.Util.ToString(dtTableMArr.Rows[i]["TU_MCLS_CD"]);
-                            DataRow[] currentRows = dtMuiszm.Select("TO_CLS_CD = '97' AND TO_CLS_DTL_CD = '" + mclsCd + "'");
+                            DataRow[] currentRows = dtMultiLang.Select("TO_CLS_CD = '97' AND TO_CLS_DTL_CD = '" + mclsCd + "'");
                             if (currentRows != null && currentRows.Length > 0)
                             {
                                 string mclsNm = AppUtil.ConvertMultiLanguage(currentRows[0]["MULTILANG_NM_UNICODE"]);
@@ -241,14 +241,14 @@ namespace GartaZa
                             // Rows with TO_CLS_CD '98' translate product names, and rows with '99'
                             // translate remarks. The code is looked up directly, so the
                             // placeholder gets no translation unless a row exists for it.
-                            currentRows = dtMuiszm.Select("TO_CLS_CD = '98' AND TO_CLS_DTL_CD = '" + tclscd + "'");
+                            currentRows = dtMultiLang.Select("TO_CLS_CD = '98' AND TO_CLS_DTL_CD = '" + tclscd + "'");
                             if (currentRows != null && currentRows.Length > 0)
                             {
                                 string tclsNm = AppUtil.ConvertMultiLanguage(currentRows[0]["MULTILANG_NM_UNICODE"]);
                                 dtTableArr.Rows[i]["PROD_NM"] = tclsNm;
                             }
 
-                            currentRows = dtMuiszm.Select("TO_CLS_CD = '99' AND TO_CLS_DTL_CD = '" + tclscd + "'");
+                            currentRows = dtMultiLang.Select("TO_CLS_CD = '99' AND TO_CLS_DTL_CD = '" + tclscd + "'");
                             if (currentRows != null && currentRows.Length > 0)
                             {
                                 string tclsRemark = AppUtil.ConvertMultiLanguage(currentRows[0]["MULTILANG_NM_UNICODE"]);
@@ -275,7 +275,7 @@ namespace GartaZa
                                             group_cd = Util.ToString(token["GROUP_NO"]);
                                             if (!string.IsNullOrEmpty(group_cd))
                                             {
-                                                currentRows = dtMuiszm.Select("TO_CLS_CD = '93' AND TO_CLS_DTL_CD = '" + group_cd + "'");
+                                                currentRows = dtMultiLang.Select("TO_CLS_CD = '93' AND TO_CLS_DTL_CD = '" + group_cd + "'");
                                                 if (currentRows != null && currentRows.Length > 0)
                                                 {
                                                     string group_nm = AppUtil.ConvertMultiLanguage(currentRows[0]["MULTILANG_NM_UNICODE"]);
@@ -294,7 +294,7 @@ namespace GartaZa
                                             sds_cd = Util.ToString(token["SDS_CLS_CD"]);
                                             if (!string.IsNullOrEmpty(sds_cd))
                                             {
-                                                currentRows = dtMuiszm.Select("TO_CLS_CD = '93' AND TO_CLS_DTL_CD = '" + sds_cd + "'");
+                                                currentRows = dtMultiLang.Select("TO_CLS_CD = '93' AND TO_CLS_DTL_CD = '" + sds_cd + "'");
                                                 if (currentRows != null && currentRows.Length > 0)
                                                 {
                                                     string sds_nm = AppUtil.ConvertMultiLanguage(currentRows[0]["MULTILANG_NM_UNICODE"]);
@@ -306,7 +306,7 @@ namespace GartaZa
                                                 sda_cd = Util.ToString(token["SDA_CLS_CD"]);
                                                 if (!string.IsNullOrEmpty(sda_cd))
                                                 {
-                                                    currentRows = dtMuiszm.Select("TO_CLS_CD = '92' AND TO_CLS_DTL_CD = '" + sda_cd + "'");
+                                                    currentRows = dtMultiLang.Select("TO_CLS_CD = '92' AND TO_CLS_DTL_CD = '" + sda_cd + "'");
                                                     if (currentRows != null && currentRows.Length > 0)
                                                     {
                                                         string sda_nm = AppUtil.ConvertMultiLanguage(currentRows[0]["MULTILANG_NM_UNICODE"]);
@@ -398,7 +398,7 @@ namespace GartaZa
                                     // The option name is translated with code '01' and falls back
                                     // to TO_CLS_DTL_NM from SCD_TCLSD_T when no translation
                                     // exists.
-                                    DataRow[] currentRows1 = dtMuiszm.Select("TO_CLS_CD = '01' AND TO_CLS_DTL_CD = '" + Util.ToString(dtTableProd.Rows[j]["TO_CLS_DTL_CD"]) + "'");
+                                    DataRow[] currentRows1 = dtMultiLang.Select("TO_CLS_CD = '01' AND TO_CLS_DTL_CD = '" + Util.ToString(dtTableProd.Rows[j]["TO_CLS_DTL_CD"]) + "'");
 
                                     TO_CLS_ITEM["TO_CLS_CD"] = Util.ToString(dtTableProd.Rows[j]["TO_CLS_CD"]);
                                     TO_CLS_ITEM["TO_CLS_DTL_CD"] = Util.ToString(dtTableProd.Rows[j]["TO_CLS_DTL_CD"]);
@@ -591,7 +591,7 @@ namespace GartaZa
                                 }
 
                                 DataRow[] currentRows;
-                                currentRows = dtMuiszm.Select("TO_CLS_CD = '98' AND TO_CLS_DTL_CD = '" + prodcd + "'");
+                                currentRows = dtMultiLang.Select("TO_CLS_CD = '98' AND TO_CLS_DTL_CD = '" + prodcd + "'");
                                 if (currentRows != null && currentRows.Length > 0)
                                 {
                                     string prodNm = AppUtil.ConvertMultiLanguage(currentRows[0]["MULTILANG_NM_UNICODE"]);
@@ -666,7 +666,7 @@ namespace GartaZa
                                     if (dtSdsCdArr.Rows[i]["PROD_CD"].ToString().Substring(0, 3) == "SDS")
                                     {
                                         group_cd = dtSdsCdArr.Rows[i]["PROD_CD"].ToString().Split("%")[0].Substring(3);
-                                        DataRow[] currentRows = dtMuiszm.Select("TO_CLS_CD = '98' AND TO_CLS_DTL_CD = '" + group_cd + "'");
+                                        DataRow[] currentRows = dtMultiLang.Select("TO_CLS_CD = '98' AND TO_CLS_DTL_CD = '" + group_cd + "'");
                                         if (currentRows != null && currentRows.Length > 0)
                                         {
                                             String group_nm = AppUtil.ConvertMultiLanguage(currentRows[0]["MULTILANG_NM_UNICODE"]);
@@ -677,7 +677,7 @@ namespace GartaZa
                                     {
                                         dtSdsCdArr.Rows[i]["SOLD_OUT_YN"] = "N";
                                         group_cd = dtSdsCdArr.Rows[i]["PROD_CD"].ToString().Split("%")[1];
-                                        DataRow[] currentRows = dtMuiszm.Select("TO_CLS_CD = '94' AND TO_CLS_DTL_CD = '" + group_cd + "'");
+                                        DataRow[] currentRows = dtMultiLang.Select("TO_CLS_CD = '94' AND TO_CLS_DTL_CD = '" + group_cd + "'");
                                         if (currentRows != null && currentRows.Length > 0)
                                         {
                                             String group_nm = AppUtil.ConvertMultiLanguage(currentRows[0]["MULTILANG_NM_UNICODE"]);

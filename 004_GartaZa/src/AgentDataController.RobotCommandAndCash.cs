@@ -246,9 +246,9 @@ namespace GartaZa
             string result = "0";
             try
             {
-                var tpritem = _timeSaleProdInfos.FindAll(x => x.ProdCd == prodCd && x.ClsTypeCd == "02");
+                var timeSaleItems = _timeSaleProdInfos.FindAll(x => x.ProdCd == prodCd && x.ClsTypeCd == "02");
 
-                if (tpritem != null)
+                if (timeSaleItems != null)
                 {
                     // _tickTimes is an HHmm value such as "1430"; a window matches from StartTime
                     // inclusive to EndTime exclusive, e.g. 1400 to 1500 covers 1430 but not 1500.
@@ -256,7 +256,7 @@ namespace GartaZa
 
                     // All entries are scanned without stopping, so when windows overlap the last
                     // matching entry wins.
-                    foreach (var item in tpritem)
+                    foreach (var item in timeSaleItems)
                     {
                         if (curTime >= int.Parse(item.StartTime) && curTime < int.Parse(item.EndTime))
                         if (item.DcProcTypeCd != null) { result = item.DcProcTypeCd; }
@@ -281,13 +281,13 @@ namespace GartaZa
             string result = "00";
             try
             {
-                var tpritem = _timeSaleProdInfos.FindAll(x => x.ProdCd == prodCd && x.ClsTypeCd == "02");
+                var timeSaleItems = _timeSaleProdInfos.FindAll(x => x.ProdCd == prodCd && x.ClsTypeCd == "02");
 
-                if (tpritem != null)
+                if (timeSaleItems != null)
                 {
                     int.TryParse(_tickTimes, out int curTime);
 
-                    foreach (var item in tpritem)
+                    foreach (var item in timeSaleItems)
                     {
                         if (curTime >= int.Parse(item.StartTime) && curTime < int.Parse(item.EndTime))
                             if (item.DCTypeCd != null) { result = item.DCTypeCd; }
@@ -312,13 +312,13 @@ namespace GartaZa
             double result = 0;
             try
             {
-                var tpritem = _timeSaleProdInfos.FindAll(x => x.ProdCd == prodCd && x.ClsTypeCd == "02");
+                var timeSaleItems = _timeSaleProdInfos.FindAll(x => x.ProdCd == prodCd && x.ClsTypeCd == "02");
 
-                if (tpritem != null)
+                if (timeSaleItems != null)
                 {
                     int.TryParse(_tickTimes, out int curTime);
 
-                    foreach (var item in tpritem)
+                    foreach (var item in timeSaleItems)
                     {
                         if (curTime >= int.Parse(item.StartTime) && curTime < int.Parse(item.EndTime))
                             result = item.DCRate;
@@ -343,13 +343,13 @@ namespace GartaZa
             double result = 0;
             try
             {
-                var tpritem = _timeSaleProdInfos.FindAll(x => x.ProdCd == prodCd && x.ClsTypeCd == "02");
+                var timeSaleItems = _timeSaleProdInfos.FindAll(x => x.ProdCd == prodCd && x.ClsTypeCd == "02");
 
-                if (tpritem != null)
+                if (timeSaleItems != null)
                 {
                     int.TryParse(_tickTimes, out int curTime);
 
-                    foreach (var item in tpritem)
+                    foreach (var item in timeSaleItems)
                     {
                         if (curTime >= int.Parse(item.StartTime) && curTime < int.Parse(item.EndTime))
                             result = item.DCAmt;
@@ -375,13 +375,13 @@ namespace GartaZa
             string result = useYn;
             try
             {
-                var tpritem = _timeSaleProdInfos.FindAll(x => x.ProdCd == prodCd && x.ClsTypeCd == "01");
+                var timeSaleItems = _timeSaleProdInfos.FindAll(x => x.ProdCd == prodCd && x.ClsTypeCd == "01");
 
-                if (tpritem != null)
+                if (timeSaleItems != null)
                 {
                     int.TryParse(_tickTimes, out int curTime);
 
-                    foreach (var item in tpritem)
+                    foreach (var item in timeSaleItems)
                     {
                         if (curTime >= int.Parse(item.StartTime) && curTime < int.Parse(item.EndTime))
                         {

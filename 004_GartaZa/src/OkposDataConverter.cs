@@ -668,12 +668,12 @@ namespace GartaZa
 
                                         // A missing class list still gives a success reply, with
                                         // count 0 and an empty list.
-                                        JArray jeans = orgData["DATA"]["CLSLMCODE"] as JArray;
+                                        JArray clsLmJArray = orgData["DATA"]["CLSLMCODE"] as JArray;
                                         int classLCount = 0;
 
-                                        if (jeans != null)
+                                        if (clsLmJArray != null)
                                         {
-                                            foreach (JToken itemInfo in jeans)
+                                            foreach (JToken itemInfo in clsLmJArray)
                                             {
                                                 JObject itemInfoItem = new JObject();
                                                 classLCount++;
@@ -713,12 +713,12 @@ namespace GartaZa
 
                                         // Middle classes repeat their large class code so the
                                         // tablet can nest them.
-                                        JArray jcake = orgData["DATA"]["CLSMMCODE"] as JArray;
+                                        JArray clsMmJArray = orgData["DATA"]["CLSMMCODE"] as JArray;
                                         int classMCount = 0;
 
-                                        if (jcake != null)
+                                        if (clsMmJArray != null)
                                         {
-                                            foreach (JToken itemInfo in jcake)
+                                            foreach (JToken itemInfo in clsMmJArray)
                                             {
                                                 JObject itemInfoItem = new JObject();
                                                 classMCount++;
@@ -758,11 +758,11 @@ namespace GartaZa
                                         }
 
                                         // Small classes carry both parent codes.
-                                        JArray jname = orgData["DATA"]["CLSSMCODE"] as JArray;
+                                        JArray clsSmJArray = orgData["DATA"]["CLSSMCODE"] as JArray;
                                         int classSCount = 0;
-                                        if (jname != null)
+                                        if (clsSmJArray != null)
                                         {
-                                            foreach (JToken itemInfo in jname)
+                                            foreach (JToken itemInfo in clsSmJArray)
                                             {
                                                 JObject itemInfoItem = new JObject();
                                                 classSCount++;

@@ -24,10 +24,10 @@ namespace GartaZa
 
                 string resp = "";
                 string sendMessage = "";
-                JArray prodListidx = new JArray();
+                JArray sdaCodeList = new JArray();
                 JArray prodList = new JArray();
-                JArray prodListidx2 = new JArray();
-                JArray prodList2tbie = new JArray();
+                JArray sdsClassList = new JArray();
+                JArray sdsCodeList = new JArray();
 
 
                 PosType posType = AppConfig.GetPosType();
@@ -107,7 +107,7 @@ namespace GartaZa
                             {
                                 foreach (JToken sendM in (JArray) jobj["SETITEM_INFO"])
                                 {
-                                    prodListidx.Add(sendM);
+                                    sdaCodeList.Add(sendM);
                                 }
                                 AppConfig.currentPageCount++;
                             }
@@ -163,7 +163,7 @@ namespace GartaZa
                         DataTable ds = new DataTable();
                         DataTable db = new DataTable();
 
-                        for (int i = 0; i < prodListidx.Count; i++)
+                        for (int i = 0; i < sdaCodeList.Count; i++)
                         {
                             for (int j = 0; j < prodList.Count; j++)
                             {
@@ -171,22 +171,22 @@ namespace GartaZa
                                 // characters, and the rest is compared with SDA_CLS_CD. A first
                                 // part shorter than three characters throws, and the exception
                                 // handler stops the whole sync.
-                                if (prodListidx[i]["GROUP_NO"].ToString().Split("%")[0].Substring(3) == prodList[j]["SDA_CLS_CD"].ToString())
+                                if (sdaCodeList[i]["GROUP_NO"].ToString().Split("%")[0].Substring(3) == prodList[j]["SDA_CLS_CD"].ToString())
                                 {
                                     // PROD_I_CD is built as "SDA" + matched PROD_CD + "%" +
                                     // SDA_CD. The option table below drops this column, but the
                                     // set-item table reads it as PROD_CD.
-                                    prodListidx[i]["PROD_I_CD"] =
+                                    sdaCodeList[i]["PROD_I_CD"] =
                                         "SDA" + prodList[j]["PROD_CD"]?.ToString() +
-                                        "%" + prodListidx[i]["SDA_CD"]?.ToString();
+                                        "%" + sdaCodeList[i]["SDA_CD"]?.ToString();
                                 }
                             }
                         }
 
-                        // prodListidx is converted twice, once here and once into ds below, so
+                        // sdaCodeList is converted twice, once here and once into ds below, so
                         // each table is shaped independently. Columns removed here are still
                         // present for ds.
-                        db = Util.JarrayToDataTable(prodListidx);
+                        db = Util.JarrayToDataTable(sdaCodeList);
                         if (db.Rows.Count > 0)
                         {
                             if (db.Columns["SEQ"] != null) db.Columns["SEQ"].ColumnName = "SDA_ORDER_SEQ"; //서버에서 가져온 컬럼명을 변경
@@ -233,7 +233,7 @@ namespace GartaZa
                         // The same SDA option rows are renamed to the set-item shape, with SDA_NM
                         // becoming SDS_NM and PROD_I_CD becoming PROD_CD, and are merged into
                         // SCD_SDSCD_T below.
-                        ds = Util.JarrayToDataTable(prodListidx);
+                        ds = Util.JarrayToDataTable(sdaCodeList);
                         int setItemCount = 0;
                         if (ds.Rows.Count > 0)
                         {
@@ -248,8 +248,8 @@ namespace GartaZa
                             if (ds.Columns["QTY_MAX"] == null) ds.Columns.Add("QTY_MAX");
                             if (ds.Columns["SDS_CD"] == null) ds.Columns.Add("SDS_CD");
 
-                            prodListidx = Util.DataTableToJarray(ds);
-                            newJob["SETITEM_INFO"] = prodListidx;
+                            sdaCodeList = Util.DataTableToJarray(ds);
+                            newJob["SETITEM_INFO"] = sdaCodeList;
                             setItemCount = ds.Rows.Count;
                         }
                         else
@@ -275,7 +275,7 @@ namespace GartaZa
                             {
                                 foreach (JToken sendM in (JArray)jobj["SETITEM_INFO"])
                                 {
-                                    prodListidx2.Add(sendM);
+                                    sdsClassList.Add(sendM);
                                 }
                                 AppConfig.currentPageCount++;
                             }
@@ -300,7 +300,7 @@ namespace GartaZa
                             {
                                 foreach (JToken sendM in (JArray)jobj["SETITEM_INFO"])
                                 {
-                                    prodList2tbie.Add(sendM);
+                                    sdsCodeList.Add(sendM);
                                 }
                                 AppConfig.currentPageCount++;
                             }
@@ -311,8 +311,8 @@ namespace GartaZa
                         AppConfig.currentPageCount = 1;
                         AppConfig.TotalPageCount = 1;
 
-                        JArray newJsonArray2 = prodListidx2;
-                        JArray newJsonArray3 = prodList2tbie;
+                        JArray newJsonArray2 = sdsClassList;
+                        JArray newJsonArray3 = sdsCodeList;
                         foreach (JToken item1 in newJsonArray2)
                         {
                             foreach (JToken item2 in newJsonArray3)
