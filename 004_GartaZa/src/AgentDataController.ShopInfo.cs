@@ -50,12 +50,12 @@ namespace GartaZa
                                                   WHERE
                                                         A.USE_YN = 'Y'");
                 DataTable dt, dt1;
-                string errCode;
+                string errMsg;
 
-                if (!DbManager.Instance.GetDataTable(out dt, out errCode, "", "", query1))
+                if (!DbManager.Instance.GetDataTable(out dt, out errMsg, "", "", query1))
                 {
                     json["ERROR_CD"] = "EN101";
-                    json["ERROR_MSG"] = errCode;
+                    json["ERROR_MSG"] = errMsg;
                     return json;
                 }
 
@@ -104,17 +104,17 @@ namespace GartaZa
 
                 // Queries run in order header, detail, product; the first failure returns EN101
                 // with that query's error and skips the rest, so no partial ticket lists are sent.
-                if (!DbManager.Instance.GetDataTable(out dt1, out errCode, "", "", query2))
+                if (!DbManager.Instance.GetDataTable(out dt1, out errMsg, "", "", query2))
                 {
                     json["ERROR_CD"] = "EN101";
-                    json["ERROR_MSG"] = errCode;
+                    json["ERROR_MSG"] = errMsg;
                     return json;
                 }
 
-                if (!DbManager.Instance.GetDataTable("SCD_PRODM_T", out var dt2, out errCode, "", "", query3))
+                if (!DbManager.Instance.GetDataTable("SCD_PRODM_T", out var dt2, out errMsg, "", "", query3))
                 {
                     json["ERROR_CD"] = "EN101";
-                    json["ERROR_MSG"] = errCode;
+                    json["ERROR_MSG"] = errMsg;
                     return json;
                 }
 
@@ -240,10 +240,10 @@ namespace GartaZa
                                FROM SCD_SHOPM_T
                                WHERE SHOP_CD = '" + (AppConfig.Shop.Code ?? "").Replace("'", "''") + "'";
 
-                if (!DbManager.Instance.GetDataTable(out var dt, out var errCode, "", "", query))
+                if (!DbManager.Instance.GetDataTable(out var dt, out var errMsg, "", "", query))
                 {
                     res.ERROR_CD = "EN101";
-                    res.ERROR_MSG = errCode;
+                    res.ERROR_MSG = errMsg;
                 }
                 else
                 {
@@ -325,21 +325,21 @@ namespace GartaZa
                 // The three writes are not stopped by an earlier failure, so one table can be
                 // replaced while another keeps old data; the last failing write's error is the one
                 // reported.
-                if (!DbManager.Instance.SetDataTable("TBO_NOTICE_T", tboNoticeList, out var errCode, SetDataTableModes.DeleteAndInsert, null))
+                if (!DbManager.Instance.SetDataTable("TBO_NOTICE_T", tboNoticeList, out var errMsg, SetDataTableModes.DeleteAndInsert, null))
                 {
                     res.ERROR_CD = "EN201";
-                    res.ERROR_MSG = errCode;
+                    res.ERROR_MSG = errMsg;
                 }
-                if (!DbManager.Instance.SetDataTable("TBO_NOTICE_MSG_T", tboNticMsgList, out errCode, SetDataTableModes.DeleteAndInsert, null))
+                if (!DbManager.Instance.SetDataTable("TBO_NOTICE_MSG_T", tboNticMsgList, out errMsg, SetDataTableModes.DeleteAndInsert, null))
                 {
                     res.ERROR_CD = "EN201";
-                    res.ERROR_MSG = errCode;
+                    res.ERROR_MSG = errMsg;
                 }
 
-                if (!DbManager.Instance.SetDataTable("TBO_NOTICE_TABLE_T", tboNticTableList, out errCode, SetDataTableModes.DeleteAndInsert, null))
+                if (!DbManager.Instance.SetDataTable("TBO_NOTICE_TABLE_T", tboNticTableList, out errMsg, SetDataTableModes.DeleteAndInsert, null))
                 {
                     res.ERROR_CD = "EN201";
-                    res.ERROR_MSG = errCode;
+                    res.ERROR_MSG = errMsg;
                 }
 
                 // The N920 alarm goes out only when every write succeeded; with no AgentController
@@ -371,10 +371,10 @@ namespace GartaZa
 
             try
             {      
-                if (!DbManager.Instance.GetDataTable("TBO_NOTICE_T", out var dtNotice, out var errCode, "", "", ""))
+                if (!DbManager.Instance.GetDataTable("TBO_NOTICE_T", out var dtNotice, out var errMsg, "", "", ""))
                 {
                     res.ERROR_CD = "EN101";
-                    res.ERROR_MSG = errCode;
+                    res.ERROR_MSG = errMsg;
                 }
                 else
                 {
@@ -389,10 +389,10 @@ namespace GartaZa
 
                 if (res.ERROR_CD == "E0000")
                 {
-                    if (!DbManager.Instance.GetDataTable("TBO_NOTICE_MSG_T", out var dtNoticeMsg, out errCode, "", "", ""))
+                    if (!DbManager.Instance.GetDataTable("TBO_NOTICE_MSG_T", out var dtNoticeMsg, out errMsg, "", "", ""))
                     {
                         res.ERROR_CD = "EN101";
-                        res.ERROR_MSG = errCode;
+                        res.ERROR_MSG = errMsg;
                     }
                     else
                     {
@@ -406,10 +406,10 @@ namespace GartaZa
 
                 if (res.ERROR_CD == "E0000")
                 {
-                    if (!DbManager.Instance.GetDataTable("TBO_NOTICE_TABLE_T", out var dtNoticeTable, out errCode, "", "", ""))
+                    if (!DbManager.Instance.GetDataTable("TBO_NOTICE_TABLE_T", out var dtNoticeTable, out errMsg, "", "", ""))
                     {
                         res.ERROR_CD = "EN101";
-                        res.ERROR_MSG = errCode;
+                        res.ERROR_MSG = errMsg;
                     }
                     else
                     {
@@ -489,20 +489,20 @@ namespace GartaZa
                     isSend = true;
                     // Rows are matched on SHOP_CD and TYPE_CD; detail rows below on SHOP_CD,
                     // TYPE_CD and WEEK, so a resent weekday overwrites its earlier times.
-                    if (!DbManager.Instance.SetDataTable("TBO_CLOSE_T", tboCloseList, out var errCode, SetDataTableModes.InsertOrUpdate, new[] { "SHOP_CD", "TYPE_CD" }))
+                    if (!DbManager.Instance.SetDataTable("TBO_CLOSE_T", tboCloseList, out var errMsg, SetDataTableModes.InsertOrUpdate, new[] { "SHOP_CD", "TYPE_CD" }))
                     {
                         res.ERROR_CD = "EN201";
-                        res.ERROR_MSG = errCode;
+                        res.ERROR_MSG = errMsg;
                     }
                 }
 
                 if (tboCloseDtlList.Count > 0)
                 {
                     isSend = true;
-                    if (!DbManager.Instance.SetDataTable("TBO_CLOSE_DTL_T", tboCloseDtlList, out var errCode, SetDataTableModes.InsertOrUpdate, new[] { "SHOP_CD", "TYPE_CD", "WEEK" }))
+                    if (!DbManager.Instance.SetDataTable("TBO_CLOSE_DTL_T", tboCloseDtlList, out var errMsg, SetDataTableModes.InsertOrUpdate, new[] { "SHOP_CD", "TYPE_CD", "WEEK" }))
                     {
                         res.ERROR_CD = "EN201";
-                        res.ERROR_MSG = errCode;
+                        res.ERROR_MSG = errMsg;
                     }
                 }
 
@@ -533,16 +533,16 @@ namespace GartaZa
 
             try
             {
-                if (!DbManager.Instance.GetDataTable("TBO_CLOSE_T", out var dtClose, out var errCode, "", "", ""))
+                if (!DbManager.Instance.GetDataTable("TBO_CLOSE_T", out var dtClose, out var errMsg, "", "", ""))
                 {
                     res.ERROR_CD = "EN101";
-                    res.ERROR_MSG = errCode;
+                    res.ERROR_MSG = errMsg;
                 }
 
-                if (!DbManager.Instance.GetDataTable("TBO_CLOSE_DTL_T", out var dtCloseDtl, out errCode, "", "", ""))
+                if (!DbManager.Instance.GetDataTable("TBO_CLOSE_DTL_T", out var dtCloseDtl, out errMsg, "", "", ""))
                 {
                     res.ERROR_CD = "EN101";
-                    res.ERROR_MSG = errCode;
+                    res.ERROR_MSG = errMsg;
                 }
 
                 // Both reads must have succeeded, since a failed read leaves its table unusable
@@ -692,10 +692,10 @@ namespace GartaZa
 
                 // DeleteAndInsert with the request's list means an empty RSV_LIST clears all
                 // reservations.
-                if (!DbManager.Instance.SetDataTable("TBO_RESERV_T", tboReserveList, out var errCode, SetDataTableModes.DeleteAndInsert, null))
+                if (!DbManager.Instance.SetDataTable("TBO_RESERV_T", tboReserveList, out var errMsg, SetDataTableModes.DeleteAndInsert, null))
                 {
                     res.ERROR_CD = "EN201";
-                    res.ERROR_MSG = errCode;
+                    res.ERROR_MSG = errMsg;
                 }
 
                 if (res.ERROR_CD == "E0000")
@@ -730,10 +730,10 @@ namespace GartaZa
             {
                 var query = @"SELECT ENV_SET_CD, ENV_SET_VAL FROM TBO_STOCK_T";
 
-                if (!DbManager.Instance.GetDataTable(out var dt, out var errCode, "", "", query))
+                if (!DbManager.Instance.GetDataTable(out var dt, out var errMsg, "", "", query))
                 {
                     resObj.ERROR_CD = "EN101";
-                    resObj.ERROR_MSG = errCode;
+                    resObj.ERROR_MSG = errMsg;
                 }
                 else
                 {

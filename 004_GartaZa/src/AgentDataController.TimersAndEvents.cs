@@ -29,7 +29,7 @@ namespace GartaZa
                 try
                 {
                     var okresponse   = "";
-                    var okRespString = "";
+                    var okErrMsg = "";
                     int RetryCntConf = AppConfig.AppEnv.TableClearRetryCnt;  // 환경 설정의 재시도 횟수
                     
                     var jsonData = Util.JsonParse(recvData.ToString());
@@ -47,7 +47,7 @@ namespace GartaZa
                     if (_dicTableClearInfo[tableCode].RetryCnt <= RetryCntConf)
                     {
                         // 재시도 횟수 이하 이면
-                        if (!_posController.Request("", sendTableClearDt, out okresponse, out okRespString))
+                        if (!_posController.Request("", sendTableClearDt, out okresponse, out okErrMsg))
                         {
                             // 1. 태블릿 통신 실패(타임아웃....)
                             _dicTableClearInfo[tableCode].IsOKTableClear = false;   // 재시도 유지

@@ -69,10 +69,10 @@ namespace GartaZa
                 string reqData = AspDataProvider.CreateMstReqData("MS000", dtKey, -1, -1);
 
                 string respData;
-                string transferType;
+                string errMsg;
                 const string MS000_URI = "SvrApp/MS000.java";
 
-                if (!_aspController.Request(MS000_URI, reqData, out respData, out transferType))
+                if (!_aspController.Request(MS000_URI, reqData, out respData, out errMsg))
                     return;
 
                 XmlDocument xmlResp;
@@ -132,7 +132,7 @@ namespace GartaZa
                         // The follow-up requests carry only the id and start sequence, with no key
                         // table.
                         reqData = AspDataProvider.CreateMstReqData(reqtId, null, minJob, -1);
-                        if (!_aspController.Request(MS000_URI, reqData, out respData, out transferType))
+                        if (!_aspController.Request(MS000_URI, reqData, out respData, out errMsg))
                             break;
 
                         LogManager.Instance.Write("마스터 수신[MS000] 요청 ===> " + reqData, LogOption.File, TAG);
@@ -275,7 +275,7 @@ namespace GartaZa
                     if (dt != null && dt.Rows.Count > 0)
                     {
                         string reqData = AspDataProvider.CreateMstReqData("TO010", dt, -1, dt.Rows.Count);
-                        if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var transferType))
+                        if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var errMsg))
                         {
                             LogManager.Instance.Write("[ASP] 상품 대분류 서버 업로드: " + dt.Rows.Count.ToString() + "건", TAG);
 
@@ -337,7 +337,7 @@ namespace GartaZa
                     if (dt != null && dt.Rows.Count > 0)
                     {
                         string reqData = AspDataProvider.CreateMstReqData("TO020", dt, -1, dt.Rows.Count);
-                        if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var transferType))
+                        if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var errMsg))
                         {
                             LogManager.Instance.Write("[ASP] 상품 중분류 서버 업로드: " + dt.Rows.Count.ToString() + "건", TAG);
 
@@ -397,7 +397,7 @@ namespace GartaZa
                     if (dt != null && dt.Rows.Count > 0)
                     {
                         string reqData = AspDataProvider.CreateMstReqData("TO030", dt, -1, dt.Rows.Count);
-                        if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var transferType))
+                        if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var errMsg))
                         {
                             LogManager.Instance.Write("[ASP] 상품 소분류 서버 업로드: " + dt.Rows.Count.ToString() + "건", TAG);
 
@@ -447,7 +447,7 @@ namespace GartaZa
                     if (dt != null && dt.Rows.Count > 0)
                     {
                         string reqData = AspDataProvider.CreateMstReqData("TO090", dt, -1, dt.Rows.Count);
-                        if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var transferType))
+                        if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var errMsg))
                         {
                             LogManager.Instance.Write("[ASP] 사이드-속성메뉴 정보 서버 업로드: " + dt.Rows.Count.ToString() + "건", TAG);
 
@@ -494,7 +494,7 @@ namespace GartaZa
                     if (dt != null && dt.Rows.Count > 0)
                     {
                         string reqData = AspDataProvider.CreateMstReqData("TO150", dt, -1, dt.Rows.Count);
-                        if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var transferType))
+                        if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var errMsg))
                         {
                             LogManager.Instance.Write("[ASP] 사이드-선택그룹 정보 서버 업로드: " + dt.Rows.Count.ToString() + "건", TAG);
 
@@ -524,7 +524,7 @@ namespace GartaZa
                         if (sdsclDt.Rows.Count > 0)
                         {
                             string sdsclReqData = AspDataProvider.CreateMstReqData("TO100", sdsclDt, -1, sdsclDt.Rows.Count);
-                            if (_aspController.Request("SvrApp/TO000.java", sdsclReqData, out var sdsclRespData, out var sdsclTransferType))
+                            if (_aspController.Request("SvrApp/TO000.java", sdsclReqData, out var sdsclRespData, out var sdsclErrMsg))
                             {
                                 LogManager.Instance.Write("[ASP] 사이드-선택분류 정보 서버 업로드: " + sdsclDt.Rows.Count.ToString() + "건", TAG);
 
@@ -607,7 +607,7 @@ namespace GartaZa
                         if (dt != null && dt.Rows.Count > 0)
                         {
                             string reqData = AspDataProvider.CreateMstReqData("TO160", dt, -1, dt.Rows.Count);
-                            if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var transferType))
+                            if (_aspController.Request("SvrApp/TO000.java", reqData, out var respData, out var errMsg))
                             {
                                 LogManager.Instance.Write("[ASP] 사이드-선택메뉴 정보 서버 업로드: " + dt.Rows.Count.ToString() + "건", TAG);
 

@@ -74,24 +74,24 @@ namespace GartaZa
         {
             try
             {
-                string readVanCodeValue;
-                this.GetEnvSetValue("H52", out readVanCodeValue);
+                string envValue;
+                this.GetEnvSetValue("H52", out envValue);
                 // The "00" default applies only when both the stored value and the database value
                 // are empty. If a value is already stored and the database has none, the stored
                 // value is kept unchanged.
-                if (string.IsNullOrEmpty(AppConfig.ShopEnv.UseNewOrderAlarm) && string.IsNullOrEmpty(readVanCodeValue))
+                if (string.IsNullOrEmpty(AppConfig.ShopEnv.UseNewOrderAlarm) && string.IsNullOrEmpty(envValue))
                 {
-                    readVanCodeValue = "00";
+                    envValue = "00";
                 }
-                if (!string.IsNullOrEmpty(readVanCodeValue))
+                if (!string.IsNullOrEmpty(envValue))
                 {
-                    // UseNewOrderAlarm is not null at this point. Either readVanCodeValue was set
+                    // UseNewOrderAlarm is not null at this point. Either envValue was set
                     // to "00" because it was empty, or it is empty in the database and we reach
                     // the else branch. A null stored value with a non-empty database value would
                     // throw, and the catch would return false.
-                    if (!AppConfig.ShopEnv.UseNewOrderAlarm.Equals(readVanCodeValue))
+                    if (!AppConfig.ShopEnv.UseNewOrderAlarm.Equals(envValue))
                     {
-                        AppConfig.ShopEnv.UseNewOrderAlarm = readVanCodeValue;
+                        AppConfig.ShopEnv.UseNewOrderAlarm = envValue;
                         return true;
                     }
                     return false;
@@ -121,17 +121,17 @@ namespace GartaZa
         {
             try
             {
-                string readVanCodeValue;
-                this.GetEnvSetValue("H53", out readVanCodeValue);
-                if (string.IsNullOrEmpty(AppConfig.ShopEnv.UseNewOrderAlarmCycle) && string.IsNullOrEmpty(readVanCodeValue))
+                string envValue;
+                this.GetEnvSetValue("H53", out envValue);
+                if (string.IsNullOrEmpty(AppConfig.ShopEnv.UseNewOrderAlarmCycle) && string.IsNullOrEmpty(envValue))
                 {
-                    readVanCodeValue = "00";
+                    envValue = "00";
                 }
-                if (!string.IsNullOrEmpty(readVanCodeValue))
+                if (!string.IsNullOrEmpty(envValue))
                 {
-                    if (!AppConfig.ShopEnv.UseNewOrderAlarmCycle.Equals(readVanCodeValue))
+                    if (!AppConfig.ShopEnv.UseNewOrderAlarmCycle.Equals(envValue))
                     {
-                        AppConfig.ShopEnv.UseNewOrderAlarmCycle = readVanCodeValue;
+                        AppConfig.ShopEnv.UseNewOrderAlarmCycle = envValue;
                         return true;
                     }
                     return false;
@@ -159,17 +159,17 @@ namespace GartaZa
         {
             try
             {
-                string readVanCodeValue;
-                this.GetEnvSetValue("H55", out readVanCodeValue);
-                if (string.IsNullOrEmpty(AppConfig.ShopEnv.UseTicketProd) && string.IsNullOrEmpty(readVanCodeValue))
+                string envValue;
+                this.GetEnvSetValue("H55", out envValue);
+                if (string.IsNullOrEmpty(AppConfig.ShopEnv.UseTicketProd) && string.IsNullOrEmpty(envValue))
                 {
-                    readVanCodeValue = "0";
+                    envValue = "0";
                 }
-                if (!string.IsNullOrEmpty(readVanCodeValue))
+                if (!string.IsNullOrEmpty(envValue))
                 {
-                    if (!AppConfig.ShopEnv.UseTicketProd.Equals(readVanCodeValue))
+                    if (!AppConfig.ShopEnv.UseTicketProd.Equals(envValue))
                     {
-                        AppConfig.ShopEnv.UseTicketProd = readVanCodeValue;
+                        AppConfig.ShopEnv.UseTicketProd = envValue;
                         return true;
                     }
                     return false;
@@ -328,7 +328,7 @@ namespace GartaZa
                                                                  , "");
                 // The HTTP code is not checked here. Success depends on Request returning true and
                 // on CheckRespData.
-                if (!_aspController.Request("SvrApp/TO000.java", reqData, out string recvData, out string httpCode))
+                if (!_aspController.Request("SvrApp/TO000.java", reqData, out string recvData, out string errMsg))
                 {
                     return false;
                 }
@@ -367,7 +367,7 @@ namespace GartaZa
                                                                  , -1
                                                                  , setTableInfo_Req.Count
                                                                  , "");
-                if (!_aspController.Request("SvrApp/TO000.java", reqData, out string recvData, out string httpCode))
+                if (!_aspController.Request("SvrApp/TO000.java", reqData, out string recvData, out string errMsg))
                 {
                     return false;
                 }
@@ -414,7 +414,7 @@ namespace GartaZa
                                 // The result of Request is ignored here, and CheckRespData decides
                                 // what gets logged. This method returns true even when an upload
                                 // fails.
-                                _aspController.Request("SvrApp/TO000.java", reqData, out string recvData, out string httpCode);
+                                _aspController.Request("SvrApp/TO000.java", reqData, out string recvData, out string errMsg);
 
                                 if (!AspDataProvider.CheckRespData(recvData, out XmlDocument xmlResp))
                                 {
@@ -438,7 +438,7 @@ namespace GartaZa
                                                                                  , -1
                                                                                  , setSideAttributeClass_Req.Count
                                                                                  , "");
-                                _aspController.Request("SvrApp/TO000.java", reqData, out string recvData, out string httpCode);
+                                _aspController.Request("SvrApp/TO000.java", reqData, out string recvData, out string errMsg);
 
                                 if (!AspDataProvider.CheckRespData(recvData, out XmlDocument xmlResp))
                                 {
@@ -460,7 +460,7 @@ namespace GartaZa
                                                                                  , -1
                                                                                  , setSideSelectClass_Req_Ok.Count
                                                                                  , "");
-                                _aspController.Request("SvrApp/TO000.java", reqData, out string recvData, out string httpCode);
+                                _aspController.Request("SvrApp/TO000.java", reqData, out string recvData, out string errMsg);
 
                                 if (!AspDataProvider.CheckRespData(recvData, out XmlDocument xmlResp))
                                 {
