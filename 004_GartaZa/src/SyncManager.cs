@@ -59,7 +59,7 @@ namespace GartaZa
 
                 List<string>      resultMstInfo;
 
-                // SCD-700: ASP 마스터 동기화
+                // ASP 마스터 동기화
                 SyncAspMaster(out resultMstInfo);
 
                 // resultMstInfo comes from SyncAspMaster above, so the master sync must run before
@@ -78,24 +78,24 @@ namespace GartaZa
                 SetH20UseKitchenPrintFloorSection();                        // [레거시]SetPolicy
                 SetH21UseTimeSale();                                        // [레거시] 타임테이블 사용 여부
                 SetH23UseServingRobot();                                    // [레거시] 서빙로봇 설정
-                bChangePayType |= SetUseTimePayment();                      // [SCD-457] 시간제포장기능 사용여부
-                SetUseCashPayment();                                        // [SEUN-82] 현금영수증 시간제결제
+                bChangePayType |= SetUseTimePayment();                      // 시간제포장기능 사용여부
+                SetUseCashPayment();                                        // 현금영수증 시간제결제
                 SetH27PreventToSelectDulplTbl();                            // 테이블 상태 배경색으로 변경(빈테이블 선택 방지)
                 SetH35UseSdsMinQty();                                       // 스킨단백지 수량사용
                 SetH36SInformation();                                       // 등용문에키오스크
                 SetShopExternalCode();                                      // 외부연동코드
                 SetShopExternalKey();                                       // 외부연동키
                 SetVanCd();                                                 // VAN 코드
-                SetTabletUpdateDelayTime();                                 // SCD-852: 태블릿 시간차업데이트 관련 기능 개선
-                SetUseFirstOrder();                                         // SCD-872:1차메뉴추천기능(KDCO-3316)
-                SetProdLangOfCustReceipt();                                 // SCD-890: 고객영수증 언어설정
-                SetProdLangOfOrdList();                                     // SCD-890: 주문내역화면 언어설정
-                SetUseNewOrderAlarm();                                      // SCD-1045: 신규주문 알림 사용 여부
-                SetUseNewOrderAlarmCycle();                                 // SCD-1045: 신규주문 알림 사용 주기
-                SetUseTicketProd();                                         // SCD-1040: 번호표 사용여부
-                SetOrderHistoryType();                                      // SCD-1295: 주문내역 보기 옵션
-                SetNotice();                                                // SCD-1343: 에이전트, 서버에 등록된 공지사항 동기화
-                SetStockMgr();                                              // SCD-480: 완료 금액 예외처리 대응
+                SetTabletUpdateDelayTime();                                 // 태블릿 시간차업데이트 관련 기능 개선
+                SetUseFirstOrder();                                         // 1차메뉴추천기능
+                SetProdLangOfCustReceipt();                                 // 고객영수증 언어설정
+                SetProdLangOfOrdList();                                     // 주문내역화면 언어설정
+                SetUseNewOrderAlarm();                                      // 신규주문 알림 사용 여부
+                SetUseNewOrderAlarmCycle();                                 // 신규주문 알림 사용 주기
+                SetUseTicketProd();                                         // 번호표 사용여부
+                SetOrderHistoryType();                                      // 주문내역 보기 옵션
+                SetNotice();                                                // 에이전트, 서버에 등록된 공지사항 동기화
+                SetStockMgr();                                              // 완료 금액 예외처리 대응
 
                 // When an auto update is taken, the POS data sync, table upload and timer setup
                 // below are skipped for this run. AppConfig is still saved in finally.
@@ -117,7 +117,7 @@ namespace GartaZa
                 SyncProd();                                                 // 상품
                 SyncSetItem();                                              // 세트
 
-                SyncAspProdMaster();                                           // SCD-700: ASP 상품마스터 동기화
+                SyncAspProdMaster();                                           // ASP 상품마스터 동기화
                 DownloadLogoImage();
 
                 // The timers, robot service and tablet alarm need a running service. When it is
@@ -134,9 +134,9 @@ namespace GartaZa
                     // As with time sale, only "0" disables stock management and clears its reset
                     // timer.
                     if (AppConfig.ShopEnv.UseStockMgr != "0")
-                        ServiceManager.Instance.AgentDataController.SetTimerStockMgr(false);        // SCD-480: 완료 금액 예외처리 대응
+                        ServiceManager.Instance.AgentDataController.SetTimerStockMgr(false);        // 완료 금액 예외처리 대응
                     else
-                        ServiceManager.Instance.AgentDataController.ClearTimerResetStockTime();     // SCD-480: 완료 금액 예외처리 대응
+                        ServiceManager.Instance.AgentDataController.ClearTimerResetStockTime();     // 완료 금액 예외처리 대응
 
                     // Here the robot service starts only for exactly "1", and every other value
                     // stops it. The robot settings are reloaded after the service starts.
@@ -148,7 +148,7 @@ namespace GartaZa
                     else
                         ServiceManager.Instance.AgentDataController.StopRobotService();
 
-                    // SCD-457: 시간제포장기능 사용여부
+                    // 시간제포장기능 사용여부
                     if (bChangePayType)
                     {
                         // TMPAY tells the tablets that payment options changed, so they can
@@ -175,7 +175,7 @@ namespace GartaZa
         }
 
         /// <summary>
-        /// SCD-1154: 서빙로봇 상점정보 세팅
+        /// 서빙로봇 상점정보 세팅
         /// </summary>
         public void SetRobotEnv()
         {
