@@ -253,7 +253,7 @@ namespace GartaZa
                 {
                     errMsg = DataProvider.GetValue(ordData, "ERROR_MSG");
                     string errCd = DataProvider.GetValue(ordData, "ERROR_CD");
-                    if (errCd != null && errCd.Equals("8000"))
+                    if (errCd != null && errCd.Equals(DataErrorCodes.OKDC_EMPTY_TABLE))
                     {
                         posType = AppConfig.GetPosType();
                         if (posType.Equals(PosType.OKPOS))

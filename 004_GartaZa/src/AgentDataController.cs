@@ -713,7 +713,7 @@ namespace GartaZa
                                                 {
                                                     // 9003: the client is dropped and "NULL" is returned
                                                     // instead of sending a response.
-                                                    case "9003":
+                                                    case DataNKErrorCodes.NO_RESPONSE:
                                                         {
                                                             // 채널링 제외 메세지 전송
                                                             RemoveClient(clientID);
@@ -723,7 +723,7 @@ namespace GartaZa
                                                     // 8610 means the POS already has this order. The
                                                     // reply is turned into success, and IsDupCheck stops
                                                     // a second save and alarm.
-                                                    case "8610":  //테이블 주문조회시 중복주문
+                                                    case DataNKErrorCodes.DUPLICATE_ORDER:  //테이블 주문조회시 중복주문
                                                         {
                                                             jObject["ERROR_CD"] = "E0000";
                                                             jObject["ERROR_MSG"] = string.Empty;

@@ -285,7 +285,7 @@ namespace GartaZa
                                         if(jObj != null)
                                         {
                                             var result_Code = Util.ToString(jObj["RESULT_CODE"]);
-                                            if (result_Code != null && result_Code.Equals("9003"))
+                                            if (result_Code != null && result_Code.Equals(DataNKErrorCodes.NO_RESPONSE))
                                             {
                                                 LogManager.Instance.Write("[OKDC] 타임아웃 ==> " + OKDC_ErrCode.GetOKDCErrorMsg(result_Code), LogOption.ListBox, LogLevel.Error, Tag);
                                             }

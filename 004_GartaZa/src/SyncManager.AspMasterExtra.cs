@@ -1009,7 +1009,7 @@ namespace GartaZa
                             LogManager.Instance.Write("상품 정보 ASP 업로드 처리 중...최대 소요시간 1분");
 
                             if (!_aspController.Request("SvrApp/TO000.java", ReqMasterData, out resp_code, out resp_data)) return;
-                            if (AspDataProvider.GetAspRetcd(resp_code, "RETCD") != "0000")
+                            if (AspDataProvider.GetAspRetcd(resp_code, "RETCD") != DataAspErrorCodes.SUCCESS)
                             {
                                 LogManager.Instance.Write("[ASP] 상품 정보 서버 업로드 오류!!", LogOption.ListBox, LogLevel.Error, new string[] { TAG });
                                 LogManager.Instance.Write($"[ASP] 상품 정보 서버 업로드 오류!! : {resp_code}\t에러메시지 : {resp_data}", LogOption.File, LogLevel.Error, new string[] { TAG });
