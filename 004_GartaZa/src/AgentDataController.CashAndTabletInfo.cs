@@ -77,8 +77,7 @@ namespace GartaZa
 
             try
             {
-                var model = new OrderListByCash_Req();
-                model = JsonConvert.DeserializeObject<OrderListByCash_Req>(data);
+                var model = JsonConvert.DeserializeObject<OrderListByCash_Req>(data);
 
                 // An empty INS_DATE together with a SALE_DATE selects the sale-date filter. In
                 // every other case rows are matched by INS_DT prefix, and an empty INS_DATE then
@@ -264,8 +263,7 @@ namespace GartaZa
 
             try
             {
-                var reqData = new TimePaymentInfo_Req();
-                reqData = JsonConvert.DeserializeObject<TimePaymentInfo_Req>(rData);
+                var reqData = JsonConvert.DeserializeObject<TimePaymentInfo_Req>(rData);
 
                 res.VERSION = "0010";
                 res.WORK_CD = "N391";

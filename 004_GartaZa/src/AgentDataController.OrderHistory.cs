@@ -36,8 +36,7 @@ namespace GartaZa
             {
                 // A null or malformed request body throws inside the try, so the reply reports
                 // EN999 with the exception message.
-                data.model.FromTablet.OrderList_Req req = new data.model.FromTablet.OrderList_Req();
-                req = JsonConvert.DeserializeObject<data.model.FromTablet.OrderList_Req>(data);
+                data.model.FromTablet.OrderList_Req req = JsonConvert.DeserializeObject<data.model.FromTablet.OrderList_Req>(data);
 
                 string sSQL = "";
                 string iSQL = "";

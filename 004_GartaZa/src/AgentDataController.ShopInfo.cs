@@ -742,7 +742,7 @@ namespace GartaZa
                     var dictionaryFromList = new Dictionary<string, string>();
                     foreach (var item in Util.DataTableToJarray(dt))
                     {
-                        dictionaryFromList[((object)item["ENV_SET_CD"]).ToString()] = ((object)item["ENV_SET_VAL"]).ToString();
+                        dictionaryFromList[item["ENV_SET_CD"].ToString()] = item["ENV_SET_VAL"].ToString();
                     }
                     if (dictionaryFromList != null)
                     {

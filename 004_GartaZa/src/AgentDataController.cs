@@ -43,7 +43,7 @@ namespace GartaZa
         private int cashOrderSeq = 1;
 
         public AgentDataController(AgentController agentController, PosController posController)
-            : base(Util.ToInt((object)AppConfig.Network.AgentDataPort))
+            : base(Util.ToInt(AppConfig.Network.AgentDataPort))
         {
             // 생성자
             _agentController = agentController;

@@ -321,7 +321,7 @@ namespace GartaZa
                                 // A GROUP_NO with no '%' throws here. On a match, the item takes
                                 // the group's GROUP_NO, and PROD_CD becomes "SDS" + PROD_CD + "%"
                                 // + SDS_CD.
-                                if (item1["GROUP_NO"].ToString().Split("%")[1].ToString() == item2["SDS_CLS_CD"].ToString())
+                                if (item1["GROUP_NO"].ToString().Split("%")[1] == item2["SDS_CLS_CD"].ToString())
                                 {
                                     item2["GROUP_NO"] = item1["GROUP_NO"];
                                     item2["PROD_CD"] =
@@ -356,22 +356,22 @@ namespace GartaZa
                         if (setItemCount > 0 && setItemCounts > 0)
                         {
                             newJob.Merge(newJob2);
-                            newJob["SETITEM_CNT"] = Util.ToString((int)(setItemCount + setItemCounts));
+                            newJob["SETITEM_CNT"] = Util.ToString(setItemCount + setItemCounts);
                             sendMessage = Util.ToString(newJob);
                         }
                         else if (setItemCount > 0)
                         {
-                            newJob["SETITEM_CNT"] = Util.ToString((int)(setItemCount + setItemCounts));
+                            newJob["SETITEM_CNT"] = Util.ToString(setItemCount + setItemCounts);
                             sendMessage = Util.ToString(newJob);
                         }
                         else if (setItemCounts > 0)
                         {
-                            newJob2["SETITEM_CNT"] = Util.ToString((int)(setItemCount + setItemCounts));
+                            newJob2["SETITEM_CNT"] = Util.ToString(setItemCount + setItemCounts);
                             sendMessage = Util.ToString(newJob2);
                         }
                         else
                         {
-                            newJob["SETITEM_CNT"] = Util.ToString((int)(setItemCount + setItemCounts));
+                            newJob["SETITEM_CNT"] = Util.ToString(setItemCount + setItemCounts);
                             sendMessage = Util.ToString(newJob);
                         }
                         #endregion
