@@ -262,7 +262,7 @@ namespace Nice.Com
             }
         }
 
-        private static readonly Random _randomSeed = new Random();
+        private static readonly Random _random = new Random();
         public static string RandomString(int size, bool lowerCase)
         {
             StringBuilder builder = new StringBuilder(size);
@@ -270,19 +270,19 @@ namespace Nice.Com
 
             for (int i = 0; i < size; i++)
             {
-                builder.Append((char)(26 * _randomSeed.NextDouble() + startChar));
+                builder.Append((char)(26 * _random.NextDouble() + startChar));
             }
             return builder.ToString();
         }
 
         public static int RandomNumber(int min, int max)
         {
-            return _randomSeed.Next(min, max);
+            return _random.Next(min, max);
         }
 
         public static bool RandomBool()
         {
-            double number = _randomSeed.NextDouble();
+            double number = _random.NextDouble();
             return (number > 0.5) ? true : false;
         }
 
@@ -450,12 +450,12 @@ namespace Nice.Com
                 case "y":
                     tsDate =
                         DateTime.Parse(Date2.ToString("yyyy-01-01")) - DateTime.Parse(Date1.ToString("yyyy-01-01"));
-                    rtnValue = Convert.ToDouble(tsDate.TotalDays / 365);
+                    rtnValue = tsDate.TotalDays / 365;
                     break;
                 case "m":
                     tsDate =
                         DateTime.Parse(Date2.ToString("yyyy-MM-01")) - DateTime.Parse(Date1.ToString("yyyy-MM-01"));
-                    rtnValue = Convert.ToDouble(tsDate.TotalDays / 365 * 12);
+                    rtnValue = tsDate.TotalDays / 365 * 12;
                     break;
                 case "d":
                     tsDate =
