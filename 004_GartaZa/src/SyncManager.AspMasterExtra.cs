@@ -171,7 +171,7 @@ namespace GartaZa
                         -1, 
                         dtLargeClsData.Rows.Count);
 
-                        if (_aspController.Request("SvrApp/TO000.java", ReqData, out resp_code, out resp_data))
+                        if (_aspController.Request("SvrApp/TO000.java", ReqData, out resp_data, out resp_code))
                         {
                             LogManager.Instance.Write($"[ASP] 상품 대분류 서버 업로드: {dtLargeClsData.Rows.Count}건", new string[] { TAG });
                         }
@@ -225,7 +225,7 @@ namespace GartaZa
                         -1, 
                         dtMiddleClsData.Rows.Count);
 
-                        if (_aspController.Request("SvrApp/TO000.java", ReqData, out resp_code, out resp_data))
+                        if (_aspController.Request("SvrApp/TO000.java", ReqData, out resp_data, out resp_code))
                         {
                             LogManager.Instance.Write($"[ASP] 상품 중분류 서버 업로드: {dtMiddleClsData.Rows.Count}건", new string[] { TAG });
                         }
@@ -279,7 +279,7 @@ namespace GartaZa
                        -1, 
                        dtSmallClsData.Rows.Count);
 
-                        if (_aspController.Request("SvrApp/TO000.java", ReqData, out resp_code, out resp_data))
+                        if (_aspController.Request("SvrApp/TO000.java", ReqData, out resp_data, out resp_code))
                         {
                             LogManager.Instance.Write($"[ASP] 상품 소분류 서버 업로드: {dtSmallClsData.Rows.Count}건", new string[] { TAG });
                         }
@@ -1008,11 +1008,11 @@ namespace GartaZa
 
                             LogManager.Instance.Write("상품 정보 ASP 업로드 처리 중...최대 소요시간 1분");
 
-                            if (!_aspController.Request("SvrApp/TO000.java", ReqMasterData, out resp_code, out resp_data)) return;
-                            if (AspDataProvider.GetAspRetcd(resp_code, "RETCD") != DataAspErrorCodes.SUCCESS)
+                            if (!_aspController.Request("SvrApp/TO000.java", ReqMasterData, out resp_data, out resp_code)) return;
+                            if (AspDataProvider.GetAspRetcd(resp_data, "RETCD") != DataAspErrorCodes.SUCCESS)
                             {
                                 LogManager.Instance.Write("[ASP] 상품 정보 서버 업로드 오류!!", LogOption.ListBox, LogLevel.Error, new string[] { TAG });
-                                LogManager.Instance.Write($"[ASP] 상품 정보 서버 업로드 오류!! : {resp_code}\t에러메시지 : {resp_data}", LogOption.File, LogLevel.Error, new string[] { TAG });
+                                LogManager.Instance.Write($"[ASP] 상품 정보 서버 업로드 오류!! : {resp_data}\t에러메시지 : {resp_code}", LogOption.File, LogLevel.Error, new string[] { TAG });
                                 return;
                             }
 
