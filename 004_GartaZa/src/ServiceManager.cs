@@ -78,8 +78,8 @@ namespace GartaZa
                 }
             }
 
-            // The data, image and ad servers are created together and are always null together,
-            // because Stop clears them as a set.
+            // The data, image and ad servers are created together. RestartImageController may have
+            // started image and ad servers while the data server was stopped; those are stopped first.
             if (_agentDataController == null)
             {
                 // Data server receives the control server and a new POS client, so the control
