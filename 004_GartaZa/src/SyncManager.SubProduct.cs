@@ -244,25 +244,25 @@ namespace GartaZa
 
             try
             {
-                // Sorted by SEQ so that, for each PROD_CD, the first row kept is the one with the
-                // lowest SEQ. Later rows for the same product are skipped, so each JArray holds
-                // exactly one row.
+                // Sorted by SEQ, so each product's JArray holds all of its set groups in SEQ order.
                 foreach (var item in getSetGroupInfo_Res.SETGRP_INFO.OrderBy(item => item.SEQ).ToList())
                 {
                     if (!subProductInfo.ContainsKey(item.PROD_CD))
                     {
-                        JObject row = new JObject
-                        {
-                            { "PROD_CD", item.PROD_CD },
-                            { "GROUP_NO", item.GROUP_NO },
-                            { "GROUP_NM", item.GROUP_NM },
-                            { "QTY", item.QTY },
-                            { "SEQ", item.SEQ },
-                            { "USE_YN", item.USE_YN }
-                        };
-
-                        subProductInfo.Add(item.PROD_CD, new JArray(row));
+                        subProductInfo.Add(item.PROD_CD, new JArray());
                     }
+
+                    JObject row = new JObject
+                    {
+                        { "PROD_CD", item.PROD_CD },
+                        { "GROUP_NO", item.GROUP_NO },
+                        { "GROUP_NM", item.GROUP_NM },
+                        { "QTY", item.QTY },
+                        { "SEQ", item.SEQ },
+                        { "USE_YN", item.USE_YN }
+                    };
+
+                    subProductInfo[item.PROD_CD].Add(row);
                 }
 
                 return true;

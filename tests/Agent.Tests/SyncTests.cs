@@ -1,11 +1,15 @@
 using GartaZa;
 using Nice.Com.Data;
+using GartaZa.data.model.Pos;
+using Newtonsoft.Json.Linq;
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -53,6 +57,18 @@ namespace Agent.Tests
                 Assert.False(File.Exists(Path.Combine(outDir, "pos.log")));
                 Assert.Equal(PosType.SAMPLE, AppConfig.GetPosType());
             });
+        }
+
+        [Fact]
+        public void ConvertSubProductInfo_SetProductKeepsEverySetGroupInSeqOrder()
+        {
+            var res = new GetSetGroupInfo_Res();
+            res.SETGRP_INFO.Add(new SetGroupInfo { PROD_CD = "P1", GROUP_NO = "G2", SEQ = 2 });
+            res.SETGRP_INFO.Add(new SetGroupInfo { PROD_CD = "P1", GROUP_NO = "G1", SEQ = 1 });
+            object[] args = { res, null };
+            Assert.True((bool)typeof(SyncManager).GetMethod("ConvertSubProductInfo", BindingFlags.NonPublic | BindingFlags.Instance, null,
+                new[] { typeof(GetSetGroupInfo_Res), typeof(Dictionary<string, JArray>).MakeByRefType() }, null).Invoke(new SyncManager(), args));
+            Assert.Equal(new[] { "G1", "G2" }, ((Dictionary<string, JArray>)args[1])["P1"].Select(row => (string)row["GROUP_NO"]));
         }
 
         [Fact]
