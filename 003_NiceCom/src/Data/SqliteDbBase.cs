@@ -48,10 +48,12 @@ namespace Nice.Com.Data
                     if (parameters[i].Value == null)
                         parameters[i].Value = DBNull.Value;
 
-                    // Only blank or whitespace values are rewritten. The types in the first list,
-                    // text and binary ones included, get 0. The decimal, float, money and the two
-                    // SQLite date types get DBNull. Blank values of any other type are sent
-                    // unchanged.
+                    // Only blank or whitespace values are rewritten. Type holds a DbType number, so
+                    // each SQL_ name below stands for the DbType member of the same value: the first
+                    // list is the numeric types (Currency, Decimal, Double, Int16-64, Single,
+                    // UInt16-64, VarNumeric) and gets 0; the second is Date, DateTime, Time and the
+                    // two SQLite date types, and gets DBNull. Blank text (String, STRING/TEXT) and
+                    // values of any other type are sent unchanged.
                     if (parameters[i].Value != DBNull.Value && Convert.ToString(parameters[i].Value).Trim() == "")
                     {
                         if (parameters[i].Type == DbDataType.SQL_DateTime || parameters[i].Type == DbDataType.SQL_Image
